@@ -1,0 +1,4 @@
+public interface  GameDataInf
+{
+    void showNotePanel(NOTE_FROM from, NOTE_REASON reason, string data = "");
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IOpenTresureBox  
+{
+    void SendCardToServer();
+
+    void GetItems(Item[] itemArr);
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MonthGiftStatusType
+{
+    未订购,
+    可领取,
+    已领取,
+}

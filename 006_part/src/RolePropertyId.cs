@@ -1,0 +1,9 @@
+using UnityEngine;
+public enum RolePropertyId
+{
+    attack,
+    critRate,
+    critDemage,
+    propDuration,
+    coinAdition
+}

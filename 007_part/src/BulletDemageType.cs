@@ -1,0 +1,5 @@
+public enum BulletDemageType
+{
+    爆炸,
+    穿透,
+}

@@ -1,0 +1,5 @@
+public enum BulletFrom
+{
+    Hero,
+    NPC,
+}

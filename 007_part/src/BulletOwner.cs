@@ -1,0 +1,5 @@
+public enum BulletOwner
+{
+    玩家,
+    怪物,
+}

@@ -1,0 +1,5 @@
+public enum BulletType
+{
+    直线,
+    跟踪导弹,
+}

@@ -1,0 +1,5 @@
+public enum CircleMoveType
+{
+    顺时针,
+    逆时针,
+}

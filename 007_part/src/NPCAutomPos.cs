@@ -1,0 +1,8 @@
+/// <summary>
+/// 生成NPC的位置
+/// </summary>
+public enum NPCAutomPos
+{
+    Pet,
+    Role,
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using GameCommon;
+
+public abstract class ObstacleAttribute
+{
+    public Transform Self;
+    public virtual void DrawGizmos()
+    {
+    }
+    public virtual void Init(Transform tr)
+    {
+    }
+    public virtual void Logic()
+    {
+    }
+    public virtual void OnBecameVisible()
+    {
+    }
+}

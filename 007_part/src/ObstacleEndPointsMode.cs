@@ -1,0 +1,6 @@
+public enum ObstacleEndPointsMode
+{
+    AUTO,
+    AUTOCLOSED,
+    EXPLICIT,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 障碍物朝向
+/// </summary>
+public enum ObstacleOrientationMode
+{
+    NODE,
+    TANGENT,
+}

@@ -1,0 +1,5 @@
+public enum ObstacleWrapMode
+{
+    ONCE,
+    LOOP,
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class OnceDestroy : MonoBehaviour {
+    public bool IsOnceDestroy = true;
+
+    /// <summary>
+    /// start函数
+    /// </summary>
+    void OnStart() {
+        if (IsOnceDestroy) {
+            Destroy(gameObject);
+        } else {
+            IsOnceDestroy = true;
+        }
+    }
+
+
+
+}

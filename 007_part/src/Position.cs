@@ -1,0 +1,9 @@
+///
+/// 物体当前位置
+///
+
+public enum Position  {
+	Middle,
+	Left,
+	Right,
+}

@@ -1,0 +1,7 @@
+using UniNameS;
+using UnityEngine;
+
+public class RoadAssetInfo : MonoBehaviour
+{
+    public int[] spawnObstacleNum;
+}

@@ -1,0 +1,6 @@
+public enum RoadPos
+{
+    左道,
+    中道,
+    右道,
+}

@@ -1,0 +1,6 @@
+public enum SpawnEndPointsMode
+{
+    AUTO,
+    AUTOCLOSED,
+    EXPLICIT,
+}

@@ -1,0 +1,5 @@
+public enum SpawnGroupType
+{
+    曲线,
+    手动,
+}

@@ -1,0 +1,5 @@
+public enum SpawnWrapMode
+{
+    ONCE,
+    LOOP,
+}

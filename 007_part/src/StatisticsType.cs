@@ -1,0 +1,5 @@
+public enum StatisticsType
+{
+    障碍,
+    怪物,
+}

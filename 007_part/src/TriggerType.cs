@@ -1,0 +1,6 @@
+public enum TriggerType
+{
+    普通,
+    上跳,
+    下滑,
+}

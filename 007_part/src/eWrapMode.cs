@@ -1,0 +1,5 @@
+public enum eWrapMode
+{
+    ONCE,
+    LOOP,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CgStartRole : MonoBehaviour
+{
+	public Animation cameraAnimator;
+	public void CameraStartMove()
+	{
+		cameraAnimator.enabled = true;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChestAniEvent : MonoBehaviour
+{
+	public void PlayWeaponGiftAni()
+	{
+		UIKillBeastPanel.instance.OnChestOpen ();
+	}
+
+}

@@ -1,0 +1,15 @@
+using ActiveValueSystem;
+using GameUtil;
+using UnityEngine;
+
+public class GifUI : MonoBehaviour
+{
+    public void OnClose()
+    {
+
+        UIManager.instance.HidePanel("GifPanel");
+    }
+    public void OnBuyGif()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LotteryModuleRewardItem
+{
+	public UISprite spLogo;
+	public UILabel labName;
+}

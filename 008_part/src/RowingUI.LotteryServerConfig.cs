@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class LotteryServerConfig
+{
+	public List<LotteryModuleReward> rewards;
+    public string price;
+}

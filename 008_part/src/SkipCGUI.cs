@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SkipCGUI : MonoBehaviour
+{
+    public void SkipCG()
+    {
+        LTUIInterface.instance.mInf.overCg();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;  
+  
+[System.Serializable]    
+public class StorySound {    
+    public int soundId;    
+    public AudioClip sound;   
+}  

@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class TestUIInterface : UIInterface
+{
+
+    #region 定时器
+    public int getResurrectCount()
+    {
+        return 1;
+    }
+    #endregion
+    #region 基础信息
+    public int getPlayerItemDropAdd()
+    {
+        return 0;
+    }
+    public bool getIsRowing()
+    {
+        return true;
+    }
+    public void setXiaobaiDistance(int distance)
+    {
+    }
+    public String getStartTime()
+    {
+        return "0";
+    }
+    public bool isTutorial()
+    {
+        return false;
+    }
+    public void addPet()
+    {
+    }
+    public int getDistance()
+    {
+        return (int)DynamicData.RunDistance;
+    }
+    public bool isDoubleCoin()
+    {
+        return false;
+    }
+    public bool isPowerUpShark()
+    {
+        return false;
+    }
+    public bool isPowerUpDophin()
+    {
+        return false;
+    }
+    public void equipMagnet()
+    {
+    }
+    public void equipShield()
+    {
+    }
+    public void rideShark()
+    {
+    }
+    public int getPowerUpItemNum()
+    {
+        return 0;
+    }
+    public int getRideSharkPropNum()
+    {
+        return 0;
+    }
+    public int getRideDolphinPropNum()
+    {
+        return 0;
+    }
+    public void overCg()
+    {
+        GameObject.Find("Control").SendMessage("OverCG", SendMessageOptions.DontRequireReceiver);
+    }
+    public String getObstacleName()
+    {
+        return "ObstacleName";
+    }
+    private int cardDistance = 100;
+    public String getPlayerRunTime()
+    {
+        return "";
+    }
+    public int getPlayerScore()
+    {
+        return (int)DynamicData.RunScore;
+    }
+
+    public void createRoadAndRole(bool bl)
+    {
+    }
+
+    public void Resurrection()
+    {
+    }
+
+    public float getLoadAssetPercent()
+    {
+        return 0.6f;
+    }
+
+    public bool isAssetLoading()
+    {
+        return true;
+    }
+
+    public void PlayHumanAnima(GameObject player)
+    {
+    }
+    public void playHumanHello(GameObject player)
+    {
+    }
+    public int getSingleRoundCoin()
+    {
+        return 100;
+    }
+
+    public int getPlayerSingleRoundCurrencyWithoutEncode()
+    {
+        return 100;
+    }
+
+    public void addCoin(int num)
+    {
+    }
+
+    public void setDoubleCoin(bool bl)
+    {
+    }
+
+    public int acquiredToyCardDistance
+    {
+        get
+        {
+            return cardDistance;
+        }
+        set
+        {
+            cardDistance = value;
+        }
+    }
+
+    public Dictionary<int, Item> costItem()
+    {
+        return null;
+    }
+
+    public Item acquiredToyCard
+    {
+        get
+        {
+            return null;
+        }
+        set
+        {
+
+        }
+    }
+
+    public int disCheck
+    {
+        get
+        {
+            return 1000;
+        }
+        set
+        {
+
+        }
+    }
+    public bool isPre1000
+    {
+        get
+        {
+            return false;
+        }
+        set
+        {
+
+        }
+    }
+
+    public void OnRide()
+    {
+    }
+
+    public bool PauseGame()
+    {
+        return true;
+    }
+
+    public void ReverseGameState()
+    {
+    }
+
+    public void SaveGameStateAndPause()
+    {
+    }
+
+    public bool IsGameRunState()
+    {
+        return true;
+    }
+
+    public void ResumeGame()
+    {
+    }
+
+    public void ConsumeGame()
+    {
+    }
+
+    public bool UseProp(PropType type, ref float duration)
+    {
+        duration = 10;
+        return true;
+    }
+    public void PlayChoiceAnima(int petId) 
+    {
+        Debug.Log(" call local PlayChoiceAnima"); 
+    }
+    public void PlayRoleChoiceAnima(int aniId) 
+    {
+        Debug.Log(" call local PlayRoleChoiceAnima"); 
+    }
+    public void PlayNeedPetAni() { }
+
+
+    public string GetSkillName(int petId)
+    {
+        return null;
+    }
+
+    public float GetSkillCDTime(int petid, int evoLevel)
+    {
+        return 0;
+    }
+
+
+    public bool UseSkill(int skillId, int level, ref float duration)
+    {
+        duration = 20;
+        return true;
+    }
+
+    public int getSkillItemId(int skillId)
+    {
+        return 11;
+    }
+    public void PlayRoleFailAnim()
+    {
+    }
+
+    public void CallWeapon()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void UseSuperShield()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void UseMissile(Vector3 screenPosition)
+    {
+        throw new NotImplementedException();
+    }
+
+    public void UseSuperBomp()
+    {
+        throw new NotImplementedException();
+    }
+
+    public void ShakeScreen()
+    {
+    }
+
+    public void UpGradeWeapon(int level)
+    {
+    }
+    public void CallNPCAutom(int pos, int id)
+    {
+    }
+
+    public void PreViewWeapon(int level,int roleId)
+    {
+
+    }
+
+    public void UsePetSkill()
+    {
+    }
+
+    public void ReloadPet(int petId)
+    {
+    }
+    public bool IsSkilling()
+    {
+        throw new NotImplementedException();
+    }
+
+    public bool IsGamePause()
+    {
+        return false;
+    }
+    public void TakeWeapon()
+    {
+    }
+    public void PutDownWeapon()
+    {
+    }
+    #endregion
+
+    #region 新加接口
+    public void SetFortShoot(bool allow)
+    {
+    }
+    public bool UseWeaponSkill()
+    {
+        return false;
+    }
+
+    public int GetNextBossId()
+    {
+        return -1;
+    }
+    #endregion
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UIAssistTools;
+
+public class UIAssistInf : UIAssistToolsInterface
+{
+    public void SaveUpgradeItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveUpgradeItemId(_itemId, _toLevel);
+        }
+    }
+
+    public void SaveEvolutionItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveEvolutionItemId(_itemId, _toLevel);
+        }
+    }
+
+    public void SaveEnchantItemId(int _itemId, int _toLevel = 0)
+    {
+        if (DataController.instance != null)
+        {
+            DataController.instance.SaveEvolutionItemId(_itemId, _toLevel);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WeaponAniEventMgr : MonoBehaviour {
+
+	public void PlayWeaponGiftAni()
+	{
+		UIWeaponGiftPanel.instance.PlayCardsAni();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BeiliyaCgClass : MonoBehaviour {
+
+    public void BeiliyaCG() {
+        MusicManager.instance.PlayBeliyaCg();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CreateSpriteFromAtlas : MonoBehaviour
+{
+    public UIAtlas atlas;
+    public void CreateSprite()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ModelLookAtCamera : MonoBehaviour
+{
+	void Start ()
+	{
+		transform.LookAt(Camera.main.transform);
+	}
+}
