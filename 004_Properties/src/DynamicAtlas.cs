@@ -121,7 +121,7 @@ public class DynamicAtlas : MonoBehaviour
                 atlas = (asset.LoadAsset(atlasName) as UIAtlas);
                 asset.Unload(false);
                 //加载图集上等待的贴图
-                var iter = caching.Keys.GetEnumerator();
+                IEnumerator<UISprite> iter = caching.Keys.GetEnumerator();
                 if (iter != null)
                 {
                     if (atlas != null)

@@ -6,5 +6,6 @@ public enum MonthGiftTypeEnum
     电信 = 1,
     联通 = 2,
     移动 = 3,
-
+    CM = 移动,
+    CU = 联通,
 }

@@ -47,7 +47,7 @@ public class ServerData
         return defaultVal;
     }
 
-    public static int GetIntParam(string key, int deaultVal)
+    public static int GetIntParam(string key, int deaultVal = 0)
     {
         string valueStr = "";
         if (Dynamicparams.ContainsKey(key))
@@ -63,7 +63,7 @@ public class ServerData
         return deaultVal;
     }
 
-    public static string GetStringParam(string key, string defaultVal)
+    public static string GetStringParam(string key, string defaultVal = "")
     {
         string valueStr = defaultVal;
         if (Dynamicparams.ContainsKey(key))

@@ -4,6 +4,13 @@ using UnityEngine;
 public enum ModelType : int {
 	UI = 1,
 	GAME = 2,
+	ATLAS_MODEL = 3,
+	ModelType_Menu = 4,
+	Model_Pet = 5,
+	Normal = 6,
+	_Hall = 7,
+	fly = 8,
+	sceneModel = 9,
 }
 
 //主动技能

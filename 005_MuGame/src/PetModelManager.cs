@@ -129,7 +129,7 @@ public class PetModelManager : MonoBehaviour {
 
 
     #region-- 获取预设、模型 --
-    public GameObject GetPetEggModel(int id) {
+    public GameObject GetPetEggModel(int id = 0) {
 
         if(id >= 31)
         {

@@ -16,7 +16,7 @@ public class BossCircleSkill : MonoBehaviour {
 		isOut = false;
 	}
 	void Update () {
-		if(GameData.Master.GameState != GameData.GameState.Running){
+		if(Master.GameState != GameState.Running){
 			return;
 		}
 		Timer += Time.deltaTime;

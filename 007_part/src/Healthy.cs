@@ -1,5 +1,4 @@
 using UnityEngine;
-using G;
 
 public class Healthy : MonoBehaviour {
 

@@ -12,4 +12,6 @@ public enum LevelType
     CatchNPC = 7,           //捉NPC
     CatchRide = 8,          //捉载具
     KillMonster = 9,        //击杀怪物
+    LEVEL_BOSS_MONSTER = 10,
+    LEVEL_BOSS_PLOT = 11,
 }

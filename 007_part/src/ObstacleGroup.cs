@@ -1,12 +1,7 @@
-using Config;
-using GameData;
-using PetSystem;
-using RolePropertySystem;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XlsDatabase;
 
 public class ObstacleGroup : MonoBehaviour
 {

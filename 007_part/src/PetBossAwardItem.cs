@@ -23,7 +23,7 @@ public class PetBossAwardItem : MonoBehaviour {
 	void Update () {
 		Timer += Time.deltaTime;
 		if(Timer > lifeTime){
-			GameData.GameDataManager.addVal(GameData.G_DataType.C_SAMPLE,coinCount);
+			GameDataManager.addVal(G_DataType.C_SAMPLE,coinCount);
 			GameObject.Destroy(this.gameObject);
 		}else{
 			if(Timer > (lifeTime - soundBeforeLife) && !isPlaySound){

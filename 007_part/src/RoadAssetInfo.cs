@@ -1,4 +1,3 @@
-using UniNameS;
 using UnityEngine;
 
 public class RoadAssetInfo : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SwipeDetecte;
 
 public class Swipe {
 	

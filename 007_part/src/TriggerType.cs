@@ -3,4 +3,5 @@ public enum TriggerType
     普通,
     上跳,
     下滑,
+    OnlyOnce,
 }

@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum BeastRewardItemBg
-{
-	绿色 = 	0,
-	蓝色 = 	1,
-	紫色 = 	2,
-	金色 = 	3,
-	预设 = 	4
-}
-
 public class BeastRewardItem : MonoBehaviour
 {
 	public UISprite RewardIcon;

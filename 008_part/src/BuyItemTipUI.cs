@@ -1,4 +1,3 @@
-using GameData;
 
 public class BuyItemTipUI : UnityEngine.MonoBehaviour {
 	public UILabel tipInfo;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PaymentSystem;
 using System.Collections.Generic;
 
 class DoubleGiftBoxItem

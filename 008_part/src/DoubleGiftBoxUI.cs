@@ -1,6 +1,4 @@
 using UnityEngine;
-using PaymentSystem;
-using GameData;
 
 public class DoubleGiftBoxUI : MonoBehaviour 
 {

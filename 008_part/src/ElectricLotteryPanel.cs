@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using PaySDK;
 
 public class ElectricLotteryPanel : MonoBehaviour {
 

@@ -1,5 +1,3 @@
-using League.Json.Serialization;
-using League.Xml;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CydaRoGCGD6;
-using CydaRoParameter;
-using CydaRoSupersonic;
-using CydaRoActiveValueSystem;
-using CydaRoVIPSystem;
-using CydaRoMonthGift;
 
 public class EquipGiftUI : MonoBehaviour
 {
@@ -115,7 +109,7 @@ public class EquipGiftUI : MonoBehaviour
         }
     }
 
-    public void BuyFightGitResult(bool result, int cid, int num)
+    public void BuyFightGitResult(bool result, int cid = -1, int num = -1)
     {
         if(result)
         {

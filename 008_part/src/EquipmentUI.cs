@@ -1,13 +1,4 @@
 using UnityEngine;
-using CydaRoSupersonic;
-using CydaRoPetSystems;
-using CydaRoParameter;
-using CydaRoGCGD6;
-using GameData;
-using CydaRoActiveValueSystem;
-using GameUtil;
-using CydaRoVIPSystem;
-using CydaRo;
 
 public class EquipmentUI : MonoBehaviour
 {

@@ -1,17 +1,5 @@
 using UnityEngine;
-using CydaRo;
-using CydaRoGCGD6;
-using CydaRoGoodSDK;
-using CydaRoActiveValueSystem;
-using CydaRoGM;
-using CydaRoMonthGift;
 using System.Collections.Generic;
-
-public enum EnterGifType
-{
-    normal = 1, //进入商店界面
-    family = 2,
-}
 
 public class FightGiftUI : MonoBehaviour
 {

@@ -1,5 +1,3 @@
-using ActiveValueSystem;
-using GameUtil;
 using UnityEngine;
 
 public class GifUI : MonoBehaviour

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IosFreeVideoManager : MonoBehaviour
 {
-    public static void PlayVideo(IosVideoType _pos, int _itemId, int _itemCount , CallBack_Void _callBack)
+    public static void PlayVideo(IosVideoType _pos, int _itemId = 0, int _itemCount = 0, CallBack_Void _callBack = null)
     {
         if (Application.isEditor)
         {
@@ -41,17 +41,3 @@ public class IosFreeVideoManager : MonoBehaviour
 /// <summary>
 /// iOS 外购渠道视频广告类型
 /// </summary>
-public enum IosVideoType
-{
-    钻石UI = 1, // 钻石UI界面免费视频按钮
-    武将UI, // 武将UI界面免费视频响应
-    商店UI, // 商店UI界面免费视频响应
-    战斗UI, // 战斗UI界面免费视频响应
-    副本UI, // 副本UI界面免费视频响应
-    兑换界面, // 兑换界面免费视频响应
-    首页横幅, // 首页横幅
-    武将卡快速升级, // 武将卡片快速升级
-    兑换免费体验, //兑换免费体验
-    视频礼包, // 视频礼包界面
-    RMBGift = 20, // 充值礼包免费视频功能
-}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CydaRoParameter;
 
 public class LevelModelTipAttribute
 {

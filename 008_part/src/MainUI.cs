@@ -1,6 +1,4 @@
-using GameUtil;
 using UnityEngine;
-using LTAnima;
 using System;
 using System.Collections;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using PaymentSystem;
-using GameLogic;
 using System;
-using GMGSDK;
 using System.Collections.Generic;
 
 public class MonthGiftMgr : MonoBehaviour

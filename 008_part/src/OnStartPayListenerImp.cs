@@ -1,6 +1,3 @@
-using GMGSDK;
-using GameEvent;
-using AldeniaSDK;
 using UnityEngine;
 
 public class OnStartPayListenerImp : OnStartPayListener

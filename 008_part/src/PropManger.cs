@@ -1,7 +1,3 @@
-using ActiveValueSystem;
-using GameUtil;
-using ItemManger;
-using LTAnima;
 using System.Collections.Generic;
 using UnityEngine;
 

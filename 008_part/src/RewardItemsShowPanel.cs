@@ -71,8 +71,3 @@ public class RewardItemsShowPanel : MonoBehaviour
     }
 }
 
-public enum EnterRewardShowFrom
-{
-    normal,
-    resultPanel,
-}

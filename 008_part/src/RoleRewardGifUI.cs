@@ -1,5 +1,4 @@
 using UnityEngine;
-using LTLogin;
 
 //新春福利面板
 public class RoleRewardGifUI : MonoBehaviour {

@@ -57,7 +57,7 @@ public class RolesUI : MonoBehaviour {
     public GameObject PushMoreGameBtn;
     public GameObject PushConfirmPanel;
 
-    public static void Show(int roleId, int depth = 0)
+    public static void Show(int roleId = -1, int depth = 0)
     {
         UIManager.instance.ShowPanel(Name, depth);
         instance.ShowPage(roleId);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LTLogin;
 
 //国外服弹窗配置
 //format giftType_pageId_showRate_showTimes

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NGUI.mTools;
 
 public class StarRewardItem : MonoBehaviour
 {

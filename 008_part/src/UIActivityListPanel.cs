@@ -60,7 +60,7 @@ public class UIActivityListPanel : MonoBehaviour
         }
     }
 
-    public static void Show(EnterActivityFrom from, int enterRoleId, CallBack_Void_B callback, int guidIndex, int depth = 0)
+    public static void Show(EnterActivityFrom from, int enterRoleId, CallBack_Void_B callback, int guidIndex = 0, int depth = 0)
     {
         if (depth <= 0)
         {

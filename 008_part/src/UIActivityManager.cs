@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameDataUtilNamespace;
 using UnityEngine;
 using MiniJSON;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIAssistTools;
 
 public class UIAssistInf : UIAssistToolsInterface
 {

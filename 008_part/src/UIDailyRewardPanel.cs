@@ -1,8 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameData;
-using MNBuffSystem;
-using UIManager_NameSpace;
 using UnityEngine;
 
 public class UIDailyRewardPanel : MonoBehaviour

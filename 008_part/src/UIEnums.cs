@@ -10,6 +10,7 @@ public enum ActivityType
     争霸赛 = 0,
     玩具赛 = 1,
     话费赛 = 2,
+    ActivityType_Competition = 争霸赛,
 }
 
 public enum BeastRewardItemBg
@@ -160,6 +161,7 @@ public enum GameModel
     怪兽大乱斗 = 4,
     无尽模式 = 5,
     无尽塔防模式 = 6,
+    CatchNpc = 7,
 }
 
 public enum Gesture
@@ -171,6 +173,7 @@ public enum Gesture
     Click = 4,
     ShowTip = 5,
     None = 6,
+    PanRight = 7,
 }
 
 public enum GetPointType
@@ -215,6 +218,9 @@ public enum IosVideoType
     关卡详情界面 = -9,
     提示界面 = -10,
     打怪兽界面 = -11,
+    StartGame = -12,
+    主城界面 = -13,
+    暂停界面 = -14,
 }
 
 public enum LotteryType
@@ -240,6 +246,11 @@ public enum MonsterModelType
 {
     话费赛 = 0,
     钻石赛 = 1,
+    DaLuanDou = 2,
+    Equal = 3,
+    Furnace = 4,
+    Random = 5,
+    Fee = 话费赛,
 }
 
 public enum MusicType

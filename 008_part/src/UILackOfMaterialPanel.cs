@@ -1,5 +1,4 @@
 using UnityEngine;
-using CydaRoSupersonic;
 
 public class UILackOfMaterialPanel : MonoBehaviour {
     private const string Name = "UILackOfMaterialPanel";

@@ -1,8 +1,4 @@
 using UnityEngine;
-using CydaRoGoodSDK;
-using CydaRoPetSystems;
-using CydaRoParameter;
-using CydaRoGCGD6;
 
 public class UILackPetFrgmtPanel : MonoBehaviour
 {

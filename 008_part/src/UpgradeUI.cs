@@ -52,7 +52,7 @@ public class UpgradeUI : MonoBehaviour
 
     #region 方法
 
-    public static void Show(int roleId, EnterUpgradeUIReason reason, int depth = 0, CallBack_Void callback = null)
+    public static void Show(int roleId, EnterUpgradeUIReason reason = EnterUpgradeUIReason.Normal, int depth = 0, CallBack_Void callback = null)
     {
         if (roleId < 0)
         {

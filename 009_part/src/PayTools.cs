@@ -5,7 +5,16 @@ public enum PayType
 {
     Currency,
     Fragment,
-    Money
+    Money,
+    COUNT_WITH_ITEM,
+    COUNT_WITH_MONEY,
+    People,
+    YiZhifu,
+    Cash = Money,
+    REAL = Money,
+    RMB = Money,
+    RealMoney = Money,
+    Rmb = Money,
 }
 /// <summary>
 /// 特殊充值后回执ID 主要为上报数据需要传入充值物品

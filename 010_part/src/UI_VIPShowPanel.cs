@@ -276,7 +276,7 @@ public class UI_VIPShowPanel : MonoBehaviour {
         }
     }
 
-    public void OnBuyResult(bool result, int param1, int param2) {
+    public void OnBuyResult(bool result, int param1 = -1, int param2 = -1) {
         if (result) {
             VipManager.instance.levelUp();
             Flush(VipManager.instance.getVipLevel());

@@ -27,10 +27,10 @@ public class RoleWeaponConfig
     //数据解析
     public void ParseData()
     {
-        ConfigAnalyse.StrToIntArry(LevelCD, out levelCDs);
+        ConfigAnalyse.StrToIntArry(LevelCD, ref levelCDs);
         upgradePrices = ConfigAnalyse.ChangeStringToItems(UpgradePrice);
-        ConfigAnalyse.StrToIntArry(OneKeyEvoPrice, out oneKeyEvoPrices);
-        ConfigAnalyse.StrToIntArry(ExpOfLevel, out expOfLevels);
+        ConfigAnalyse.StrToIntArry(OneKeyEvoPrice, ref oneKeyEvoPrices);
+        ConfigAnalyse.StrToIntArry(ExpOfLevel, ref expOfLevels);
     }
 
     //获取武器的等级

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UIAssist;
 using UnityEngine;
 
 public class RoleWeaponManager : MonoBehaviour
@@ -28,7 +27,7 @@ public class RoleWeaponManager : MonoBehaviour
       
     private void initialize()
     {
-        FileUtil.loadConfig<List<RoleWeaponConfig>>("RoleWeaponConfig", out weaponConfig, (cfgName) =>
+        FileUtil.loadConfig<List<RoleWeaponConfig>>("RoleWeaponConfig", ref weaponConfig, (cfgName) =>
         {
             if (cfgName == "RoleWeaponConfig")
             {
@@ -39,7 +38,7 @@ public class RoleWeaponManager : MonoBehaviour
         {
             v.ParseData();
         }
-        FileUtil.loadConfig("WeaponBuffConfig", out buffConfig, (cfgName) =>
+        FileUtil.loadConfig("WeaponBuffConfig", ref buffConfig, (cfgName) =>
          {
              if (cfgName == "WeaponBuffConfig")
              {

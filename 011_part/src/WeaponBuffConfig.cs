@@ -14,8 +14,8 @@ public class WeaponBuffConfig
 
     public void ParseData()
     {
-        ConfigAnalyse.StrToIntArry(ExpOfLevel, out expOfLevels);
-        ConfigAnalyse.StrToIntArry(Damage, out damages);
+        ConfigAnalyse.StrToIntArry(ExpOfLevel, ref expOfLevels);
+        ConfigAnalyse.StrToIntArry(Damage, ref damages);
     }
 
     private int getArryIndexOfLevel(int imbueLevel)

@@ -1,4 +1,3 @@
-using tempdll;
 using UnityEngine;
 
 namespace MuGame

@@ -1,0 +1,14 @@
+public class GameEvent
+{
+	public string eventName;
+
+	public GameEvent()
+	{
+		eventName = GetType().Name;
+	}
+
+	public GameEvent(string name)
+	{
+		eventName = name;
+	}
+}

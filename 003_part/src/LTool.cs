@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+public class LTool
+{
+    // The configs are XmlSerializer XML of the model type.
+    public static bool OpenSerializedInfoByContent<T>(string content, ref T info)
+    {
+        if (string.IsNullOrEmpty(content))
+        {
+            return false;
+        }
+        try
+        {
+            using (StringReader reader = new StringReader(content.TrimStart('\uFEFF')))
+            {
+                info = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+            }
+            return true;
+        }
+        catch (Exception e)
+        {
+            Log.e("OpenSerializedInfoByContent " + typeof(T).Name + ": " + e.Message);
+            return false;
+        }
+    }
+}

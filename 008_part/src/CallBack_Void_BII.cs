@@ -1,0 +1,1 @@
+public delegate void CallBack_Void_BII(bool result, int param1, int param2);

@@ -1,0 +1,4 @@
+public static class GameEventType
+{
+    public const string KillMonster = KillMosterEvent.Evt_Tag;
+}

@@ -1,0 +1,10 @@
+public class PickUpPetEvent : GameEvent
+{
+    public const string Tag = "PickUpPetEvent";
+    public int petId;
+
+    public PickUpPetEvent(int petId) : base(Tag)
+    {
+        this.petId = petId;
+    }
+}

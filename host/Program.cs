@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+// The start: registers the scenes, loads scene 0, runs frames and reads commands (README).
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string save = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "boat-runner-save");
+        Scenes.Start(save);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (!Run(line.Trim(), Console.Out))
+            {
+                break;
+            }
+        }
+        return 0;
+    }
+
+    // One command; false ends the session.
+    public static bool Run(string command, TextWriter output)
+    {
+        string[] words = command.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        switch (words[0])
+        {
+            case "quit":
+                return false;
+            case "show":
+                output.Write(Show());
+                break;
+            case "wait":
+                Engine.RunSeconds(words.Length > 1 ? float.Parse(words[1]) : 1f);
+                break;
+            case "click":
+            case "send":
+                GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+                if (target == null)
+                {
+                    output.WriteLine("no object " + (words.Length > 1 ? words[1] : ""));
+                    break;
+                }
+                if (words[0] == "click")
+                {
+                    target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                }
+                else if (words.Length > 3)
+                {
+                    target.SendMessage(words[2], words[3], SendMessageOptions.DontRequireReceiver);
+                }
+                else if (words.Length > 2)
+                {
+                    target.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
+                }
+                break;
+            default:
+                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], wait SECONDS, quit");
+                return true;
+        }
+        Engine.RunFrames(Settle);
+        return true;
+    }
+
+    const int Settle = 5;
+
+    // The active objects, with each label's text and sprite's name: the screen.
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject root in Engine.Roots)
+        {
+            if (root != null && root.activeSelf)
+            {
+                Show(root.transform, 0, sb);
+            }
+        }
+        return sb.ToString();
+    }
+
+    static void Show(Transform t, int depth, StringBuilder sb)
+    {
+        sb.Append(' ', depth * 2).Append(t.name);
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.text))
+        {
+            sb.Append("  \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+        }
+        UISprite sprite = t.GetComponent<UISprite>();
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+        {
+            sb.Append("  [").Append(sprite.spriteName).Append(']');
+        }
+        sb.AppendLine();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            if (child.gameObject.activeSelf)
+            {
+                Show(child, depth + 1, sb);
+            }
+        }
+    }
+}

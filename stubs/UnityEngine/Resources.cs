@@ -1,0 +1,225 @@
+// Stand-in for Unity's engine: Resources, reading text assets and plain-text prefab files from Engine.ResourcesRoot; other assets are blank placeholders.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
+        internal static void ClearCache() { cache.Clear(); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var type = systemTypeInstance ?? typeof(Object);
+            path = (path ?? "").Replace('\\', '/').Trim('/');
+            string key = path + "|" + type.FullName;
+            if (cache.TryGetValue(key, out var hit) && hit != null) return hit;
+            Object result = null;
+            bool untyped = type == typeof(Object);
+            if (untyped || type == typeof(TextAsset))
+            {
+                var file = Find(path, ext => ext != ".prefab" && ext != ".meta");
+                if (file != null) result = new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
+            }
+            if (result == null && (untyped || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                var prefab = LoadPrefab(path);
+                if (prefab != null) result = type == typeof(GameObject) || untyped ? prefab : (Object)prefab.GetComponent(type);
+            }
+            if (result == null && type != typeof(TextAsset)) result = Placeholder(path, type);
+            if (result != null) cache[key] = result;
+            return result;
+        }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            path = (path ?? "").Replace('\\', '/').Trim('/');
+            var dir = Resolve(path);
+            if (dir == null || !Directory.Exists(dir)) return new Object[0];
+            var root = Path.GetFullPath(Engine.ResourcesRoot);
+            var names = Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
+                .Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
+                .Select(f => Path.GetRelativePath(root, f).Replace('\\', '/'))
+                .Select(f => f.Substring(0, f.Length - Path.GetExtension(f).Length)).Distinct();
+            var r = new List<Object>();
+            foreach (var n in names)
+            {
+                var o = Load(n, systemTypeInstance);
+                if (o != null && (systemTypeInstance == null || systemTypeInstance.IsInstanceOfType(o))) r.Add(o);
+            }
+            return r.ToArray();
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        // A blank stand-in for art the build does not carry.
+        internal static Object Placeholder(string path, Type type)
+        {
+            string last = path.Contains("/") ? path.Substring(path.LastIndexOf('/') + 1) : path;
+            if (type == null || type == typeof(Object) || type == typeof(GameObject)) return new GameObject(last, true);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract) return null;
+                return new GameObject(last, true).AddComponent(type);
+            }
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object o;
+            var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (ctor != null) o = (Object)ctor.Invoke(null);
+            else { o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type); o.id = Object.NewId(); }
+            o.name = path;
+            return o;
+        }
+
+        static string Resolve(string path)
+        {
+            var cur = Engine.ResourcesRoot;
+            if (!Directory.Exists(cur)) return null;
+            if (path.Length == 0) return cur;
+            foreach (var seg in path.Split('/'))
+            {
+                var next = Path.Combine(cur, seg);
+                if (!Directory.Exists(next))
+                {
+                    next = Directory.GetDirectories(cur).FirstOrDefault(d => string.Equals(Path.GetFileName(d), seg, StringComparison.OrdinalIgnoreCase));
+                    if (next == null) return null;
+                }
+                cur = next;
+            }
+            return cur;
+        }
+
+        static string Find(string path, Func<string, bool> extOk)
+        {
+            int slash = path.LastIndexOf('/');
+            var dir = Resolve(slash < 0 ? "" : path.Substring(0, slash));
+            if (dir == null) return null;
+            string name = path.Substring(slash + 1);
+            var files = Directory.GetFiles(dir).Where(f => extOk(Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f, StringComparer.Ordinal).ToList();
+            return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name)
+                ?? files.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal static Type FindType(string name)
+        {
+            if (types.TryGetValue(name, out var t)) return t;
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] all;
+                try { all = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
+                foreach (var x in all)
+                    if ((x.Name == name || x.FullName == name) && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract)
+                        return types[name] = x;
+            }
+            return null;
+        }
+
+        static GameObject LoadPrefab(string path)
+        {
+            string key = path + "|prefab";
+            if (cache.TryGetValue(key, out var hit) && hit != null) return (GameObject)hit;
+            var file = Find(path, ext => ext == ".prefab");
+            if (file == null) return null;
+            string rootName = path.Contains("/") ? path.Substring(path.LastIndexOf('/') + 1) : path;
+            var root = new GameObject(rootName, true);
+            var made = new List<Component>();
+            foreach (var raw in File.ReadAllLines(file))
+            {
+                var line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                int colon = line.IndexOf(':');
+                string objPath = (colon < 0 ? line : line.Substring(0, colon)).Trim().Trim('/');
+                string compList = colon < 0 ? "" : line.Substring(colon + 1);
+                var go = root;
+                if (objPath.Length > 0)
+                    foreach (var seg in objPath.Split('/'))
+                    {
+                        var t = go.transform.Find(seg);
+                        if (t == null) { var ch = new GameObject(seg, true); ch.transform.parentT = go.transform; go.transform.children.Add(ch.transform); t = ch.transform; }
+                        go = t.gameObject;
+                    }
+                foreach (var cn in compList.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (cn == "Transform") continue;
+                    var type = FindType(cn);
+                    if (type == null) { Debug.LogWarning("Prefab " + path + ": no component class " + cn); continue; }
+                    var c = go.AddComponent(type);
+                    if (c != null) made.Add(c);
+                }
+            }
+            foreach (var c in made) Wire(c, root, 0);
+            cache[key] = root;
+            return root;
+        }
+
+        // What the missing prefab's serialized wiring would have held: blank children for object references, empty arrays, lists and strings.
+        static void Wire(Component c, GameObject root, int depth)
+        {
+            for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                    if (f.GetValue(c) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+                    {
+                        if (depth > 2) continue;
+                        var target = Named(root, f.Name);
+                        if (target == null)
+                        {
+                            target = new GameObject(f.Name, true);
+                            target.transform.parentT = c.transform;
+                            c.transform.children.Add(target.transform);
+                        }
+                        if (ft == typeof(GameObject)) f.SetValue(c, target);
+                        else if (ft == typeof(Transform)) f.SetValue(c, target.transform);
+                        else
+                        {
+                            var comp = target.GetComponent(ft);
+                            if (comp == null && !ft.IsAbstract)
+                            {
+                                comp = target.AddComponent(ft);
+                                if (comp != null) Wire(comp, root, depth + 1);
+                            }
+                            f.SetValue(c, comp);
+                        }
+                    }
+                    else if (ft.IsClass && !ft.IsAbstract && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft)
+                        && ft.GetCustomAttribute<SerializableAttribute>() != null && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsGenericType)
+                    {
+                        try { f.SetValue(c, Activator.CreateInstance(ft)); } catch (Exception) { }
+                    }
+                }
+        }
+
+        static GameObject Named(GameObject root, string name)
+        {
+            var q = new Queue<Transform>();
+            q.Enqueue(root.transform);
+            while (q.Count > 0)
+            {
+                var t = q.Dequeue();
+                if (t.name == name) return t.gameObject;
+                foreach (var ch in t.children) q.Enqueue(ch);
+            }
+            return null;
+        }
+    }
+}
