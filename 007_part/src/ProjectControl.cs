@@ -9,7 +9,7 @@ public class ProjectControl : MonoBehaviour {
 	{
 	    instance = this;
 	    DontDestroyOnLoad(gameObject);
-        LTUIInterface.instance.SetUIInterface(new RowingUIGameInterface()); 
+        LTUIInterface.instance.SetUIInterface(new TestUIInterface()); 
     }
 	
 

@@ -1,0 +1,8 @@
+/// <summary>
+/// 游戏中的当前关卡信息
+/// </summary>
+public class ModelLevelGameMessage
+{
+    public int levelId;
+    public LevelType levelType;
+}
