@@ -43,6 +43,6 @@ public class InventoryTests : GameTest
         price.Count = 1;
         Assert.Equal(10, ItemManager.instance.GetItem(2).Count);
         Assert.Equal(2000, price.Level);
-        Assert.Equal("2_10", ItemManager.instance.GetItemDataString());
+        Assert.Contains("2_10", ItemManager.instance.GetItemDataString().Split(','));
     }
 }

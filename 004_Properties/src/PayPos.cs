@@ -86,4 +86,6 @@ public enum PayPos
     翻拍卡片Panel按钮一键领取,
     胜点抽奖_刷新按钮,
     道具界面,
+    ChallengeTime,
+    WINGETPANEL,
 }

@@ -40,5 +40,6 @@ public enum PayReason
     買道具,
     购买宠物,
     音效不足界面,
+    FREQTIMES,
     UPGRADE = Upgrade,
 }
