@@ -369,4 +369,97 @@ public class LTUIInterface : MonoBehaviour
         Debug.Log("OpenQhDiscountPage : " + pageId);
     }
     #endregion
+
+    #region PK活动
+    public Texture[] pkActivityLogos = new Texture[3];
+
+    /// <summary>
+    /// 下载PK活动的横幅 (UIActivityManager.bannerPaths)
+    /// </summary>
+    public void InitPKLogo()
+    {
+        StartCoroutine(LoadPKLogos(UIActivityManager.Instance.bannerPaths));
+    }
+
+    IEnumerator LoadPKLogos(string[] paths)
+    {
+        for (int i = 0; i < paths.Length && i < pkActivityLogos.Length; i++)
+        {
+            if (string.IsNullOrEmpty(paths[i]))
+            {
+                continue;
+            }
+            WWW www = new WWW(paths[i]);
+            yield return www;
+            if (string.IsNullOrEmpty(www.error))
+            {
+                pkActivityLogos[i] = www.texture;
+            }
+        }
+    }
+    #endregion
+
+    #region 角色
+    public int GetRoleMaxLevel()
+    {
+        return RoleManager.instance.GetRoleMaxLevel();
+    }
+    #endregion
+
+    #region 商店与推送
+    /// <summary>
+    /// 商店里购买道具 (道具的类型就是物品ID)
+    /// </summary>
+    public void PayBuyPropInStore(PropType type, PayPos pos)
+    {
+        PaymentManager.instance.StartBuyItem(PaymentCallMode.CHANNEL, (int)type, 1);
+    }
+
+    public void ShowPushXPanel()
+    {
+        PushXPanel.Show();
+    }
+    #endregion
+
+    #region 幸运礼包的倒计时
+    public const int LUCK_TOTAL_TIME = 30 * 60;
+
+    public bool GetLuckIsOpen(UILuckType type)
+    {
+        return true;
+    }
+
+    public bool GetLastTimeOpen(UILuckType type)
+    {
+        return PlayerUtils.GetInt("LuckLastTimeOpen" + (int)type, 0) == 1;
+    }
+
+    public void SetLastTimeOpen(bool open, UILuckType type)
+    {
+        PlayerUtils.Save("LuckLastTimeOpen" + (int)type, open ? 1 : 0);
+    }
+
+    public int GetLuckTotalTime()
+    {
+        return LUCK_TOTAL_TIME;
+    }
+
+    public System.DateTime GetLuckBeginTime(UILuckType type)
+    {
+        return new System.DateTime(long.Parse(PlayerUtils.GetString("LuckBeginTime" + (int)type, "0")));
+    }
+
+    public void SetLuckBeginTime(System.DateTime time, UILuckType type)
+    {
+        PlayerUtils.Save("LuckBeginTime" + (int)type, time.Ticks.ToString());
+    }
+    #endregion
+
+    /// <summary>
+    /// 测试宠物的界面
+    /// </summary>
+    public void ShowTestPetPanl()
+    {
+        UIManager.instance.ShowPanel(TestPet.Name);
+    }
 }

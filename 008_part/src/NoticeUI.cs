@@ -27,10 +27,10 @@ public class NoticeUI : MonoBehaviour
     /// <summary>
     /// 显示
     /// </summary>
-    public static void Show(string message, CallBack_Void_B callback, PayConfigItem payItem, bool showCurrency, int depth = 0, string btnName = "确定")
+    public static void Show(string message, CallBack_Void_B callback, PayConfigItem payItem = null, bool isShowPrice = false, int ForceUIZ = 0, string okButtonText = "确定")
     {
-        UIManager.instance.ShowPanel(NoticeUI.Name, depth);
-        instance.ShowPage(message, callback, payItem, showCurrency, btnName);
+        UIManager.instance.ShowPanel(NoticeUI.Name, ForceUIZ);
+        instance.ShowPage(message, callback, payItem, isShowPrice, okButtonText);
     }
 
     private void ShowPage(string message, CallBack_Void_B callback, PayConfigItem payItem, bool showCurrency, string btnName)

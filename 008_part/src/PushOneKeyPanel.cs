@@ -83,7 +83,7 @@ public class PushOneKeyPanel : MonoBehaviour
 		{
 			int equipId = EquipmentManager.instance.GetEquipidByRole( roleId );
 			ItemManager.instance.AddItem(equipId, 1);
-			RoleProperty property = RolePropertyManager.instance.GetRoleProperty( roleId );
+			RolePropertyConfig property = RolePropertyManager.instance.GetRoleProperty( roleId );
 			property.AddFightValueImmediate( 5000 );
 
 			if(RolesUI.instance != null)

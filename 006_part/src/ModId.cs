@@ -1,0 +1,5 @@
+// The module a purchase is logged for.
+public enum ModId
+{
+    RolePro = 1,
+}

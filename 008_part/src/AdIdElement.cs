@@ -1,0 +1,5 @@
+// The ad positions the game reports to the ad SDK.
+public enum AdIdElement
+{
+    进入选人界面 = 1,
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+// Fades the widget of this object at startSpeed alpha a second (negative fades out).
+public class LTAlphaAnima : MonoBehaviour
+{
+    public float startSpeed = 1f;
+    bool playing;
+    bool loop;
+
+    public void reset()
+    {
+        playing = false;
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null)
+        {
+            widget.alpha = startSpeed < 0 ? 1f : 0f;
+        }
+    }
+
+    public void startIntro(bool loop)
+    {
+        this.loop = loop;
+        playing = true;
+    }
+
+    void Update()
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (!playing || widget == null)
+        {
+            return;
+        }
+        float alpha = widget.alpha + startSpeed * Time.deltaTime;
+        widget.alpha = Mathf.Clamp01(alpha);
+        if (alpha <= 0f || alpha >= 1f)
+        {
+            if (loop)
+            {
+                reset();
+                playing = true;
+            }
+            else
+            {
+                playing = false;
+            }
+        }
+    }
+}

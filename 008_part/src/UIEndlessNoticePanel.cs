@@ -1,0 +1,39 @@
+using UnityEngine;
+
+// The tip that endless mode is open; its buttons answer the caller.
+public class UIEndlessNoticePanel : MonoBehaviour
+{
+    public const string Name = "UIEndlessNoticePanel";
+    public static UIEndlessNoticePanel instance;
+    CallBack_Void_B callback;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public static void Show(CallBack_Void_B callback)
+    {
+        UIManager.instance.ShowPanel(Name, UIManager.instance.GetTopPanelZ() + 100);
+        instance.callback = callback;
+    }
+
+    public void OnConfirm()
+    {
+        Close(true);
+    }
+
+    public void OnClose()
+    {
+        Close(false);
+    }
+
+    void Close(bool result)
+    {
+        UIManager.instance.HidePanel(Name);
+        if (callback != null)
+        {
+            callback(result);
+        }
+    }
+}

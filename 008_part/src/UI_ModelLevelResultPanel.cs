@@ -1,0 +1,34 @@
+using UnityEngine;
+
+// The result of a level-mode run (panel ModelLevelResultPanel): won or lost, and the rewards given.
+public class UI_ModelLevelResultPanel : MonoBehaviour
+{
+    public static UI_ModelLevelResultPanel instance;
+    public GameOverMessage message;
+    public bool showGifts;
+    public bool getNowLevelVIPReward = true;
+    public UILabel resultLabel;
+    public UILabel rewardLabel;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void Flush()
+    {
+        resultLabel.text = message.isWin ? "挑战成功" : "挑战失败";
+        showGifts = message.isWin && message.rewards != null && message.rewards.Count > 0;
+        rewardLabel.text = "";
+    }
+
+    public void showStarRewards()
+    {
+        string text = "";
+        foreach (Item item in message.rewards)
+        {
+            text += item.name + "x" + item.Count + " ";
+        }
+        rewardLabel.text = text;
+    }
+}
