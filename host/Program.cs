@@ -53,7 +53,9 @@ public static class Program
                 }
                 else if (words.Length > 3)
                 {
-                    target.SendMessage(words[2], words[3], SendMessageOptions.DontRequireReceiver);
+                    // An argument that names an object passes the object (a button handler gets its button).
+                    GameObject arg = GameObject.Find(words[3]);
+                    target.SendMessage(words[2], arg != null ? (object)arg : words[3], SendMessageOptions.DontRequireReceiver);
                 }
                 else if (words.Length > 2)
                 {

@@ -1,14 +1,90 @@
+using System.Collections.Generic;
 using UnityEngine;
 
-// The scenes: Unity's scene files are not written, so each builder creates the root objects its scene holds.
+// The scenes: Unity's scene files are not written, so each builder creates the root objects its scene
+// holds, with the game's classes, inactive first so that every Awake runs once all of them are there.
 public static class Scenes
 {
+    public const string UIRootName = "UIRoot";
+
     public static void Start(string saveFolder)
     {
         Engine.Reset();
         Engine.PersistentDataPath = saveFolder;
-        Engine.RegisterScene(0, "Loading", () => { });
+        Engine.RegisterScene(0, "Loading", BuildLoading);
+        Engine.RegisterScene(LTUIInterface.MENU_SCENE_INDEX, "Menu", BuildMenu);
+        Engine.RegisterScene(LTUIInterface.GAME_SCENE_INDEX, "Game", () => { });
+        Engine.RegisterScene(LTUIInterface.ENDLESS_SCENE_INDEX, "Endless", () => { });
+        Engine.RegisterScene(LTUIInterface.TOWER_ENDLESS_SCENE_INDEX, "TowerEndless", () => { });
+        Engine.RegisterScene(LTUIInterface.DALUANDOU_SCENE_INDEX, "Daluandou", () => { });
         Application.LoadLevel(0);
         Engine.RunFrames(1);
+    }
+
+    // Scene 0: the managers that live through every scene, and the loading screen under the UI root.
+    static void BuildLoading()
+    {
+        List<GameObject> objects = new List<GameObject>();
+        GameObject root = Add(objects, UIRootName, typeof(UIManager));
+        Add(objects, "LTUIInterface", typeof(LTUIInterface));
+        Add(objects, "MusicManager", typeof(MusicManager));
+        Add(objects, "SDKManager", typeof(SDKManager)).GetComponent<SDKManager>().scriptDefineSymbol = "";
+        Add(objects, "AldeniaManager", typeof(AldeniaManager));
+        Add(objects, "ConfigUpdateManager", typeof(ConfigUpdateManager));
+        Add(objects, "DataController", typeof(DataController), typeof(RolePropertyManager), typeof(UIPushManager),
+            typeof(ElectricManager), typeof(GiftManager), typeof(MonthGiftMgr), typeof(SignInManager),
+            typeof(KillBeastManager), typeof(ScoreLotteryManager), typeof(ActiveValueManager),
+            typeof(RoleWeaponManager), typeof(SpecialMonsterGeneratorManager), typeof(PetRewardManager));
+        foreach (System.Type kept in new[] { typeof(VipManager), typeof(PromotionManager), typeof(UIRedPaperManager),
+            typeof(EndlessManager), typeof(MonsterTypeManager), typeof(MonsterDropManager), typeof(RankManager),
+            typeof(PetModelManager), typeof(ProjectControl), typeof(DataController).Assembly.GetType("ErrorUnload") })
+        {
+            Add(objects, kept.Name, kept);
+        }
+        GameObject loading = (GameObject)Object.Instantiate(Resources.Load("UI/LoadingGamePanel", typeof(GameObject)));
+        loading.SetActive(false);
+        loading.transform.SetParent(root.transform, false);
+        objects.Add(loading);
+        foreach (GameObject go in objects)
+        {
+            go.SetActive(true);
+        }
+    }
+
+    // Scene 1: the menu's 3-D backdrop, the Start object; the menu panels come through UIManager.
+    static void BuildMenu()
+    {
+        GameObject start = (GameObject)Object.Instantiate(Resources.Load("Scenes/Start", typeof(GameObject)));
+        start.SetActive(false);
+        start.name = "Start";
+        StartSceneCtrl ctrl = start.GetComponent<StartSceneCtrl>();
+        ctrl.CGStartPrefab = Resources.Load("CG/CGStart", typeof(GameObject)) as GameObject;
+        GameObject menu = new GameObject("UIMusicManager");
+        menu.SetActive(false);
+        menu.AddComponent<AudioSource>();
+        UIMusicManager music = menu.AddComponent<UIMusicManager>();
+        music.MenuBGM = (AudioClip)Resources.Load("Audios/MenuBGM", typeof(AudioClip));
+        music.roles = new AudioClip[RoleManager.instance.GetRoleCount()];
+        for (int i = 0; i < music.roles.Length; i++)
+        {
+            music.roles[i] = (AudioClip)Resources.Load("Audios/Role" + (i + 1), typeof(AudioClip));
+        }
+        start.SetActive(true);
+        menu.SetActive(true);
+    }
+
+    static GameObject Add(List<GameObject> objects, string name, params System.Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        foreach (System.Type type in components)
+        {
+            if (go.GetComponent(type) == null)
+            {
+                go.AddComponent(type);
+            }
+        }
+        objects.Add(go);
+        return go;
     }
 }

@@ -54,7 +54,7 @@ public class UISprite : UIBasicSprite
 
 public class UITexture : UIBasicSprite
 {
-    public Texture mainTexture;
+    public Texture mainTexture = new Texture2D(1, 1); // the art the prefab held: a blank placeholder
 }
 
 public class UILabel : UIWidget

@@ -167,29 +167,38 @@ namespace UnityEngine
         // What the missing prefab's serialized wiring would have held: blank children for object references, empty arrays, lists and strings.
         static void Wire(Component c, GameObject root, int depth)
         {
-            for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            Wire(c, c, root, depth);
+        }
+
+        // holder is the component, or a [Serializable] class in one of its fields, whose fields are wired under c.
+        static void Wire(object holder, Component c, GameObject root, int depth)
+        {
+            for (var t = holder.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.GetCustomAttribute<HideInInspector>() != null) continue;
-                    if (f.GetValue(c) != null) continue;
+                    if (f.GetValue(holder) != null) continue;
                     var ft = f.FieldType;
-                    if (ft == typeof(string)) f.SetValue(c, "");
-                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    if (ft == typeof(string)) f.SetValue(holder, "");
+                    else if (ft.IsArray) f.SetValue(holder, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(holder, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                     {
                         if (depth > 2) continue;
                         var target = Named(root, f.Name);
+                        // A game script that lives in the scene is a scene reference, which a prefab can't hold: it stays null.
+                        if (target == null && typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != typeof(Object).Assembly
+                            && Object.FindObjectOfType(ft) != null) continue;
                         if (target == null)
                         {
                             target = new GameObject(f.Name, true);
                             target.transform.parentT = c.transform;
                             c.transform.children.Add(target.transform);
                         }
-                        if (ft == typeof(GameObject)) f.SetValue(c, target);
-                        else if (ft == typeof(Transform)) f.SetValue(c, target.transform);
+                        if (ft == typeof(GameObject)) f.SetValue(holder, target);
+                        else if (ft == typeof(Transform)) f.SetValue(holder, target.transform);
                         else
                         {
                             var comp = target.GetComponent(ft);
@@ -198,13 +207,17 @@ namespace UnityEngine
                                 comp = target.AddComponent(ft);
                                 if (comp != null) Wire(comp, root, depth + 1);
                             }
-                            f.SetValue(c, comp);
+                            f.SetValue(holder, comp);
                         }
                     }
                     else if (ft.IsClass && !ft.IsAbstract && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft)
                         && ft.GetCustomAttribute<SerializableAttribute>() != null && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsGenericType)
                     {
-                        try { f.SetValue(c, Activator.CreateInstance(ft)); } catch (Exception) { }
+                        object value = null;
+                        try { value = Activator.CreateInstance(ft); } catch (Exception) { }
+                        if (value == null) continue;
+                        f.SetValue(holder, value);
+                        if (depth <= 2) Wire(value, c, root, depth + 1);
                     }
                 }
         }
