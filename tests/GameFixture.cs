@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
     protected static void ForgetInventory()
     {
         typeof(ItemManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PaymentManager.instance = null;
     }
 
     public void Dispose()

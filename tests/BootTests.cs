@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests : GameTest
+{
+    static bool Showing(string panel)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        return go != null && go.activeInHierarchy;
+    }
+
+    void BootAndSkipTheCG()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        Assert.True(Showing("SkipCGPanel"));
+        Assert.NotNull(GameObject.Find("CGStart(Clone)"));
+        UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");
+        Engine.RunSeconds(1);
+    }
+
+    [Fact]
+    public void ANewPlayerSeesTheOpeningCGThenTheRoleHub()
+    {
+        BootAndSkipTheCG();
+        Assert.True(Showing("RolesPanel"));
+        Assert.False(Showing("SkipCGPanel"));
+        Assert.Null(GameObject.Find("CGStart(Clone)"));
+        Assert.True(LTUIInterface.instance.IsCgStartPlay);
+    }
+
+    [Fact]
+    public void AReturningPlayerGetsTheMainMenuAndStartsFromIt()
+    {
+        BootAndSkipTheCG();
+        ForgetInventory();
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        Assert.True(Showing("MainPanel"));
+        Assert.True(Showing("UISignInPanel"));
+        Assert.False(Showing("RolesPanel"));
+
+        GameObject mainPanel = UIManager.instance.GetPanel("MainPanel");
+        mainPanel.SendMessage("StartGame", mainPanel.transform.Find("StartGame_1").gameObject);
+        Engine.RunSeconds(1);
+        Assert.False(Showing("MainPanel"));
+        Assert.True(Showing("RolesPanel"));
+        Assert.Equal(GameModel.NormalType, LTUIInterface.instance.gameModel);
+    }
+}
