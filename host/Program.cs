@@ -72,10 +72,15 @@ public static class Program
 
     const int Settle = 5;
 
-    // The active objects, with each label's text and sprite's name: the screen.
+    // The active objects under the UI root, with each label's text and sprite's name: the screen.
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
+        if (UIManager.instance != null)
+        {
+            Show(UIManager.instance.transform, 0, sb);
+            return sb.ToString();
+        }
         foreach (GameObject root in Engine.Roots)
         {
             if (root != null && root.activeSelf)

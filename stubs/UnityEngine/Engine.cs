@@ -477,6 +477,17 @@ namespace UnityEngine
                 foreach (var e in src) nl.Add(e is Object ? Redirect(e, map) : e);
                 return nl;
             }
+            // A [Serializable] class held in a field is serialized data: the clone gets its own copy.
+            if (vt.IsClass && vt != typeof(string) && !typeof(Delegate).IsAssignableFrom(vt) && vt.IsDefined(typeof(SerializableAttribute), false))
+            {
+                if (map.TryGetValue(v, out var done)) return done;
+                var copy = RuntimeHelpers.GetUninitializedObject(vt);
+                map[v] = copy;
+                for (var t = vt; t != null && t != typeof(object); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(copy, Redirect(f.GetValue(v), map));
+                return copy;
+            }
             return v;
         }
     }
