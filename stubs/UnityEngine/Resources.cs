@@ -135,6 +135,7 @@ namespace UnityEngine
             string rootName = path.Contains("/") ? path.Substring(path.LastIndexOf('/') + 1) : path;
             var root = new GameObject(rootName, true);
             var made = new List<Component>();
+            var sets = new List<string[]>();
             foreach (var raw in File.ReadAllLines(file))
             {
                 var line = raw.Trim();
@@ -142,14 +143,9 @@ namespace UnityEngine
                 int colon = line.IndexOf(':');
                 string objPath = (colon < 0 ? line : line.Substring(0, colon)).Trim().Trim('/');
                 string compList = colon < 0 ? "" : line.Substring(colon + 1);
-                var go = root;
-                if (objPath.Length > 0)
-                    foreach (var seg in objPath.Split('/'))
-                    {
-                        var t = go.transform.Find(seg);
-                        if (t == null) { var ch = new GameObject(seg, true); ch.transform.parentT = go.transform; go.transform.children.Add(ch.transform); t = ch.transform; }
-                        go = t.gameObject;
-                    }
+                var go = Child(root, objPath);
+                int eq = compList.IndexOf('=');
+                if (eq >= 0) { sets.Add(new[] { objPath, compList.Substring(0, eq).Trim(), compList.Substring(eq + 1).Trim() }); continue; }
                 foreach (var cn in compList.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (cn == "Transform") continue;
@@ -159,19 +155,75 @@ namespace UnityEngine
                     if (c != null) made.Add(c);
                 }
             }
-            foreach (var c in made) Wire(c, root, 0);
+            var set = new HashSet<KeyValuePair<object, string>>();
+            foreach (var s in sets) Set(path, root, Child(root, s[0]), s[1], s[2], made, set);
+            foreach (var c in made) Wire(c, c, root, 0, set);
             cache[key] = root;
             return root;
         }
 
-        // What the missing prefab's serialized wiring would have held: blank children for object references, empty arrays, lists and strings.
-        static void Wire(Component c, GameObject root, int depth)
+        // The object at a path of the prefab, made blank where the file names it first.
+        static GameObject Child(GameObject root, string objPath)
         {
-            Wire(c, c, root, depth);
+            var go = root;
+            if (objPath.Length > 0)
+                foreach (var seg in objPath.Trim('/').Split('/'))
+                {
+                    var t = go.transform.Find(seg);
+                    if (t == null) { var ch = new GameObject(seg, true); ch.transform.parentT = go.transform; go.transform.children.Add(ch.transform); t = ch.transform; }
+                    go = t.gameObject;
+                }
+            return go;
         }
 
-        // holder is the component, or a [Serializable] class in one of its fields, whose fields are wired under c.
-        static void Wire(object holder, Component c, GameObject root, int depth)
+        // A line "PATH: Class.member = VALUE": an object of the prefab by its path (a component of the field's type on it),
+        // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), or nothing for null.
+        static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
+        {
+            int dot = target.LastIndexOf('.');
+            Component c = dot < 0 ? null : target.Substring(0, dot) == "Transform" ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == target.Substring(0, dot));
+            string name = target.Substring(dot + 1);
+            var f = c?.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var p = f == null ? c?.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public) : null;
+            var ft = f?.FieldType ?? p?.PropertyType;
+            if (ft == null) { Debug.LogWarning("Prefab " + prefab + ": no member " + target + " on " + go.name); return; }
+            object v;
+            if (value.Length == 0) v = ft == typeof(string) ? "" : null;
+            else if (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                var items = value.Split(',').Select(x => Value(root, et, x.Trim(), made)).ToList();
+                var list = ft.IsArray ? (IList)Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < items.Count; i++) if (ft.IsArray) list[i] = items[i]; else list.Add(items[i]);
+                v = list;
+            }
+            else v = Value(root, ft, value, made);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            set.Add(new KeyValuePair<object, string>(c, name));
+        }
+
+        static object Value(GameObject root, Type t, string text, List<Component> made)
+        {
+            if (t == typeof(GameObject)) return Child(root, text);
+            if (t == typeof(Transform)) return Child(root, text).transform;
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                var go = Child(root, text);
+                var comp = go.GetComponent(t);
+                if (comp == null && !t.IsAbstract && (comp = go.AddComponent(t)) != null) made.Add(comp);
+                return comp;
+            }
+            if (t == typeof(string)) return text;
+            if (t.IsEnum) return Enum.Parse(t, text);
+            var n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+            if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
+            return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // What the missing prefab's serialized wiring would have held: blank children for object references, empty arrays, lists and strings.
+        // holder is the component, or a [Serializable] class in one of its fields, whose fields are wired under c; fields the file set are kept.
+        static void Wire(object holder, Component c, GameObject root, int depth, HashSet<KeyValuePair<object, string>> set)
         {
             for (var t = holder.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -179,7 +231,7 @@ namespace UnityEngine
                     if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.GetCustomAttribute<HideInInspector>() != null) continue;
-                    if (f.GetValue(holder) != null) continue;
+                    if (f.GetValue(holder) != null || set.Contains(new KeyValuePair<object, string>(holder, f.Name))) continue;
                     var ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(holder, "");
                     else if (ft.IsArray) f.SetValue(holder, Array.CreateInstance(ft.GetElementType(), 0));
@@ -188,9 +240,6 @@ namespace UnityEngine
                     {
                         if (depth > 2) continue;
                         var target = Named(root, f.Name);
-                        // A game script that lives in the scene is a scene reference, which a prefab can't hold: it stays null.
-                        if (target == null && typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != typeof(Object).Assembly
-                            && Object.FindObjectOfType(ft) != null) continue;
                         if (target == null)
                         {
                             target = new GameObject(f.Name, true);
@@ -205,7 +254,7 @@ namespace UnityEngine
                             if (comp == null && !ft.IsAbstract)
                             {
                                 comp = target.AddComponent(ft);
-                                if (comp != null) Wire(comp, root, depth + 1);
+                                if (comp != null) Wire(comp, comp, root, depth + 1, set);
                             }
                             f.SetValue(holder, comp);
                         }
@@ -217,7 +266,7 @@ namespace UnityEngine
                         try { value = Activator.CreateInstance(ft); } catch (Exception) { }
                         if (value == null) continue;
                         f.SetValue(holder, value);
-                        if (depth <= 2) Wire(value, c, root, depth + 1);
+                        if (depth <= 2) Wire(value, c, root, depth + 1, set);
                     }
                 }
         }
