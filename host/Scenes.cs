@@ -25,11 +25,14 @@ public static class Scenes
     static void BuildLoading()
     {
         List<GameObject> objects = new List<GameObject>();
-        GameObject root = Add(objects, UIRootName, typeof(UIManager));
+        GameObject root = Add(objects, UIRootName, typeof(UIManager), typeof(UIScaleSet));
+        GameObject camera = Add(objects, "Camera", typeof(Camera), typeof(SetLiuHaiCameraRect));
+        camera.GetComponent<SetLiuHaiCameraRect>().uiCamera = camera.GetComponent<Camera>();
+        camera.transform.SetParent(root.transform, false);
         Add(objects, "LTUIInterface", typeof(LTUIInterface));
         Add(objects, "MusicManager", typeof(MusicManager));
         Add(objects, "SDKManager", typeof(SDKManager)).GetComponent<SDKManager>().scriptDefineSymbol = "";
-        Add(objects, "AldeniaManager", typeof(AldeniaManager));
+        Add(objects, "AldeniaManager", typeof(AldeniaManager), typeof(UIListenerSDKMessage));
         Add(objects, "ConfigUpdateManager", typeof(ConfigUpdateManager));
         Add(objects, "DataController", typeof(DataController), typeof(RolePropertyManager), typeof(UIPushManager),
             typeof(ElectricManager), typeof(GiftManager), typeof(MonthGiftMgr), typeof(SignInManager),

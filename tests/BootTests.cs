@@ -13,6 +13,10 @@ public class BootTests : GameTest
     {
         Scenes.Start(saveFolder);
         Engine.RunSeconds(3);
+        Assert.True(Showing("UIUserPrivacy"));
+        Assert.Null(GameObject.Find("CGStart(Clone)"));
+        UIManager.instance.GetPanel("UIUserPrivacy").SendMessage("OnclickAgreement");
+        Engine.RunSeconds(1);
         Assert.True(Showing("SkipCGPanel"));
         Assert.NotNull(GameObject.Find("CGStart(Clone)"));
         UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");

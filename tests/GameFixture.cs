@@ -23,9 +23,10 @@ public abstract class GameTest : IDisposable
     {
         typeof(ItemManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PaymentManager.instance = null;
+        ServerData.Dynamicparams.Clear();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Engine.Reset();
         if (Directory.Exists(saveFolder))

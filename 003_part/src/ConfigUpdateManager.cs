@@ -271,6 +271,7 @@ public class ConfigUpdateManager : MonoBehaviour {
                 filePath = getUpdateFileRootPath(item.type, item.fileName, true);
                 break;
             case ConfigType.IMG:
+            case ConfigType.CONFIG:
                 filePath = getUpdateFileRootPath(item.type, item.fileName, true);
                 break;
 
@@ -304,6 +305,7 @@ public class ConfigUpdateManager : MonoBehaviour {
 
                     break;
                     case ConfigType.IMG:
+                    case ConfigType.CONFIG:
                     filePath = getUpdateFileRootPath(item.type, item.fileName, true, true);
                     FileUtil.makesureFileExist(filePath, false);
                     FileUtil.writeToFile(www.bytes, filePath);

@@ -8,8 +8,9 @@ public class FileUtil
     // Callbacks of the configs loaded so far, called again when ConfigUpdateManager replaces a file.
     static Dictionary<string, CallBack_Void_S> onUpdated = new Dictionary<string, CallBack_Void_S>();
 
-    // A config is read from the downloaded copy (external) when there is one, else from Resources/config.
-    public static bool loadConfig<T>(string cfgName, ref T cfg, CallBack_Void_S onUpdate, bool external = true)
+    // A config is read from the downloaded copy (external) when there is one, else from Resources/config;
+    // isDefault reads the one the game ships (Resources/config) alone, as ConfigUpdateManager does to compare versions.
+    public static bool loadConfig<T>(string cfgName, ref T cfg, CallBack_Void_S onUpdate, bool isDefault = false)
     {
         if (onUpdate != null)
         {
@@ -17,7 +18,7 @@ public class FileUtil
         }
         string text = null;
         string path = PathConfig.getFilePath(ConfigType.CONFIG, cfgName, true);
-        if (external && File.Exists(path))
+        if (!isDefault && File.Exists(path))
         {
             text = File.ReadAllText(path);
         }

@@ -68,7 +68,11 @@ public class StartSceneCtrl : MonoBehaviour
     public void Start()
     {
         #region 初始情景动画
-        if (!LTUIInterface.instance.IsCgStartPlay)
+        if (PlayerUtils.GetInt("isAgreePrivacy") != 1)
+        {
+            UserPrivacyUI.Show();
+        }
+        else if (!LTUIInterface.instance.IsCgStartPlay)
         {
             GameObject cgStart = Instantiate(CGStartPrefab) as GameObject;
 

@@ -30,7 +30,8 @@ public class PaymentManager
     static bool isForceValidateUIChannel;
 
     public PaymentSDK paymentSdk = new PaymentSDK();
-    public bool useGamecenter;
+    // The channel's game-center SDK is in the build (stubs/Services/SdkAPI.cs).
+    public bool useGamecenter = true;
     public string chargesForItemFileName = "chargeConfig";
     public PayMonthInf mPayMontyImpl;
     public event Action<int, int, int, string> onPayResult;

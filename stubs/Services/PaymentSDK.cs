@@ -1,11 +1,11 @@
-// Stand-in for the billing SDK's PaymentSDK (PaymentManager.paymentSdk): no network features, not a CU/CT/CM card user, no month subscription, no more-games page.
+// Stand-in for the billing SDK's PaymentSDK (PaymentManager.paymentSdk): online while the server stand-in's folder is there, not a CU/CT/CM card user, no month subscription, no more-games page.
 using UnityEngine;
 
 public class PaymentSDK
 {
     public static int SpecialControlValue;
 
-    public bool isHaveInternet { get { return false; } }
+    public bool isHaveInternet { get { return System.IO.Directory.Exists(Engine.ServerFolder); } }
     public bool MonthlyStatus { get { return false; } }
     public bool IsSpecialUser { get { return false; } }
 

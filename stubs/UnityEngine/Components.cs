@@ -430,13 +430,25 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
+    // The Android bridge: a call does nothing and returns the type's default, unless a class of the Java class's full name
+    // (a vendor SDK's stand-in) has a public static method of that name and number of arguments, which it then calls.
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        readonly Type native;
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            native = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className ?? "", false)).FirstOrDefault(t => t != null);
+        }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
-        public void CallStatic(string methodName, params object[] args) { }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public void CallStatic(string methodName, params object[] args) { CallStatic<object>(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            var m = native?.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            object r = m?.Invoke(null, args);
+            return r is T t ? t : default(T);
+        }
         public T Get<T>(string fieldName) { return default(T); }
         public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName) { return default(T); }

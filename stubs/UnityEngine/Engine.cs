@@ -13,7 +13,9 @@ namespace UnityEngine
     {
         internal const float FrameTime = 1f / 30f;
         public static string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static string ServerFolder = Path.Combine("stubs", "Services", "server");
+        // The game's server stand-in: a folder of answers copied beside the build's output; the setting GAME_SERVER_FOLDER points
+        // it elsewhere, and a folder that isn't there plays offline.
+        public static string ServerFolder = Environment.GetEnvironmentVariable("GAME_SERVER_FOLDER") ?? Path.Combine(AppContext.BaseDirectory, "stubs", "Services", "server");
         public static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-persistent");
 
         static readonly List<GameObject> objects = new List<GameObject>();

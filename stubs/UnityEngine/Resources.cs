@@ -176,7 +176,7 @@ namespace UnityEngine
             return go;
         }
 
-        // A line "PATH: Class.member = VALUE": an object of the prefab by its path (a component of the field's type on it),
+        // A line "PATH: Class.member = VALUE": an object of the prefab by its path (a component of the field's type on it), an asset as Resources/PATH,
         // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), or nothing for null.
         static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
         {
@@ -204,6 +204,7 @@ namespace UnityEngine
 
         static object Value(GameObject root, Type t, string text, List<Component> made)
         {
+            if (text.StartsWith("Resources/") && typeof(Object).IsAssignableFrom(t)) return Load(text.Substring(10), t);
             if (t == typeof(GameObject)) return Child(root, text);
             if (t == typeof(Transform)) return Child(root, text).transform;
             if (typeof(Component).IsAssignableFrom(t))

@@ -1,0 +1,25 @@
+// Stand-in for the channel game-center SDK's Java class (com.dorteza.gamecenter.sdk.offline.api.SdkAPI) that AldeniaSDK
+// reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
+// named callback on the Aldenia object, as the native SDK sends a message; its other calls do nothing.
+using System.Collections;
+using UnityEngine;
+
+namespace com.dorteza.gamecenter.sdk.offline.api
+{
+    public static class SdkAPI
+    {
+        const string PACKAGE_LIST_URL = "http://users.example:8100/bigbear/getPacksList/";
+
+        public static void getPacksListT(string callbackName)
+        {
+            AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
+            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(PACKAGE_LIST_URL)));
+        }
+
+        static IEnumerator Answer(AldeniaSDK sdk, string callbackName, WWW www)
+        {
+            yield return www;
+            sdk.gameObject.SendMessage(callbackName, string.IsNullOrEmpty(www.error) ? www.text : "");
+        }
+    }
+}
