@@ -36,6 +36,9 @@ public static class Program
             case "show":
                 output.Write(Show());
                 break;
+            case "shake":
+                Engine.Shake();
+                break;
             case "wait":
                 Engine.RunSeconds(words.Length > 1 ? float.Parse(words[1]) : 1f);
                 break;
@@ -63,7 +66,7 @@ public static class Program
                 }
                 break;
             default:
-                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], wait SECONDS, quit");
+                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], shake, wait SECONDS, quit");
                 return true;
         }
         Engine.RunFrames(Settle);

@@ -64,6 +64,8 @@ namespace UnityEngine
         // ---- frames ----
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
         public static void RunSeconds(float seconds) { int n = Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-4)); RunFrames(n); }
+        // A shake of the device: the accelerometer jumps up for a frame, then rests again.
+        public static void Shake() { Input.acceleration = new Vector3(0f, 1f, 0f); Frame(); Input.acceleration = Vector3.zero; Frame(); }
 
         public static void Frame()
         {

@@ -215,10 +215,10 @@ namespace UnityEngine
             }
             if (t == typeof(string)) return text;
             if (t.IsEnum) return Enum.Parse(t, text);
+            if (t != typeof(Vector3) && t != typeof(Vector2)) return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
             var n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
-            if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
-            return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
+            return new Vector2(n[0], n[1]);
         }
 
         // What the missing prefab's serialized wiring would have held: blank children for object references, empty arrays, lists and strings.

@@ -117,7 +117,7 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
+        public static Vector3 acceleration { get; internal set; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
