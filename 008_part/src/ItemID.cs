@@ -59,7 +59,7 @@ public enum ItemID
     Net = 5027,
     PetPiece1 = 5028,
     PetPiece5 = 5029,
-    MERIDIAN = 5030,
+    MERIDIAN = Diamond,
     yuyue = 5031,
     Crystal = 5032,
     紫色属性鼓 = 5033,

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Flip cards, the shake gift, the after-run chests and the homeland rebuild, on a booted game.
+public class MenuRewardTests : GameTest
+{
+    public MenuRewardTests()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+    }
+
+    static int Count(int itemId)
+    {
+        return ItemManager.instance.GetItem(itemId).Count;
+    }
+
+    [Fact]
+    public void AVipCardIsBilledForVipAndFlipsForAVip()
+    {
+        UIManager.instance.ShowPanel("CardChoosePanel");
+        CardItemUI card = UIManager.instance.GetPanel("CardChoosePanel").GetComponent<CardChooseUI>().cards.Find(c => c.isVipItem);
+        card.OnClickCard();
+        Assert.Null(card.bindCard);
+
+        VipManager.instance.VipLevelUpToLevel(1);
+        card.OnClickCard();
+        int before = Count(card.bindCard.itemId);
+        Engine.RunSeconds(0.5f);
+        card.SendMessage("OnRotateHalf"); // the end of the card's flip tween, as the prefab's tween calls it
+        Engine.RunSeconds(0.5f);
+        Assert.True(card.isShowContent);
+        Assert.Equal(before + card.bindCard.count, Count(card.bindCard.itemId));
+    }
+
+    [Fact]
+    public void AShakeGrantsOneOfTheShakeGiftsAndAScorePoint()
+    {
+        Dictionary<int, int> before = new[] { 1, 2, 71 }.ToDictionary(id => id, Count);
+        UIShakeGiftPanel.Show();
+        UIManager.instance.GetPanel("UIShakeGiftPanel").SendMessage("OnStartClick");
+        Engine.Shake();
+        Assert.Single(before, gift => Count(gift.Key) > gift.Value);
+        Assert.Equal(1, ShakeGiftManage.instance.ShakeScore);
+        Assert.Equal(2, ShakeGiftManage.instance.AvailabelCount);
+    }
+
+    [Fact]
+    public void TheChestsOfTheKillCountsReachedOpen()
+    {
+        int coins = Count(2);
+        UIDailyRewardPanel.Show(OpenDailyRewardFrom.EndlessMode, 40);
+        UIDailyRewardPanel panel = UIDailyRewardPanel.instance;
+        panel.StartNumAnis(); // the end of the count's tween
+        panel.OnClose(); // a tap while it counts skips to the end
+        DailyChestAniCtr[] chests = panel.ChestContainers.Select(c => c.GetComponentInChildren<DailyChestAniCtr>()).ToArray();
+        Assert.True(chests[0].ChestAni.GetBool("OpenFlag"));
+        Assert.False(chests[1].ChestAni.GetBool("OpenFlag"));
+
+        chests[0].PlayWeaponGiftAni(); // the open animation's event
+        Engine.RunSeconds(1);
+        Assert.Equal(coins + 500, Count(2));
+        Assert.Equal(40, EndlessManager.instance.KillEnemyCount);
+    }
+
+    [Fact]
+    public void ARebuildSpendsItsMaterialsAndAShortOneIsOfferedForSale()
+    {
+        foreach (int material in new[] { 1600, 1601, 1602 })
+        {
+            ItemManager.instance.AddItem(material, 1);
+        }
+        UIHomelandPanel.Show();
+        GameObject panel = UIManager.instance.GetPanel("UIHomelandPanel");
+        panel.SendMessage("OnRebuildClick");
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { Count(1600), Count(1601), Count(1602) });
+        Assert.Equal(1, EndlessManager.instance.BuildCount);
+
+        panel.SendMessage("OnRebuildClick");
+        Assert.True(UIManager.instance.GetPanel("UILackOfMaterialPanel").activeSelf);
+        Assert.Equal(1, EndlessManager.instance.BuildCount);
+    }
+}
