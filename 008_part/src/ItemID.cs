@@ -88,7 +88,7 @@ public enum ItemID
     Debris9 = 5056,
     SkillCardRandom = 5057,
     WeaponCardRandom = 5058,
-    XP = 5059,
+    XP = XPStone,
     SpeedUpCardS = 5060,
     Pill1 = 5061,
     Pill7 = 5062,

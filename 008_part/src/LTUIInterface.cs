@@ -23,8 +23,16 @@ public class LTUIInterface : MonoBehaviour
 
     public bool IsFirstEnterGame = true;
     public bool isCameraMove = false;
-    public int UIGameDifficulty;
-    public bool HasChooseDifficult = false;
+    public int UIGameDifficulty
+    {
+        get { return PlayerUtils.GetInt("UIGameDifficulty"); }
+        set { PlayerUtils.Save("UIGameDifficulty", value); }
+    }
+    public bool HasChooseDifficult
+    {
+        get { return PlayerUtils.GetInt("HasChooseDifficult") == 1; }
+        set { PlayerUtils.Save("HasChooseDifficult", value ? 1 : 0); }
+    }
     public bool IsMute = false;
     public EndlessType CurEndlessType;
     public bool EnterElectriyBuyUIFromGame = false;
