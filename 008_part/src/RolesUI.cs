@@ -1155,6 +1155,12 @@ public class RolesUI : MonoBehaviour {
 		}
 	}
 
+	// 打开人物属性界面 (点击战斗力)
+	public void OpenRolePropertyUI()
+	{
+		RolePropertyUI.Show(mRole.itemId);
+	}
+
 	// 打开装备界面
 	public void OpenEquipmentUI()
 	{

@@ -185,6 +185,11 @@ public class UIWeaponManager
     public void OnBuyUpgradeCount(int weaponId, PayPos pos)
     {
         int level = GetWeaponLevel(weaponId);
+        //到了这个进化阶段的最高等级, 要先进化
+        if (level >= GetWeaponMaxLevel(GetEvoLevel(weaponId)))
+        {
+            return;
+        }
         Item price = GetLevelUpgradeItem(weaponId, level);
         if (ItemManager.instance.UseItem(price.itemId, price.Count))
         {
