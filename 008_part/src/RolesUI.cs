@@ -464,6 +464,9 @@ public class RolesUI : MonoBehaviour {
         BeastTimeLabel.text  = hour.ToString("D2") + ":" + min.ToString("D2") + ":" + sec.ToString("D2");
     }
 	public void ShowTask () {
+		UITaskMessage tm = UITaskManager.instance.GetTaskMessageById(UITaskManager.instance.CurLevelId);
+		mTopArea.task.gameObject.SetActive(tm != null);
+		if (tm != null) mTopArea.task.Refresh(tm);
 	}
 
     public void OnUITaskChange(object sender, GameEvent evt)

@@ -85,6 +85,16 @@ public class UITaskManager
     public void BuyTask(int taskId)
     {
         UITaskMessage task = GetTaskMessageById(taskId);
+        if (task.isComplete)
+        {
+            return;
+        }
+        //解锁第n关后才能领取第n个任务
+        if (taskId > ModelLevelManager.instance.lastLevelIndex())
+        {
+            UIManager.instance.showAlertTip("解锁第" + taskId + "关后可以领取");
+            return;
+        }
         PayTools.BuyItem(TaskGiftItemId, task.priceId, 1, PayPos.SJ_UI, delegate(bool result)
         {
             if (result)
