@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         Engine.PersistentDataPath = saveFolder;
         ForgetInventory();
+        // A new process: the config update's server root is static and grows by the app id at each start.
+        typeof(ConfigUpdateManager).GetField("UPDATE_FIEL_URL_ROOT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://config.example/u3d/");
     }
 
     // What a restart of the game does to the inventory: it is read again from the saved prefs.
@@ -24,6 +26,17 @@ public abstract class GameTest : IDisposable
         typeof(ItemManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PaymentManager.instance = null;
         ServerData.Dynamicparams.Clear();
+    }
+
+    // A first run: boot, agree to the privacy terms and skip the opening CG, which opens the role hub.
+    protected void StartAndSkipTheCG()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.GetPanel("UIUserPrivacy").SendMessage("OnclickAgreement");
+        Engine.RunSeconds(1);
+        UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");
+        Engine.RunSeconds(1);
     }
 
     public virtual void Dispose()

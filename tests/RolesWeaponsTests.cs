@@ -11,10 +11,7 @@ public class RolesWeaponsTests : GameTest
 
     GameObject Hub(int coins, int diamonds)
     {
-        Scenes.Start(saveFolder);
-        Engine.RunSeconds(3);
-        UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");
-        Engine.RunSeconds(1);
+        StartAndSkipTheCG();
         ItemManager.instance.AddItem(Coin, coins);
         ItemManager.instance.AddItem(Diamond, diamonds);
         PaymentManager.instance.onPayResult += (request, code, charge, message) => billed.Add(code);
