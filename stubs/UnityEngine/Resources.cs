@@ -240,7 +240,7 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                     {
                         if (depth > 2) continue;
-                        var target = Named(root, f.Name);
+                        var target = Named(c.gameObject, f.Name) ?? Named(root, f.Name);
                         if (target == null)
                         {
                             target = new GameObject(f.Name, true);
