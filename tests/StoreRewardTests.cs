@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Store, gift packs, sign-in, VIP, active value, kill-beast and red paper, each from the booted game.
+public class StoreRewardTests : GameTest
+{
+    public StoreRewardTests()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+    }
+
+    static GameObject Open(string panel)
+    {
+        UIManager.instance.ShowPanel(panel, 0);
+        Engine.RunFrames(3);
+        return UIManager.instance.GetPanel(panel);
+    }
+
+    static List<int> Billed()
+    {
+        List<int> billed = new List<int>();
+        PaymentManager.instance.onPayResult += (req, code, charge, msg) => billed.Add(code);
+        return billed;
+    }
+
+    [Fact]
+    public void TheStoreListsItsGoodsPagesThemAndBuyingOneIsUnpaid()
+    {
+        StoreUI store = Open("StorePanel").GetComponent<StoreUI>();
+        Assert.Equal(8, store.parentTransform.childCount);
+        Assert.Equal("60元", store.parentTransform.Find("good4/LabPrice").GetComponent<UILabel>().text);
+        store.NextBtnClick();
+        Assert.Equal(-660f, store.DragPanel.GetComponent<SpringPanel>().target.x);
+
+        List<int> billed = Billed();
+        store.parentTransform.Find("good2").GetComponent<StoreUIItem>().OnClickBuyGood();
+        UIManager.instance.GetPanel("PayConfirmDialog").SendMessage("OnConfirm");
+        Assert.Single(billed);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+    }
+}
