@@ -40,4 +40,20 @@ public class StoreRewardTests : GameTest
         Assert.Single(billed);
         Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
     }
+
+    [Fact]
+    public void TheFamilyGiftIsPricedInMoneyAnswersUnpaidAndGrantsNothing()
+    {
+        FightGiftUI.Show(EnterGifType.family);
+        Engine.RunFrames(3);
+        GameObject panel = UIManager.instance.GetPanel(FightGiftUI.AutoFamily);
+        Assert.Equal("29元购买", panel.GetComponent<FightGiftUI>().BtnName.text);
+
+        List<int> billed = Billed();
+        panel.GetComponent<FightGiftUI>().OnBuyAutomanFamilyGift();
+        UIManager.instance.GetPanel("PayConfirmDialog").SendMessage("OnConfirm");
+        Assert.Single(billed);
+        Assert.False(RoleManager.instance.IsRoleGiftHasBuy());
+        Assert.Equal(0, ItemManager.instance.GetItem(102).Count);
+    }
 }
