@@ -56,4 +56,19 @@ public class StoreRewardTests : GameTest
         Assert.False(RoleManager.instance.IsRoleGiftHasBuy());
         Assert.Equal(0, ItemManager.instance.GetItem(102).Count);
     }
+
+    [Fact]
+    public void AVipGetsTheDailyRewardOfItsLevelOnceADay()
+    {
+        VipManager.instance.VipLevelUpToLevel(2);
+        UI_VIPShowPanel.Show();
+        UI_VIPShowPanel panel = UI_VIPShowPanel.instance;
+        Assert.Equal("领取", panel.btnLabel.text);
+        panel.OnGetRewardButton();
+        Engine.RunSeconds(1);
+        panel.getTodayVIPReward();
+        Assert.Equal("已领取", panel.btnLabel.text);
+        Assert.Equal(2000, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(20, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+    }
 }

@@ -279,9 +279,9 @@ public class VipManager : MonoBehaviour {
     public int GetVipUpgradePrice() {
         int level;
         if (getVipLevel() <= 0) {
-            level = 1;
+            level = 0;
         } else {
-            level = getVipLevel() - 1;
+            level = getVipLevel();
         }
         return vipLevelMessages[level].price;
     }
