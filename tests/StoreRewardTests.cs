@@ -71,4 +71,22 @@ public class StoreRewardTests : GameTest
         Assert.Equal(2000, ItemManager.instance.GetItem(ItemID.Coin).Count);
         Assert.Equal(20, ItemManager.instance.GetItem(ItemID.Diamond).Count);
     }
+
+    [Fact]
+    public void SigningInTwiceADayGrantsOnce()
+    {
+        UISignInPanel.Show(false, true);
+        Engine.RunFrames(3);
+        UISignInPanel panel = UIManager.instance.GetPanel("UISignInPanel").GetComponent<UISignInPanel>();
+        Assert.Equal(7, panel.Positions.Length);
+        Assert.NotNull(panel.Positions[6].GetComponentInChildren<SignInRewardItem>());
+        panel.BtnSignIn.onClick.Add(new EventDelegate(panel, "OnSignInClick"));
+        panel.BtnSignIn.SendMessage("OnClick");
+        UISignInPanel.Show(false, true);
+        Engine.RunFrames(3);
+        panel.BtnSignIn.SendMessage("OnClick");
+        Assert.Equal("已签到", panel.BtnName.text);
+        Assert.Equal(1, SignInManager.instance.GetSignDays());
+        Assert.Equal(1, ItemManager.instance.GetItem(ItemID.Coin).Count);
+    }
 }

@@ -261,6 +261,9 @@ public class MainUI : MonoBehaviour
         //签到界面
         if (SignInManager.instance.CanSignInNow())
         {
+            if (GameDataManager.getActivityId() == ActivityIdD.Activity_Christmas)
+                UISignInPanelChristmas.Show(2600);
+            else
             UISignInPanel.Show(true, false, 2600);
         }
 
