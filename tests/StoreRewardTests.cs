@@ -89,4 +89,28 @@ public class StoreRewardTests : GameTest
         Assert.Equal(1, SignInManager.instance.GetSignDays());
         Assert.Equal(1, ItemManager.instance.GetItem(ItemID.Coin).Count);
     }
+
+    [Fact]
+    public void ActiveValueOpensItsChestAtItsThreshold()
+    {
+        ActiveValueManager active = ActiveValueManager.instance;
+        for (int i = 0; i < 6; i++)
+        {
+            active.AddActivityValue(ActiveValueSrcID.使用钻石);
+        }
+        UIActiveValuePanel.Show();
+        UIActiveValuePanel panel = UIManager.instance.GetPanel("UIActiveValuePanel").GetComponent<UIActiveValuePanel>();
+        Assert.Equal("96", panel.ActiveValueLab.text);
+        panel.OnClickChest(1);
+        UIManager.instance.GetPanel("UIBeastRewardPanel").SendMessage("OnConfirm");
+        Assert.False(active.HasGotChest(1));
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+
+        active.AddActivityValue(ActiveValueSrcID.使用钻石);
+        panel.OnClickChest(1);
+        UIManager.instance.GetPanel("UIBeastRewardPanel").SendMessage("OnConfirm");
+        Assert.True(active.HasGotChest(1));
+        Assert.Equal(10, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        Assert.Equal(100, ItemManager.instance.GetItem(ItemID.Coin).Count);
+    }
 }

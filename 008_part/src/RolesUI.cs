@@ -1239,6 +1239,12 @@ public class RolesUI : MonoBehaviour {
         UIKillBeastPanel.Show();
     }
 
+    public void ShowActiveValuePanel()
+    {
+        hideSignIn();
+        UIActiveValuePanel.Show();
+    }
+
     void hideSignIn()
     {
         if (UIManager.instance.GetPanel("UISignInPanel"))
