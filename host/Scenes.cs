@@ -35,6 +35,7 @@ public static class Scenes
             typeof(ElectricManager), typeof(GiftManager), typeof(MonthGiftMgr), typeof(SignInManager),
             typeof(KillBeastManager), typeof(ScoreLotteryManager), typeof(ActiveValueManager),
             typeof(RoleWeaponManager), typeof(SpecialMonsterGeneratorManager), typeof(PetRewardManager));
+        objects.Find(o => o.name == "DataController").GetComponent<KillBeastManager>().RefreshTimeHour = new float[] { 1f, 2f, 4f };
         foreach (System.Type kept in new[] { typeof(VipManager), typeof(PromotionManager), typeof(UIRedPaperManager),
             typeof(EndlessManager), typeof(MonsterTypeManager), typeof(MonsterDropManager), typeof(RankManager),
             typeof(PetModelManager), typeof(ProjectControl), typeof(DataController).Assembly.GetType("ErrorUnload") })
