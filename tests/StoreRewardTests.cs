@@ -113,4 +113,22 @@ public class StoreRewardTests : GameTest
         Assert.Equal(10, ItemManager.instance.GetItem(ItemID.Diamond).Count);
         Assert.Equal(100, ItemManager.instance.GetItem(ItemID.Coin).Count);
     }
+
+    [Fact]
+    public void TheRedPaperRefusesPlaysPastTheDailyLimit()
+    {
+        for (int i = 0; i < UIRedPaperManager.MAX_START_TIMES; i++)
+        {
+            UIRedPaperManager.Instance.AddTodayPlayTimes();
+        }
+        ItemManager.instance.AddItem(ItemID.Coin, 20000);
+        UIRedPaperPanel.Show();
+        GameObject panel = UIManager.instance.GetPanel("UIRedPaperPanel");
+        Assert.Equal("今天剩余次数:0", panel.GetComponent<UIRedPaperPanel>().labCanStartTimes.text);
+        panel.SendMessage("OnClickStart");
+        Engine.RunSeconds(5);
+        Assert.Equal(UIRedPaperManager.MAX_START_TIMES, UIRedPaperManager.Instance.GetTodayPlayTimes());
+        Assert.Equal(20000, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.True(panel.GetComponent<UIRedPaperPanel>().rlMenu.activeSelf);
+    }
 }
