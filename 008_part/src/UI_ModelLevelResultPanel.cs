@@ -9,6 +9,7 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
     public bool getNowLevelVIPReward = true;
     public UILabel resultLabel;
     public UILabel rewardLabel;
+    public UILabel pushLabel;
 
     void Awake()
     {
@@ -20,6 +21,8 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
         resultLabel.text = message.isWin ? "挑战成功" : "挑战失败";
         showGifts = message.isWin && message.rewards != null && message.rewards.Count > 0;
         rewardLabel.text = "";
+        PushMessage push = UIPushManager.instance.GetPushMessage(message.levelId, message.isWin ? 1 : 2);
+        pushLabel.text = push == null ? "" : push.positionDes;
     }
 
     public void showStarRewards()
