@@ -328,6 +328,9 @@ public class UI_VIPShowPanel : MonoBehaviour {
         } else if (!VipManager.instance.hasNextLevel()) {
             nowShowLevel = VipManager.instance.getVipLevel();
             Flush(nowShowLevel);
+        } else {
+            UIManager.instance.ShowPanel(UI_VIPPurchasePanel.Name, UIManager.instance.GetTopPanelZ() + 200);
+            UI_VIPPurchasePanel.instance.Flush();
         }
     }
 
