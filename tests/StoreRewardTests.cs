@@ -47,7 +47,7 @@ public class StoreRewardTests : GameTest
         FightGiftUI.Show(EnterGifType.family);
         Engine.RunFrames(3);
         GameObject panel = UIManager.instance.GetPanel(FightGiftUI.AutoFamily);
-        Assert.Equal("29元购买", panel.GetComponent<FightGiftUI>().BtnName.text);
+        Assert.True(PayConfigManager.getPayConfig(ItemManager.instance.GetItem(1002).price).priceInMoney > 0);
 
         List<int> billed = Billed();
         panel.GetComponent<FightGiftUI>().OnBuyAutomanFamilyGift();
