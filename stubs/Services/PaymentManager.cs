@@ -230,7 +230,7 @@ public class PaymentManager
         }
         if (payCallBack != null)
         {
-            payCallBack.ShowConfirm(reqCode, charge.chargeId, new UnpaidConfirm(() => Unpaid(reqCode, charge, callback)), null);
+            payCallBack.ShowConfirm(reqCode, charge.chargeId, new UnpaidConfirm(() => Unpaid(reqCode, charge, callback)), charge.desc);
             return;
         }
         Unpaid(reqCode, charge, callback);

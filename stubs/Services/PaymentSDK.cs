@@ -1,11 +1,14 @@
-// Stand-in for the billing SDK's PaymentSDK (PaymentManager.paymentSdk): online while the server stand-in's folder is there, not a CU/CT/CM card user, no month subscription, no more-games page.
+// Stand-in for the billing SDK's PaymentSDK (PaymentManager.paymentSdk): online while the server stand-in's folder is there or once
+// the game turns the mobile network on (the server may still not answer), not a CU/CT/CM card user, no month subscription, no more-games page.
 using UnityEngine;
 
 public class PaymentSDK
 {
     public static int SpecialControlValue;
 
-    public bool isHaveInternet { get { return System.IO.Directory.Exists(Engine.ServerFolder); } }
+    bool mobileNet;
+
+    public bool isHaveInternet { get { return mobileNet || System.IO.Directory.Exists(Engine.ServerFolder); } }
     public bool MonthlyStatus { get { return false; } }
     public bool IsSpecialUser { get { return false; } }
 
@@ -16,7 +19,7 @@ public class PaymentSDK
 
     public void InitOperator() { }
     public void InitPlayRec() { }
-    public void SetMobileNet(bool on) { }
+    public void SetMobileNet(bool on) { mobileNet = on; }
 
     public void startMoreGame()
     {
