@@ -462,4 +462,66 @@ public class LTUIInterface : MonoBehaviour
     {
         UIManager.instance.ShowPanel(TestPet.Name);
     }
+
+    #region 游戏中的界面（GameRunUI）
+    public void OnPlayerHurt(int curLife)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.SendMessage("OnPlayerHurt", curLife);
+    }
+
+    public void SetCrossPosition(Vector3 pos, bool load, bool flash)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.SetCroseePosition(pos, load, flash);
+    }
+
+    public void SetIsShowCross(bool show)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.cross.SetActive(show);
+    }
+
+    public void ShowWaterView(float time)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowWaterAnima(time);
+    }
+
+    public void ShowBulletDamage(int damage, Vector3 position, bool isCrit, Transform target)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowBulletDamage(damage, position, isCrit);
+    }
+
+    public void ShowMonsterRewardAni(int itemId, int count, Vector3 worldPosition)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowMonsterRewardAni(itemId, count, worldPosition);
+    }
+
+    public void ShowElectricCollectAni(int pickId, int count)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.PlayElectricAni(pickId);
+    }
+
+    public void ShowCallNpcTutorial()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowCallGuidObj();
+    }
+
+    public void BuyMonsterModelCoin()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.BuyMonsterModelCoin();
+    }
+
+    public void AddCoinUseInDaLuanDou(int cost)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.AddCoinUseInDaLuanDou(cost);
+    }
+    #endregion
 }

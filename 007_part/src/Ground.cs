@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// 一段赛道：起点、终点、下一段，赛道上的收集物和道具
+/// </summary>
+public class Ground : MonoBehaviour
+{
+    public Transform StartPoint;
+    public Transform EndPoint;
+    public float Speed = 30f;
+    [HideInInspector]
+    public Ground nextGround;
+    [HideInInspector]
+    public int sceneId;
+    [HideInInspector]
+    public int mapId;
+
+    public TrackInfo GetTrackInfo()
+    {
+        return new TrackInfo(StartPoint.position, (EndPoint.position - StartPoint.position).normalized, StartPoint.up);
+    }
+
+    /// <summary>
+    /// 把这段赛道的起点放到position
+    /// </summary>
+    public void PlaceAt(Vector3 position)
+    {
+        transform.position += position - StartPoint.position;
+    }
+
+    /// <summary>
+    /// 位置是否已越过这段赛道的终点
+    /// </summary>
+    public bool IsPassed(Vector3 position)
+    {
+        return Vector3.Dot(position - EndPoint.position, EndPoint.position - StartPoint.position) > 0f;
+    }
+
+    /// <summary>
+    /// 重新使用：收集过的收集物和道具重新出现
+    /// </summary>
+    public void ResetSpawns()
+    {
+        foreach (SpawnBase spawn in GetComponentsInChildren<SpawnBase>(true))
+        {
+            spawn.gameObject.SetActive(true);
+            spawn.enabled = true;
+            Collider collider = spawn.GetComponent<Collider>();
+            if (collider != null)
+                collider.enabled = true;
+        }
+    }
+}
