@@ -56,8 +56,8 @@ public static class Program
                 }
                 else if (words.Length > 3)
                 {
-                    // An argument that names an object passes the object (a button handler gets its button).
-                    GameObject arg = GameObject.Find(words[3]);
+                    // An argument that is an object's path passes the object (a button handler gets its button).
+                    GameObject arg = words[3].Contains("/") ? GameObject.Find(words[3]) : null;
                     target.SendMessage(words[2], arg != null ? (object)arg : words[3], SendMessageOptions.DontRequireReceiver);
                 }
                 else if (words.Length > 2)
