@@ -41,6 +41,7 @@ public static class Scenes
         {
             Add(objects, kept.Name, kept);
         }
+        objects.Find(o => o.name == "PetModelManager").GetComponent<PetModelManager>().m_PetModels = new GameObject[0];
         GameObject loading = (GameObject)Object.Instantiate(Resources.Load("UI/LoadingGamePanel", typeof(GameObject)));
         loading.SetActive(false);
         loading.transform.SetParent(root.transform, false);

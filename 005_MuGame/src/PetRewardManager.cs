@@ -209,7 +209,7 @@ public class PetRewardManager : MonoBehaviour {
         PetModelManager petModel = PetModelManager.SharedPetModelManager();
         PetAttribute petAttr = PetManager.SharedPetManager().GetPetAttribute(petId);
         PetManager.SharedPetManager().UpdatePetAge(petAttr);
-        if (petModel.m_PetGameModels[petId - 31] == null) {
+        if (petModel.m_PetGameModels[petId % 31] == null) {
             StartCoroutine("LoadPet", petId);
             return false;
         } else {

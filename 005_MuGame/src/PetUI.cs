@@ -97,7 +97,7 @@ public class PetUI : MonoBehaviour {
 
 	public void UpdateNetNum()
 	{
-		netNum.text = "x" + PetManager.SharedPetManager ().GetItemById (ItemID.PetNet).Count.ToString ();
+		netNum.text = "x" + PetManager.SharedPetManager ().GetItemById ((int)PetItemID.PetNet).Count.ToString ();
 	}
 
 	//小箭头指示器
@@ -229,6 +229,8 @@ public class PetUI : MonoBehaviour {
 				if(HaveAlreadyPayForPet(petId) || PetManager.SharedPetManager().UseItem((int)PetItemID.PetNet, 1))	// 如果有消耗品并且成功使用
 				{
 					SaveHavePayNetForPet(petId);
+					objBeforeClick = obj;
+					if (!PetRewardManager.SharedPetRewardManager().OpenEgg(petId, continueOpenEgg)) UIManager.instance.ShowPanel(LoadingPetAssetUI.Name, 500);
 				}else
 				{
 					objBeforeClick = obj;
