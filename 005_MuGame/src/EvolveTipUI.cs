@@ -37,10 +37,17 @@ public class EvolveTipUI : MonoBehaviour
 		this.targetLevel =  targetLevel;
 		
 		int curLevel = PetManager.SharedPetManager().GetPetAttribute(petId).m_EvoLevel;
+		payConfig = PayConfigManager.getPayConfig(PetManager.SharedPetManager().GetPetAttribute(petId).GetEvoPriceId());
 		switch (mType)
 		{
             case EvoleType.Evolue_Normal:
                 OnFeedMaxLevel();
+                break;
+            case EvoleType.Evolue_Suipian:
+                OnInsufficientPet();
+                break;
+            case EvoleType.Evolue_Level:
+                OnNonQualified();
                 break;
 		}
 	}

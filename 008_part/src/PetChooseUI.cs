@@ -632,6 +632,7 @@ public class PetChooseUI : MonoBehaviour {
             } else {
                 int fragmentToBuy = petId;
                 if (fragmentToBuy < 31) { fragmentToBuy += 31; }
+                UILackPetFrgmtPanel.Show(fragmentToBuy, UIManager.instance.GetTopPanelZ() + 500);
             }
         } else {
             LogSender.SaveIntentPayInfo(PayReason.购买宠物, pet.itemId, 1, -1, PayPos.宠物界面);
