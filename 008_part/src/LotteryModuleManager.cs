@@ -19,6 +19,11 @@ public class LotteryModuleManager
 
     LotteryServerConfig config;
 
+    public LotteryServerConfig Config
+    {
+        get { return config; }
+    }
+
     LotteryModuleManager()
     {
         FileUtil.loadConfig("LotteryServerConfig", ref config, null);
@@ -37,7 +42,8 @@ public class LotteryModuleManager
         }
         else
         {
-            UIManager.instance.showAlertTip("幸运转盘暂未开放");
+            // No wheel from the server: the game's own lottery wheel, with the rewards of its lottery config.
+            UIManager.instance.ShowPanel(PanelNames.LotteryPanel, UIManager.instance.GetTopPanelZ() + 100);
         }
     }
 }
