@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using MuGame;
+using Xunit;
+
+public class PetDrawTests : GameTest
+{
+    const int Pet1 = 31;
+    const int Net = 70;
+    const int Pet1Fragment = 1040;
+
+    // The pet manager holds the pets of the save it was made on: a fresh save gets a fresh one.
+    public PetDrawTests()
+    {
+        typeof(PetManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    static GameObject Panel(string name)
+    {
+        GameObject go = UIManager.instance.GetPanel(name);
+        return go != null && go.activeInHierarchy ? go : null;
+    }
+
+    // A player on the role hub, past the opening CG, owning pet 1.
+    void BootWithPet()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");
+        Engine.RunSeconds(1);
+        ItemManager.instance.AddItem(Pet1, 1);
+        PetManager.SharedPetManager().SetSelectedPetId(Pet1);
+    }
+
+    [Fact]
+    public void HatchingSpendsANetAndGivesThePet()
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(Net, 1);
+        UIManager.instance.ShowPanel(PetUI.Name);
+        GameObject nest = Panel(PetUI.Name);
+        nest.SendMessage("ClickPet", nest.transform.Find("pets/Pet1/OpenEgg").gameObject);
+        Engine.RunSeconds(3);
+        Assert.Equal(0, ItemManager.instance.GetItem(Net).Count);
+        Assert.Equal(1, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
+        Assert.NotNull(Panel(GetPetTipUI.Name));
+        Assert.NotNull(nest.transform.Find("pets/Pet1/Pet_UI_1(Clone)"));
+    }
+
+    [Fact]
+    public void FeedingRaisesTheLevelByTheFoodsExperience()
+    {
+        BootWithPet();
+        PetManager pets = PetManager.SharedPetManager();
+        FoodPack pack = pets.GetPetFoodPack(Pet1, 1);
+        ItemManager.instance.AddItem(pack.mFood.m_ItemId, pack.mCount);
+        UIManager.instance.ShowPanel(CheckPetUI.Name);
+        Panel(CheckPetUI.Name).SendMessage("OnFeed");
+        PetAttribute pet = pets.GetPetAttribute(Pet1);
+        string[] exps = pet.m_Config.m_StrExpByLevel.Split(',');
+        int exp = pack.mFood.m_Exp * pack.mCount, level = 1;
+        while (exp >= int.Parse(exps[level - 1])) { exp -= int.Parse(exps[level - 1]); level++; }
+        Assert.True(level > 1);
+        Assert.Equal(level, pets.GetPetItem(Pet1).Level);
+        Assert.Equal(exp, pet.m_Exp);
+        Assert.Equal(0, ItemManager.instance.GetItem(pack.mFood.m_ItemId).Count);
+    }
+
+    [Fact]
+    public void EvolvingRefusesBelowItsLevelAndEvolvesAtIt()
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(Pet1Fragment, 40);
+        PetAttribute pet = PetManager.SharedPetManager().GetPetAttribute(Pet1);
+        UIManager.instance.ShowPanel(EvolveUI.name);
+        Panel(EvolveUI.name).SendMessage("OnEvolve");
+        Assert.Equal(1, pet.m_EvoLevel);
+        Assert.Contains("宠物需要达到5级", Panel(EvolveTipUI.Name).GetComponent<EvolveTipUI>().info.text);
+
+        pet.Level = 5;
+        Panel(EvolveUI.name).SendMessage("OnEvolve");
+        Assert.Equal(2, pet.m_EvoLevel);
+        Assert.Equal(35, ItemManager.instance.GetItem(Pet1Fragment).Count);
+    }
+
+    [Fact]
+    public void APetSoldForFragmentsOnlyShowsHowManyAreMissing()
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(1043, 12);
+        PetChooseUI.Show(34);
+        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        Assert.Equal(0, ItemManager.instance.GetItem(34).Count);
+        Assert.Equal("×18", Panel("UILackPetFrgmtPanel").GetComponent<UILackPetFrgmtPanel>().CountLbl.text);
+    }
+
+    [Fact]
+    public void ATenDrawTakesItsPriceAndGrantsTenRewards()
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(ItemID.Diamond, 180);
+        UIManager.instance.GetPanel("RolesPanel").SendMessage("OpenPetUI");
+        PetChooseUI.instance.eggEnter.OnOpenPet();
+        Panel(OpenEggUI.Name).SendMessage("OnSuper");
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        Assert.Equal(10, OpenEggUI.instance.rewardLabel.text.Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Length);
+    }
+
+    [Fact]
+    public void TheLuckyWheelGrantsTheRewardItStopsOn()
+    {
+        Directory.CreateDirectory(Path.Combine(saveFolder, "config"));
+        File.WriteAllText(Path.Combine(saveFolder, "config", "LotteryServerConfig"), "<LotteryServerConfig><rewards>"
+            + "<LotteryModuleReward><itemId>2</itemId><count>500</count></LotteryModuleReward>"
+            + "<LotteryModuleReward><itemId>950</itemId><count>2</count></LotteryModuleReward>"
+            + "</rewards><price>1_10</price></LotteryServerConfig>");
+        BootWithPet();
+        ItemManager.instance.AddItem(ItemID.Diamond, 15);
+        LotteryModuleManager.Instance.Show();
+        Panel(LotteryModuleUI.Name).SendMessage("OnStart");
+        Engine.RunSeconds(3);
+        Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        bool coins = ItemManager.instance.GetItem(ItemID.Coin).Count == 500;
+        bool stones = ItemManager.instance.GetItem(950).Count == 2;
+        Assert.True(coins != stones);
+        Assert.Equal("恭喜获得" + (coins ? "金币×500" : "经验晶石×2"), LotteryModuleUI.instance.labResult.text);
+    }
+}
