@@ -23,13 +23,11 @@ public class PetDrawTests : GameTest
         return go != null && go.activeInHierarchy ? go : null;
     }
 
-    // A player on the role hub, past the opening CG, owning pet 1.
+    // A player in the menu scene owning pet 1.
     void BootWithPet()
     {
         Scenes.Start(saveFolder);
         Engine.RunSeconds(3);
-        UIManager.instance.GetPanel("SkipCGPanel").SendMessage("SkipCG");
-        Engine.RunSeconds(1);
         ItemManager.instance.AddItem(Pet1, 1);
         PetManager.SharedPetManager().SetSelectedPetId(Pet1);
     }
@@ -101,7 +99,7 @@ public class PetDrawTests : GameTest
     {
         BootWithPet();
         ItemManager.instance.AddItem(ItemID.Diamond, 180);
-        UIManager.instance.GetPanel("RolesPanel").SendMessage("OpenPetUI");
+        PetChooseUI.Show(Pet1);
         PetChooseUI.instance.eggEnter.OnOpenPet();
         Panel(OpenEggUI.Name).SendMessage("OnSuper");
         Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
