@@ -570,7 +570,7 @@ public class PetChooseUI : MonoBehaviour {
     public void OnBuyClick() {
         Item item = PetManager.SharedPetManager().GetPetItem(petId);
         if (item.Count > 0) {
-            if (PetModelManager.SharedPetModelManager().m_PetModels[petId] != null) {
+            if (PetModelManager.SharedPetModelManager().m_PetModels[petId - 31] != null) {
                 pmr.SetSelectedPetId(petId);
             } else {
                 if (!PaymentManager.instance.paymentSdk.isHaveInternet) {

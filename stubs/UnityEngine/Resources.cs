@@ -35,7 +35,7 @@ namespace UnityEngine
                 var prefab = LoadPrefab(path);
                 if (prefab != null) result = type == typeof(GameObject) || untyped ? prefab : (Object)prefab.GetComponent(type);
             }
-            if (result == null && type != typeof(TextAsset)) result = Placeholder(path, type);
+            if (result == null && type != typeof(TextAsset) && !Downloaded(path)) result = Placeholder(path, type);
             if (result != null) cache[key] = result;
             return result;
         }
@@ -59,6 +59,14 @@ namespace UnityEngine
                 if (o != null && (systemTypeInstance == null || systemTypeInstance.IsInstanceOfType(o))) r.Add(o);
             }
             return r.ToArray();
+        }
+
+        // An asset the game downloads instead of carrying, named in its folder's downloaded.txt: not in the build, so null as in Unity.
+        static bool Downloaded(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            var list = Find(path.Substring(0, slash + 1) + "downloaded", ext => ext == ".txt");
+            return list != null && File.ReadAllLines(list).Any(l => l.Trim() == path.Substring(slash + 1));
         }
 
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
