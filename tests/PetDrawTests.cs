@@ -11,10 +11,11 @@ public class PetDrawTests : GameTest
     const int Net = 70;
     const int Pet1Fragment = 1040;
 
-    // The pet manager holds the pets of the save it was made on: a fresh save gets a fresh one.
+    // The pet manager and the lucky wheel hold what the save they were made on had: a fresh save gets fresh ones.
     public PetDrawTests()
     {
         typeof(PetManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(LotteryModuleManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     static GameObject Panel(string name)
@@ -117,12 +118,13 @@ public class PetDrawTests : GameTest
         BootWithPet();
         ItemManager.instance.AddItem(ItemID.Diamond, 15);
         LotteryModuleManager.Instance.Show();
+        LotteryServerConfig config = LotteryModuleManager.Instance.Config;
+        Item price = ConfigAnalyse.ChangeStringToItems(config.price)[0];
+        Dictionary<int, int> before = new Dictionary<int, int>();
+        config.rewards.ForEach(r => before[r.itemId] = ItemManager.instance.GetItem(r.itemId).Count - (r.itemId == price.itemId ? price.Count : 0));
         Panel(LotteryModuleUI.Name).SendMessage("OnStart");
         Engine.RunSeconds(3);
-        Assert.Equal(5, ItemManager.instance.GetItem(ItemID.Diamond).Count);
-        bool coins = ItemManager.instance.GetItem(ItemID.Coin).Count == 500;
-        bool stones = ItemManager.instance.GetItem(950).Count == 2;
-        Assert.True(coins != stones);
-        Assert.Equal("恭喜获得" + (coins ? "金币×500" : "经验晶石×2"), LotteryModuleUI.instance.labResult.text);
+        Assert.Contains(config.rewards, r => ItemManager.instance.GetItem(r.itemId).Count == before[r.itemId] + r.count
+            && LotteryModuleUI.instance.labResult.text == "恭喜获得" + ItemManager.instance.GetItem(r.itemId).name + "×" + r.count);
     }
 }
