@@ -42,6 +42,16 @@ public static class Program
             case "wait":
                 Engine.RunSeconds(words.Length > 1 ? float.Parse(words[1]) : 1f);
                 break;
+            case "type":
+                // Typing into an input: its label takes the text.
+                GameObject field = words.Length > 2 ? GameObject.Find(words[1]) : null;
+                if (field == null)
+                {
+                    output.WriteLine("no object " + (words.Length > 1 ? words[1] : ""));
+                    break;
+                }
+                field.GetComponent<UILabel>().text = words.Length > 3 ? words[2] + " " + words[3] : words[2];
+                break;
             case "click":
             case "send":
                 GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
@@ -66,7 +76,7 @@ public static class Program
                 }
                 break;
             default:
-                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], shake, wait SECONDS, quit");
+                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], type PATH TEXT, shake, wait SECONDS, quit");
                 return true;
         }
         Engine.RunFrames(Settle);

@@ -1,6 +1,7 @@
 // Stand-in for the channel game-center SDK's Java class (com.dorteza.gamecenter.sdk.offline.api.SdkAPI) that AldeniaSDK
 // reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
-// named callback on the Aldenia object, as the native SDK sends a message; its other calls do nothing.
+// named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update and the game rank;
+// its other calls do nothing.
 using System.Collections;
 using UnityEngine;
 
@@ -9,11 +10,28 @@ namespace com.dorteza.gamecenter.sdk.offline.api
     public static class SdkAPI
     {
         const string PACKAGE_LIST_URL = "http://users.example:8100/bigbear/getPacksList/";
+        const string UPDATE_USER_URL = "http://users.example:8100/user/updateUser";
+        const string GAME_RANK_URL = "http://users.example:8100/bigbear/getAddRank/";
 
         public static void getPacksListT(string callbackName)
         {
             AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
             sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(PACKAGE_LIST_URL)));
+        }
+
+        public static void updateUserT(string nickname, string phone, string callbackName)
+        {
+            WWWForm form = new WWWForm();
+            form.AddField("nickname", nickname);
+            form.AddField("phone", phone);
+            AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
+            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(UPDATE_USER_URL, form)));
+        }
+
+        public static void getAddRankT(string type, string callbackName)
+        {
+            AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
+            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(GAME_RANK_URL + type)));
         }
 
         static IEnumerator Answer(AldeniaSDK sdk, string callbackName, WWW www)

@@ -1,0 +1,51 @@
+using UnityEngine;
+using Xunit;
+
+// The menu's activities: the activity list from the role hub's PK button, the PK profile, the game rank, the toys.
+public class ActivityTests : GameTest
+{
+    static GameObject Send(string panel, string method)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        go.SendMessage(method);
+        Engine.RunSeconds(1);
+        return go;
+    }
+
+    void OpenTheActivityList()
+    {
+        StartAndSkipTheCG();
+        Send("RolesPanel", "EnterActivity");
+        Send("DifficultyChoicePanel", "Close");
+    }
+
+    static string AlertTip()
+    {
+        return UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void TheCompetitionOfTheActivityListIsNotOpenYet()
+    {
+        OpenTheActivityList();
+        Send("ActivityListPanel", "OnCompetition");
+        Assert.Equal("活动暂未开启，敬请期待", AlertTip());
+    }
+
+    [Fact]
+    public void APlayerWithoutAProfileChoosesAnAvatarAndANicknameBeforeTheMonsterActivity()
+    {
+        OpenTheActivityList();
+        Send("ActivityListPanel", "OnActivity2");
+        Assert.Null(UIManager.instance.GetPanel("MonsterModelShowPane"));
+        UIManager.instance.GetPanel("UpdateActivityAvatarPanel").transform.Find("Avatars/Avatar3").SendMessage("OnChoice");
+        Send("UpdateActivityAvatarPanel", "OnConfirm");
+        GameObject nickname = UIManager.instance.GetPanel("UpdateActivityNickNamePanel");
+        nickname.transform.Find("labNickname").GetComponent<UILabel>().text = "小明";
+        Send("UpdateActivityNickNamePanel", "OnConfirm");
+        Assert.True(UIActivityManager.Instance.HasUpdateUserInfo);
+        Assert.Equal(3, UIActivityManager.Instance.Avatarid);
+        Assert.Equal("小明", LTUIInterface.instance.SetNickName);
+        Assert.True(UIManager.instance.GetPanel("MonsterModelShowPane").activeSelf);
+    }
+}
