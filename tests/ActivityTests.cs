@@ -48,4 +48,39 @@ public class ActivityTests : GameTest
         Assert.Equal("小明", LTUIInterface.instance.SetNickName);
         Assert.True(UIManager.instance.GetPanel("MonsterModelShowPane").activeSelf);
     }
+
+    // The result panel of a run opens the rank and the toy exchange.
+    static GameOverUI GameOver()
+    {
+        UIManager.instance.ShowPanel("GameOverPanel");
+        return UIManager.instance.GetPanel("GameOverPanel").GetComponent<GameOverUI>();
+    }
+
+    [Fact]
+    public void TheRankAsksANicknameTheFirstTimeThenListsTheServersRank()
+    {
+        StartAndSkipTheCG();
+        GameOver().showRank();
+        Engine.RunSeconds(1);
+        GameObject nickname = Send("UpdateNicknamePanel", "OnEditor");
+        nickname.transform.Find("inputText").GetComponent<UILabel>().text = "小明";
+        Send("UpdateNicknamePanel", "OnConfirm");
+        Assert.False(nickname.activeSelf);
+        Transform rank = UIManager.instance.GetPanel("RankPanel").transform;
+        Assert.Equal(3, rank.Find("DragPanel/grid").childCount);
+        Assert.Equal("海豚", rank.Find("DragPanel/grid/item1/userName").GetComponent<UILabel>().text);
+        Assert.Equal("3", rank.Find("rankLabel").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void TheToyExchangeCountsEachToyCard()
+    {
+        StartAndSkipTheCG();
+        ItemManager.instance.AddItem((int)ItemID.TOY_1, 2);
+        GameOver().OnItemClick(new GameObject("2"));
+        Engine.RunSeconds(1);
+        Transform toys = UIManager.instance.GetPanel("ToyExchangePanel").transform;
+        Assert.Equal("2张", toys.Find("toyCard2Num").GetComponent<UILabel>().text);
+        Assert.Equal("0张", toys.Find("toyCard1Num").GetComponent<UILabel>().text);
+    }
 }
