@@ -83,4 +83,18 @@ public class ActivityTests : GameTest
         Assert.Equal("2张", toys.Find("toyCard2Num").GetComponent<UILabel>().text);
         Assert.Equal("0张", toys.Find("toyCard1Num").GetComponent<UILabel>().text);
     }
+
+    // The competition, as the activity list would open it (its entrance is closed); no rank data has come.
+    [Fact]
+    public void TheCompetitionWithoutRankDataShowsNoTimeAndRefusesAChallenge()
+    {
+        OpenTheActivityList();
+        UICompetitionPanel.Show(EnterActivityFrom.选人界面, 100, null, false);
+        Engine.RunSeconds(1);
+        Transform panel = UIManager.instance.GetPanel("CompetitionPanel").transform;
+        Assert.Equal("- -", panel.Find("timeClock").GetComponent<UILabel>().text);
+        Assert.Equal("0/0", panel.Find("labChanllengeTime").GetComponent<UILabel>().text);
+        panel.Find("Items/Rival1").SendMessage("OnChanllenge");
+        Assert.Equal("网络异常，请检查你的网络", AlertTip());
+    }
 }

@@ -33,7 +33,7 @@ public class UIActivityVSPanel : MonoBehaviour
 	{
 		curRoleId = GameDataManager.getCurrentRoleId();
 		//查找对手的角色
-		otherRoleId = GameDataManager.getVali(G_DataType.COMPETITION_LAST_ROLE_ID);
+		otherRoleId = GameDataManager.getVali(G_DataType.VIP对战UID);
 		RefreshPage();
 		Invoke("ClosePage",3.0F);
 	}
@@ -50,7 +50,7 @@ public class UIActivityVSPanel : MonoBehaviour
 
 		//显示角色
 		rlSelfModel = FillRoleModel(tranSelfModel,curRoleId,true);
-		rlOtherModel = FillRoleModel(tranOhterModel,GameDataManager.getVali(G_DataType.COMPETITION_CUR_ROLE_ID),false);
+		rlOtherModel = FillRoleModel(tranOhterModel,GameDataManager.getVali(G_DataType.VIP对战UnLockRole),false);
 	}
 
 	//装载模型

@@ -180,11 +180,20 @@ namespace UnityEngine
         // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), or nothing for null.
         static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
         {
-            int dot = target.LastIndexOf('.');
+            int dot = target.IndexOf('.');
             Component c = dot < 0 ? null : target.Substring(0, dot) == "Transform" ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == target.Substring(0, dot));
-            string name = target.Substring(dot + 1);
-            var f = c?.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var p = f == null ? c?.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public) : null;
+            string[] members = target.Substring(dot + 1).Split('.');
+            string name = members[members.Length - 1];
+            object holder = c;
+            // Class.holder.member: a member of a [Serializable] class held in a field of the component.
+            for (int i = 0; i < members.Length - 1 && holder != null; i++)
+            {
+                var hf = holder.GetType().GetField(members[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (hf != null && hf.GetValue(holder) == null) hf.SetValue(holder, Activator.CreateInstance(hf.FieldType));
+                holder = hf?.GetValue(holder);
+            }
+            var f = holder?.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var p = f == null ? holder?.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public) : null;
             var ft = f?.FieldType ?? p?.PropertyType;
             if (ft == null) { Debug.LogWarning("Prefab " + prefab + ": no member " + target + " on " + go.name); return; }
             object v;
@@ -198,8 +207,8 @@ namespace UnityEngine
                 v = list;
             }
             else v = Value(root, ft, value, made);
-            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
-            set.Add(new KeyValuePair<object, string>(c, name));
+            if (f != null) f.SetValue(holder, v); else p.SetValue(holder, v);
+            set.Add(new KeyValuePair<object, string>(holder, name));
         }
 
         static object Value(GameObject root, Type t, string text, List<Component> made)
