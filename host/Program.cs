@@ -62,8 +62,26 @@ public static class Program
                     target.SendMessage(words[2], SendMessageOptions.DontRequireReceiver);
                 }
                 break;
+            case "swipe":
+                Vector2 swipe = SwipeDelta(words.Length > 1 ? words[1] : "");
+                if (swipe == Vector2.zero)
+                {
+                    output.WriteLine("swipe left|right|up|down");
+                    return true;
+                }
+                Input.Swipe(swipe.x, swipe.y);
+                break;
+            case "touch":
+                float x, y;
+                if (words.Length < 3 || !float.TryParse(words[1], out x) || !float.TryParse(words[2], out y))
+                {
+                    output.WriteLine("touch X Y");
+                    return true;
+                }
+                Input.Tap(x, y);
+                break;
             default:
-                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], wait SECONDS, quit");
+                output.WriteLine("commands: show, click PATH, send PATH METHOD [ARG], swipe left|right|up|down, touch X Y, wait SECONDS, quit");
                 return true;
         }
         Engine.RunFrames(Settle);
@@ -71,6 +89,20 @@ public static class Program
     }
 
     const int Settle = 5;
+
+    // A swipe across a fifth of the screen in that direction.
+    static Vector2 SwipeDelta(string direction)
+    {
+        float d = Screen.height / 5f;
+        switch (direction)
+        {
+            case "left": return new Vector2(-d, 0f);
+            case "right": return new Vector2(d, 0f);
+            case "up": return new Vector2(0f, d);
+            case "down": return new Vector2(0f, -d);
+            default: return Vector2.zero;
+        }
+    }
 
     // The active objects under the UI root, with each label's text and sprite's name: the screen.
     public static string Show()

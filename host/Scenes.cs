@@ -13,7 +13,7 @@ public static class Scenes
         Engine.PersistentDataPath = saveFolder;
         Engine.RegisterScene(0, "Loading", BuildLoading);
         Engine.RegisterScene(LTUIInterface.MENU_SCENE_INDEX, "Menu", BuildMenu);
-        Engine.RegisterScene(LTUIInterface.GAME_SCENE_INDEX, "Game", () => { });
+        Engine.RegisterScene(LTUIInterface.GAME_SCENE_INDEX, "Game", BuildGame);
         Engine.RegisterScene(LTUIInterface.ENDLESS_SCENE_INDEX, "Endless", () => { });
         Engine.RegisterScene(LTUIInterface.TOWER_ENDLESS_SCENE_INDEX, "TowerEndless", () => { });
         Engine.RegisterScene(LTUIInterface.DALUANDOU_SCENE_INDEX, "Daluandou", () => { });
@@ -71,6 +71,14 @@ public static class Scenes
         }
         start.SetActive(true);
         menu.SetActive(true);
+    }
+
+    // The game scene: GameControl, the run's managers, the player and the camera (Resources/Scenes/Game.prefab);
+    // GameControl.Start lays the track and starts the run.
+    static void BuildGame()
+    {
+        GameObject game = (GameObject)Object.Instantiate(Resources.Load("Scenes/Game", typeof(GameObject)));
+        game.name = "Game";
     }
 
     static GameObject Add(List<GameObject> objects, string name, params System.Type[] components)

@@ -1147,7 +1147,7 @@ public enum G_DataType
     OpenGameAtDate = 87,
     PBINDEX = 88,
     PET_ID = Pet_ID,
-    PLAYER_BLOOD = Health,
+    PLAYER_BLOOD = Role_Id,
     PRE_PET_ID = 89,
     PackageListData = PackageList_Data,
     PetID = Pet_ID,

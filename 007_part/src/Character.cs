@@ -42,9 +42,7 @@ public class Character : MonoBehaviour
     {
         playerCtrl = GetComponent<CharacterControl>();
         skillCtrl = GetComponent<SkillControl>();
-        healthy = GetComponent<Healthy>();
-        if (healthy == null)
-            healthy = Healthy.instance;
+        healthy = GetComponentInChildren<Healthy>();
     }
 
     void Update()

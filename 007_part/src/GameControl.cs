@@ -96,5 +96,7 @@ public class GameControl : MonoBehaviour
     {
         Master.SetState(GameState.Running);
         Master.SetGameMode(GameMode.NormalRun);
+        if (UIManager.instance != null)
+            UIManager.instance.ShowPanel("GameRunPanel");
     }
 }

@@ -21,6 +21,7 @@ public class GroundManager : MonoBehaviour
     public int groundCount = 4;                     //同时摆放的赛道数
     public int SceneID = 1;
     public int mapId = 1;
+    public int tutorialMapId = 0;                   //新手教学的地图，教学时放在最前面
     public bool isReverse = false;
     [HideInInspector]
     public Ground curGround;
@@ -47,7 +48,9 @@ public class GroundManager : MonoBehaviour
         foreach (Ground ground in grounds)
             Destroy(ground.gameObject);
         grounds.Clear();
-        for (int i = 0; i < groundCount; i++)
+        if (TutorialManager.Instance != null && TutorialManager.Instance.IsTutorial)
+            AddGround(LoadGround(SceneID, tutorialMapId));
+        while (grounds.Count < groundCount)
             AddGround(LoadGround(SceneID, mapId));
         curGround = grounds[0];
     }

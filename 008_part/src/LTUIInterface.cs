@@ -222,7 +222,13 @@ public class LTUIInterface : MonoBehaviour
 
     public void PayResurrect(PayPos pos)
     {
-        PayPlayerResurrection(pos);
+        PayPlayerResurrection(pos, delegate(bool result)
+        {
+            if (!result)
+            {
+                ShowGameOver();
+            }
+        });
     }
 
     public void PlayPetAnim(int petIndex)
@@ -522,6 +528,16 @@ public class LTUIInterface : MonoBehaviour
     {
         if (GameRunUI.instance != null)
             GameRunUI.instance.AddCoinUseInDaLuanDou(cost);
+    }
+
+    /// <summary>
+    /// 没有复活：结算本局
+    /// </summary>
+    public void ShowGameOver()
+    {
+        UIManager.instance.HidePanel("ResurrectPanel");
+        UIManager.instance.HidePanel("GameRunPanel");
+        UIManager.instance.ShowPanel("GameOverPanel", GetTopDepth() + 100);
     }
     #endregion
 }

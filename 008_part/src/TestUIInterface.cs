@@ -96,6 +96,7 @@ public class TestUIInterface : UIInterface
 
     public void Resurrection()
     {
+        PlayerControl.Instance.OnResurrect();
     }
 
     public float getLoadAssetPercent()
@@ -190,24 +191,31 @@ public class TestUIInterface : UIInterface
 
     public bool PauseGame()
     {
+        if (!Master.canPause || Master.GameState != GameState.Running)
+            return false;
+        SaveGameStateAndPause();
         return true;
     }
 
     public void ReverseGameState()
     {
+        Master.SetState(Master.preGameState);
     }
 
     public void SaveGameStateAndPause()
     {
+        Master.SetState(GameState.Pause);
     }
 
     public bool IsGameRunState()
     {
-        return true;
+        return Master.IsGameRun;
     }
 
     public void ResumeGame()
     {
+        if (Master.GameState == GameState.Pause)
+            ReverseGameState();
     }
 
     public void ConsumeGame()
@@ -217,7 +225,7 @@ public class TestUIInterface : UIInterface
     public bool UseProp(PropType type, ref float duration)
     {
         duration = 10;
-        return true;
+        return SkillManager.Instance != null && SkillManager.Instance.UseProp(type, duration);
     }
     public void PlayChoiceAnima(int petId) 
     {
@@ -300,12 +308,12 @@ public class TestUIInterface : UIInterface
     }
     public bool IsSkilling()
     {
-        throw new NotImplementedException();
+        return SkillManager.Instance != null && SkillManager.Instance.IsSkilling();
     }
 
     public bool IsGamePause()
     {
-        return false;
+        return Master.GameState == GameState.Pause;
     }
     public void TakeWeapon()
     {

@@ -258,6 +258,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
+        public Bounds bounds { get { return Physics.BoundsOf(this); } }
     }
     public class BoxCollider : Collider
     {
@@ -288,7 +289,9 @@ namespace UnityEngine
         {
             transform.position += motion;
             velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
+            collisionFlags = Physics.StandOnGround(this, motion);
+            isGrounded = (collisionFlags & CollisionFlags.Below) != 0;
+            return collisionFlags;
         }
         public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
     }

@@ -76,6 +76,7 @@ namespace UnityEngine
                 Time.t += Time.delta;
                 Time.unscaledT += FrameTime;
 
+                Input.Step();
                 RunStarts();
                 while (Time.fixedT + Time.fixedDeltaTime <= Time.t + 1e-6 && Time.fixedDeltaTime > 0f)
                 {
@@ -88,6 +89,7 @@ namespace UnityEngine
                 RunInvokes();
                 RunCoroutines(false);
                 foreach (var b in behaviours.ToArray()) if (b.enabledCalled && b.started && !b.destroyed) Call(b, "LateUpdate");
+                Physics.Step();
                 inEndOfFrame = true;
                 RunCoroutines(true);
                 inEndOfFrame = false;
@@ -127,6 +129,8 @@ namespace UnityEngine
             Resources.ClearCache();
             PlayerPrefs.ClearCache();
             WWW.ClearAll();
+            Input.Reset();
+            Physics.Reset();
         }
 
         // ---- objects and components ----

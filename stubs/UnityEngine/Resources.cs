@@ -214,7 +214,27 @@ namespace UnityEngine
                 return comp;
             }
             if (t == typeof(string)) return text;
+            if (typeof(Object).IsAssignableFrom(t)) return Load(text, t); // an asset (art: a blank placeholder) by its path
             if (t.IsEnum) return Enum.Parse(t, text);
+            if (t == typeof(bool)) return bool.Parse(text);
+            if (t == typeof(AnimationCurve))
+            {
+                // a curve: its keys as "time value time value ..."
+                var k = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                return new AnimationCurve(Enumerable.Range(0, k.Length / 2).Select(i => new Keyframe(k[2 * i], k[2 * i + 1])).ToArray());
+            }
+            if (t.IsClass && t.GetCustomAttribute<SerializableAttribute>() != null)
+            {
+                // a [Serializable] class: "member=value;member=value", the members it doesn't name keep their defaults
+                var o = Activator.CreateInstance(t);
+                foreach (var pair in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var kv = pair.Split(new[] { '=' }, 2);
+                    var mf = t.GetField(kv[0].Trim());
+                    mf.SetValue(o, Value(root, mf.FieldType, kv[1].Trim(), made));
+                }
+                return o;
+            }
             var n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
             if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
