@@ -1,0 +1,102 @@
+using UnityEngine;
+using Xunit;
+
+// The run: from the role hub through GameControl, on the track the host's game scene lays.
+public class RunTests : GameTest
+{
+    static bool Showing(string panel)
+    {
+        GameObject go = UIManager.instance.GetPanel(panel);
+        return go != null && go.activeInHierarchy;
+    }
+
+    static void Send(string panel, string method)
+    {
+        UIManager.instance.GetPanel(panel).SendMessage(method);
+    }
+
+    // A first run past the CG, the tutorial already done: the hub's start, the difficulty, the loading.
+    void StartRun()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        Send("SkipCGPanel", "SkipCG");
+        Engine.RunSeconds(1);
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        Send("DifficultyChoicePanel", "Close");
+        Engine.RunSeconds(3);
+    }
+
+    [Fact]
+    public void ARunFromTheHubGoesOnAndPicksUpCoins()
+    {
+        StartRun();
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.True(Showing("GameRunPanel"));
+        float distance = DynamicData.RunDistance;
+        Engine.RunSeconds(0.3f);
+        Assert.True(DynamicData.RunDistance > distance + 5);
+        Assert.Equal(4, GameDataManager.getVali(G_DataType.Coin_Collection));
+        Assert.Equal("4", GameRunUI.instance.currentCoin.text);
+    }
+
+    [Fact]
+    public void ASwipeLeftChangesLaneAndMissesTheRock()
+    {
+        StartRun();
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(3);
+        Assert.Equal(-1, PlayerControl.Instance.character.trackId);
+        Assert.Equal(-3f, PlayerControl.Instance.trans.position.x, 1);
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+
+    [Fact]
+    public void DeathOffersARevivalThenUnpaidGoesToGameOverWithTheCoinsGranted()
+    {
+        StartRun();
+        Engine.RunSeconds(2);
+        Assert.Equal(GameState.Die, Master.GameState);
+        Assert.True(Showing("ResurrectPanel"));
+        Send("ResurrectPanel", "OnResurrection");
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.False(Showing("ResurrectPanel"));
+
+        Engine.RunSeconds(6);
+        Assert.True(Showing("ResurrectPanel"));
+        Send("ResurrectPanel", "OnResurrection");
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(GameState.Die, Master.GameState);
+        Assert.True(Showing("GameOverPanel"));
+        int collected = GameDataManager.getVali(G_DataType.Coin_Collection);
+        int coins = ItemManager.instance.GetItem((int)ItemID.Coin).Count;
+        Send("GameOverPanel", "OnRestart");
+        Engine.RunSeconds(3);
+        Assert.True(collected > 4);
+        Assert.Equal(coins + collected, ItemManager.instance.GetItem((int)ItemID.Coin).Count);
+        Assert.True(Showing("RolesPanel"));
+    }
+
+    [Fact]
+    public void PauseContinuesAfterTheCountAndGoesBackToTheMainMenu()
+    {
+        StartRun();
+        Send("GameRunPanel", "OnPause");
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.True(Showing("GamePausePanel"));
+        float distance = DynamicData.RunDistance;
+        Send("GamePausePanel", "ContinueGame");
+        Engine.RunSeconds(2);
+        Assert.Equal(distance, DynamicData.RunDistance);
+        Engine.RunSeconds(1.2f);
+        Assert.Equal(GameState.Running, Master.GameState);
+
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnMenu");
+        Send("BackMainPanel", "OnOk");
+        Engine.RunSeconds(3);
+        Assert.True(Showing("MainPanel"));
+    }
+}
