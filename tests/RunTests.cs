@@ -99,4 +99,17 @@ public class RunTests : GameTest
         Engine.RunSeconds(3);
         Assert.True(Showing("MainPanel"));
     }
+
+    [Fact]
+    public void TheHudMagnetUsesOneMagnetOnThePlayer()
+    {
+        StartRun();
+        Input.Swipe(-150, 0);
+        ItemManager.instance.AddItem((int)ItemID.Magnet, 1);
+        Send("GameRunPanel", "UseMagnet");
+        Assert.True(PlayerControl.Instance.character.isMagnet);
+        Assert.Equal(0, ItemManager.instance.GetItem((int)ItemID.Magnet).Count);
+        Engine.RunSeconds(10.5f);
+        Assert.False(PlayerControl.Instance.character.isMagnet);
+    }
 }
