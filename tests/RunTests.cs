@@ -43,7 +43,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void ASwipeLeftChangesLaneAndMissesTheRock()
+    public void ASwipeLeftChangesLaneAndMissesTheRockAndASwipeUpJumps()
     {
         StartRun();
         Input.Swipe(-150, 0);
@@ -51,6 +51,12 @@ public class RunTests : GameTest
         Assert.Equal(-1, PlayerControl.Instance.character.trackId);
         Assert.Equal(-3f, PlayerControl.Instance.trans.position.x, 1);
         Assert.Equal(GameState.Running, Master.GameState);
+        Input.Swipe(0, 150);
+        Engine.RunSeconds(0.3f);
+        Assert.True(PlayerControl.Instance.character.isJump);
+        Assert.True(PlayerControl.Instance.trans.position.y > 1);
+        Engine.RunSeconds(1);
+        Assert.False(PlayerControl.Instance.character.isJump);
     }
 
     [Fact]
