@@ -1,11 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// 玩家本局属性：按所选角色的等级决定血量和速度
+/// 玩家本局属性：所选角色等级的金币、分数、道具加成，攻击力
 /// </summary>
 public class PlayerAttribute : MonoBehaviour
 {
-    public float speedPerLevel = 0.5f;      //每级增加的速度
     public float attackDamage = 1f;         //每级的攻击力
     public float critRate = 0.1f;           //暴击率
     public float critMultiple = 2f;         //暴击倍数
@@ -13,10 +12,16 @@ public class PlayerAttribute : MonoBehaviour
     public void Init()
     {
         PlayerControl player = PlayerControl.Instance;
-        int level = LTUIInterface.instance != null ? LTUIInterface.instance.GetRoleLevel(GameDataManager.getCurrentRoleId()) : 1;
-        player.currentSpeed = player.startSpeed + Mathf.Max(0, level - 1) * speedPerLevel;
-        if (player.character.healthy != null)
-            player.character.healthy.Init();
+        player.currentSpeed = player.startSpeed;
+        int roleId = GameDataManager.getCurrentRoleId();
+        int level = RoleManager.instance.GetRoleLevel(roleId);
+        if (level > 0)
+        {
+            RoleLevelAttr attr = RoleManager.instance.getRoleLevelAttr(roleId, level);
+            GameDataManager.setVal(G_DataType.Coin_Add_Rate, attr.addCoinRate);
+            GameDataManager.setVal(G_DataType.Score_Add_Rate, attr.addScoreRate);
+            GameDataManager.setVal(G_DataType.Prop_Add_Rate, attr.addPropRate);
+        }
     }
 
     /// <summary>
