@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: cameras, animation, audio, colliders, renderers, assets and the Android bridge; plain state, nothing drawn or heard.
+// Stand-in for Unity's engine: cameras, animation, audio, colliders (their bounds and moves in Physics.cs), renderers, assets and the Android bridge; plain state, nothing drawn or heard.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Debug, Application, Screen, Input, Physics, GL, GUI and the small static services.
+// Stand-in for Unity's engine: Debug, Application, Screen, layers, GL, GUI and the small static services.
 using System;
 using System.IO;
 
