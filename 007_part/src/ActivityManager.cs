@@ -23,4 +23,21 @@ public class ActivityManager : MonoBehaviour
     {
         gameModel = (GameModel)GameDataManager.getVali(G_DataType.GAME_MODEL);
     }
+
+    [HideInInspector]
+    public int catchNpcNum;
+
+    public bool IsGameMode(GameModel model)
+    {
+        return gameModel == model;
+    }
+
+    /// <summary>
+    /// 活动跑酷中玩家追上NPC：计数
+    /// </summary>
+    public void PlayerCatchNPC(int npcID)
+    {
+        catchNpcNum++;
+        Debug.Log("PlayerCatchNPC : " + npcID + " count : " + catchNpcNum);
+    }
 }

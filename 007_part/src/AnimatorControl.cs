@@ -77,4 +77,14 @@ public class AnimatorControl : MonoBehaviour
     {
         Play("changeRunAni");
     }
+
+    public void playMissionSuccess(int param)
+    {
+        Play("playMissionSuccess");
+    }
+
+    public void PlayHunkerAnim()
+    {
+        Play("HunkerTrigger");
+    }
 }

@@ -6,6 +6,11 @@ using UnityEngine;
 public class DefenseTowerCtrl : MonoBehaviour
 {
     public float health = 10f;
+    public float Health
+    {
+        get { return health; }
+        set { health = value; }
+    }
     public bool IsActive
     {
         get { return gameObject.activeInHierarchy && health > 0f; }

@@ -27,4 +27,6 @@ public class PetModelController : MonoBehaviour
     {
         isRollAroundPlayer = true;
     }
+
+    public PetFireInfo fireInfo;
 }

@@ -42,4 +42,37 @@ public class PlayerAttackCtrl : MonoBehaviour
     {
         return (GameObject)Instantiate(hpBarPrefab);
     }
+
+    [HideInInspector]
+    public MonsterGeneratorManager monsterGenManager;
+
+    /// <summary>
+    /// 显示召唤助战的按钮
+    /// </summary>
+    public void ShowSummonButton()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowCallBtn();
+    }
+
+    /// <summary>
+    /// 一键清屏：场上所有怪物受到致命伤害
+    /// </summary>
+    public void ClearAroundMonster()
+    {
+        foreach (MonsterControl monster in GameObject.FindObjectsOfType<MonsterControl>())
+            monster.SendMessage("OnHurt", float.MaxValue, SendMessageOptions.DontRequireReceiver);
+    }
+
+    private MonsterGeneratorManager startedGenManager;
+
+    void Update()
+    {
+        //进入守城区域（DefenseTrigger）后开始刷怪
+        if (monsterGenManager != null && monsterGenManager != startedGenManager)
+        {
+            startedGenManager = monsterGenManager;
+            monsterGenManager.Init();
+        }
+    }
 }

@@ -131,4 +131,25 @@ public class PlayerControl : CharacterControl
         GameEventDispatcher.dispatcherEvent(this, new CharacterResurrectionEvent());
     }
     #endregion
+
+    /// <summary>
+    /// 守城/Boss战：向后奔跑，武器改为自由方向射击（手指瞄准）
+    /// </summary>
+    public void RunBackAndFreeShoot()
+    {
+        character.isRunBack = true;
+        if (attackCtrl != null && attackCtrl.weapon != null)
+            attackCtrl.weapon.type = BulletEmitterType.自由方向弹幕;
+    }
+
+    /// <summary>
+    /// 最近的敌人（玩家前方的怪物），没有则为空
+    /// </summary>
+    public Transform GetNearestEnemyPositon()
+    {
+        if (MonsterManager.Instance == null)
+            return null;
+        MonsterControl monster = MonsterManager.Instance.GetNearestMonster();
+        return monster != null ? monster.monsterTrans : null;
+    }
 }

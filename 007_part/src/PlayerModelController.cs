@@ -45,4 +45,15 @@ public class PlayerModelController : MonoBehaviour
     {
         isDriving = true;
     }
+
+    [HideInInspector]
+    public bool isWeaponLoaded = true;
+
+    /// <summary>
+    /// 卸下手中武器（守城时改用防御塔）
+    /// </summary>
+    public void UnloadWeapon()
+    {
+        isWeaponLoaded = false;
+    }
 }

@@ -3038,4 +3038,21 @@ public class GameRunUI : MonoBehaviour
             OnPause();
         }
     }
+
+    public UISlider bossBlood;
+    public UILabel bossBloodLabel;
+
+    /// <summary>
+    /// Boss血条：随Boss受伤下降，Boss死亡时隐藏
+    /// </summary>
+    public void UpdateBossBlood(float curHealth, float maxHealth)
+    {
+        bool show = curHealth > 0 && maxHealth > 0;
+        bossBlood.gameObject.SetActive(show);
+        bossBloodLabel.gameObject.SetActive(show);
+        if (!show)
+            return;
+        bossBlood.value = curHealth / maxHealth;
+        bossBloodLabel.text = Mathf.CeilToInt(curHealth) + "/" + Mathf.CeilToInt(maxHealth);
+    }
 }

@@ -532,4 +532,68 @@ public class LTUIInterface : MonoBehaviour
             GameRunUI.instance.AddCoinUseInDaLuanDou(cost);
     }
     #endregion
+
+    #region 游戏中的怪物与Boss（GameRunUI）
+    public void UpdateBossBlood(float curHealth, float maxHealth)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.UpdateBossBlood(curHealth, maxHealth);
+    }
+
+    public void ShowTowerAlert(int waveId, int monsterNum, int maxWave)
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowTowerAlertLabel(waveId, monsterNum, maxWave);
+    }
+
+    public void ShowBossGuidUI()
+    {
+        if (GameRunUI.instance != null)
+        {
+            GameRunUI.instance.mGuidUI.gameObject.SetActive(true);
+            GameRunUI.instance.mGuidUI.ShowTip(BOSS_GUID_TIP);
+        }
+    }
+
+    public void CloseBossGuidUI()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.mGuidUI.gameObject.SetActive(false);
+    }
+
+    public const string BOSS_GUID_TIP = "击破Boss身上的攻击点，Boss就会受伤";
+
+    public void SetEnemyPosition(int distance)
+    {
+        if (GameRunUI.instance != null)
+        {
+            GameRunUI.instance.SetEnemyShow(distance > 0);
+            GameRunUI.instance.ShowTargetEnemy(distance);
+        }
+    }
+
+    public void ResetCoinUseInDaLuanDou()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ResetCoinUseInDaLuanDou();
+    }
+
+    public void PlayBossAttact()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.PlayHurtParticle();
+    }
+
+    public void HideSkillBtn()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.HideSkillBtn();
+    }
+
+    public void ChangeTarget()
+    {
+        if (GameRunUI.instance != null)
+            GameRunUI.instance.ShowTowerSkillModel();
+    }
+    #endregion
 }
