@@ -144,7 +144,15 @@ namespace UnityEngine
         public AnimationClip clip { get; set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
-        public float normalizedTime { get; set; }
+        // A played state runs on the frame clock (a clip without a length lasts a second); it keeps counting past 1 as Unity's does.
+        internal float playedAt = -1f;
+        float normalized;
+        public float normalizedTime
+        {
+            get { return playedAt < 0f ? normalized : normalized + (Time.time - playedAt) * speed / (length > 0f ? length : 1f); }
+            set { normalized = value; if (playedAt >= 0f) playedAt = Time.time; }
+        }
+        internal void Run() { normalized = 0f; playedAt = Time.time; }
         public float length { get { return clip != null ? clip.length : 0f; } }
         public WrapMode wrapMode { get; set; }
         public bool enabled { get; set; }
@@ -169,11 +177,11 @@ namespace UnityEngine
             }
         }
         public bool Play() { return true; }
-        public bool Play(string animation) { return true; }
+        public bool Play(string animation) { this[animation]?.Run(); return true; }
         public bool Play(PlayMode mode) { return true; }
         public bool Play(string animation, PlayMode mode) { return true; }
-        public void CrossFade(string animation) { }
-        public void CrossFade(string animation, float fadeLength) { }
+        public void CrossFade(string animation) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { }
         public AnimationState PlayQueued(string animation) { return this[animation]; }
         public AnimationState PlayQueued(string animation, QueueMode queue) { return this[animation]; }

@@ -174,7 +174,7 @@ namespace UnityEngine
         static GameObject Child(GameObject root, string objPath)
         {
             var go = root;
-            if (objPath.Length > 0)
+            if (objPath.Trim('/').Length > 0)
                 foreach (var seg in objPath.Trim('/').Split('/'))
                 {
                     var t = go.transform.Find(seg);
@@ -188,6 +188,7 @@ namespace UnityEngine
         // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), or nothing for null.
         static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
         {
+            if (target == "GameObject.layer") { go.layer = LayerMask.NameToLayer(value); return; }
             int dot = target.LastIndexOf('.');
             Component c = dot < 0 ? null : target.Substring(0, dot) == "Transform" ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == target.Substring(0, dot));
             string name = target.Substring(dot + 1);
