@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The run's fights on the objects the game scene holds: the player with its attack control, the monster manager, monsters from their prefabs.
+public class MonsterBossTests : GameTest
+{
+    readonly PlayerControl player;
+
+    public MonsterBossTests()
+    {
+        StartAndSkipTheCG();
+        GameObject go = new GameObject("Player");
+        go.tag = "Player";
+        go.AddComponent<Character>();
+        player = go.AddComponent<PlayerControl>();
+        player.attackCtrl = go.AddComponent<PlayerAttackCtrl>();
+        player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
+        new GameObject("Managers").AddComponent<MonsterManager>();
+        MonsterManager.Instance.gameObject.AddComponent<SpawnManager>();
+        GameControl game = new GameObject("GameControl").AddComponent<GameControl>();
+        game.enabled = false;
+        typeof(GameControl).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, game);
+        new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+        Master.SetState(GameState.Running);
+    }
+
+    MonsterControl Monster(string name, Vector3 position)
+    {
+        GameObject go = SpawnManager.Instance.GetSpawnObjectByPrefab((GameObject)Resources.Load("Monsters/" + name, typeof(GameObject)));
+        go.transform.position = position;
+        go.SetActive(true);
+        MonsterControl monster = go.GetComponent<MonsterControl>();
+        monster.Init();
+        MonsterManager.Instance.AddMonsterInGround(go.transform);
+        return monster;
+    }
+
+    [Fact]
+    public void PlayerMissilesKillAMonsterWhichFiresTheKillEventAndDropsAnAward()
+    {
+        MonsterManager.Instance.awards = new[] { new GameObject("Coin") };
+        MonsterManager.Instance.awardRate = 1.01f;
+        MonsterControl monster = Monster("Monster_1", new Vector3(0, 0, 20));
+        List<object> kills = new List<object>();
+        GameEventDispatcher.addListener("MONSTER_DIE_EVENT", (sender, evt) => kills.Add(sender));
+        Engine.RunSeconds(0.5f);
+
+        for (int i = 0; i < 3; i++)
+        {
+            Bullet missile = ((GameObject)Object.Instantiate(Resources.Load("Bullets/Missile_1", typeof(GameObject)))).GetComponent<Bullet>();
+            missile.SetTarget(monster.monsterTrans);
+            Engine.RunSeconds(1);
+        }
+        Assert.Single(kills);
+        Assert.Same(monster, kills[0]);
+        Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
+        Assert.NotNull(GameObject.Find("Coin(Clone)"));
+    }
+}
