@@ -12,16 +12,19 @@ public class MonsterBossTests : GameTest
         StartAndSkipTheCG();
         GameObject go = new GameObject("Player");
         go.tag = "Player";
-        go.AddComponent<Character>();
+        go.AddComponent<Character>().healthy = go.AddComponent<Healthy>();
+        go.AddComponent<CharacterEventReceiver>();
         player = go.AddComponent<PlayerControl>();
         player.attackCtrl = go.AddComponent<PlayerAttackCtrl>();
         player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
         new GameObject("Managers").AddComponent<MonsterManager>();
         MonsterManager.Instance.gameObject.AddComponent<SpawnManager>();
+        MonsterManager.Instance.gameObject.AddComponent<SkillManager>();
         GameControl game = new GameObject("GameControl").AddComponent<GameControl>();
         game.enabled = false;
         typeof(GameControl).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, game);
-        new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+        GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFollow));
+        cam.tag = "MainCamera";
         Master.SetState(GameState.Running);
     }
 
@@ -56,5 +59,13 @@ public class MonsterBossTests : GameTest
         Assert.Same(monster, kills[0]);
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
         Assert.NotNull(GameObject.Find("Coin(Clone)"));
+    }
+
+    [Fact]
+    public void AMonsterThatReachesThePlayerBitesAHeartOff()
+    {
+        Monster("Monster_1", new Vector3(0, 0, 10));
+        Engine.RunSeconds(4);
+        Assert.Equal(2, player.character.healthy.HealthyValue);
     }
 }
