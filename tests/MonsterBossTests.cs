@@ -68,4 +68,24 @@ public class MonsterBossTests : GameTest
         Engine.RunSeconds(4);
         Assert.Equal(2, player.character.healthy.HealthyValue);
     }
+
+    [Fact]
+    public void ACalledHelperAppearsBesideThePlayerAndPausesTheRunForItsEntrance()
+    {
+        new GameObject("UICamera", typeof(Camera), typeof(UICamera));
+        NPCAutomManager helpers = new GameObject("NPCAutomManager").AddComponent<NPCAutomManager>();
+        helpers.LeftAutomPosition = new GameObject("Left").transform;
+        helpers.RightAutomPosition = new GameObject("Right").transform;
+        helpers.LeftCamera = new GameObject("LeftCamera").AddComponent<Camera>();
+        helpers.RightCamera = new GameObject("RightCamera").AddComponent<Camera>();
+        Engine.Frame();
+
+        helpers.CreateAutom(1, 2);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal("Player_2(Clone)", helpers.RightAutomObj.name);
+        Assert.Same(helpers.RightAutomPosition, helpers.RightAutomObj.transform.parent);
+        Assert.NotNull(helpers.RightAutomObj.GetComponent<NPCAutomAttackController>());
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.True(helpers.RightCamera.enabled);
+    }
 }
