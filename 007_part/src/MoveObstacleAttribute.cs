@@ -10,6 +10,14 @@ public class MoveObstacleAttribute
     public Transform child;
     public Vector3 offset = new Vector3(0, 0, 10);
     public bool needActive = true;
+    public Vector3 pointA;                          //移动点1、2（本地）
+    public Vector3 pointB;
+    public Vector3 PointA;                          //移动的两个端点
+    public Vector3 PointB;
+    public float Speed = 5f;
+    public float RoationSmooth;
+    public float ActiveDistance;                    //玩家进入这个距离后开始移动
+    public bool isLoop = true;
 
     public void SetData(MoveObstacleAttribute other)
     {

@@ -7,6 +7,7 @@ using UnityEngine;
 public class MoveToTargetAttribute
 {
     public float stopDistance = 1f;
+    public float speed = 5f;
 
     public void SetData(MoveToTargetAttribute other)
     {

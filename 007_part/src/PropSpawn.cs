@@ -8,6 +8,35 @@ public class PropSpawn : SpawnBase
     public PropSpawnType propType = PropSpawnType.Magnet;
     public float duration = 10f;
 
+    public PropSpawnInfo Serialize()
+    {
+        PropSpawnInfo info = new PropSpawnInfo();
+        info.localPosition = transform.localPosition;
+        info.localRotation = transform.localRotation;
+        info.localScale = transform.localScale;
+        info.spawnID = spawnID;
+        info.duration = duration;
+        SphereCollider sphere = GetComponent<SphereCollider>();
+        if (sphere != null)
+            info.colliderRadius = sphere.radius;
+        return info;
+    }
+
+    /// <summary>
+    /// 按障碍物组里记下的数据摆放
+    /// </summary>
+    public void DeSerialize(PropSpawnInfo info)
+    {
+        transform.localPosition = info.localPosition;
+        transform.localRotation = info.localRotation;
+        transform.localScale = info.localScale;
+        spawnID = info.spawnID;
+        duration = info.duration;
+        SphereCollider sphere = GetComponent<SphereCollider>();
+        if (sphere != null)
+            sphere.radius = info.colliderRadius;
+    }
+
     public void GetProp(CharacterControl characterCtrl)
     {
         SkillControl skillCtrl = characterCtrl.GetComponent<SkillControl>();

@@ -78,4 +78,39 @@ public class SpawnManager : MonoBehaviour
         }
         return (GameObject)Instantiate(prefab);
     }
+
+    public string[] spawnPaths = { "Obstacles/Obstacle_", "Pickups/Pickup_", "Props/Prop_", "Monsters/Monster_" };   //按SpawnType：prefab路径+id
+
+    GameObject SpawnPrefab(SpawnType type, int id)
+    {
+        return Resources.Load(spawnPaths[(int)type] + id, typeof(GameObject)) as GameObject;
+    }
+
+    /// <summary>
+    /// 按类型和id取出一个对象（池中没有时新建）
+    /// </summary>
+    public GameObject GetSpawnObject(SpawnType type, int id)
+    {
+        GameObject prefab = SpawnPrefab(type, id);
+        return prefab != null ? GetSpawnObjectByPrefab(prefab) : null;
+    }
+
+    public GameObject GetObjectFromPool(int obstacleID)
+    {
+        return GetSpawnObject(SpawnType.障碍物, obstacleID);
+    }
+
+    /// <summary>
+    /// 编辑时摆放：新建，不用对象池
+    /// </summary>
+    public GameObject GetSpawnObjectInEdit(SpawnType type, int id)
+    {
+        GameObject prefab = SpawnPrefab(type, id);
+        return prefab != null ? (GameObject)Instantiate(prefab) : null;
+    }
+
+    public GameObject GetSpawnObjectInEdit(int obstacleID)
+    {
+        return GetSpawnObjectInEdit(SpawnType.障碍物, obstacleID);
+    }
 }

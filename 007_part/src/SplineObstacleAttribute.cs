@@ -9,6 +9,11 @@ public class SplineObstacleAttribute
     public Vector3[] points = new Vector3[0];
     public bool needActive = true;
     public bool drawGizmos = true;
+    public Transform[] mTransforms = new Transform[0];  //编辑时的路径点
+    public bool isLoop;
+    public bool AutoClose = true;
+    public float speed = 5f;
+    public float ActiveDistance;
 
     public void SetData(SplineObstacleAttribute other)
     {
