@@ -14,6 +14,33 @@ public class Ground : MonoBehaviour
     public int sceneId;
     [HideInInspector]
     public int mapId;
+    private int putbackCount;                       //还在放回障碍物的障碍物组数
+
+    void Start()
+    {
+        ShowObstacleGroups();
+    }
+
+    /// <summary>
+    /// 障碍物组开始按玩家的距离摆出障碍物、收集物
+    /// </summary>
+    void ShowObstacleGroups()
+    {
+        foreach (ObstacleGroup group in GetComponentsInChildren<ObstacleGroup>())
+        {
+            group.playerTrans = PlayerControl.Instance.transform;
+            group.ShowObstacles();
+        }
+    }
+
+    /// <summary>
+    /// 障碍物组把障碍物都放回对象池之后（ObstacleGroup发来），重新摆出
+    /// </summary>
+    void OnPutbackObstaclesObstacleOver()
+    {
+        if (--putbackCount == 0)
+            ShowObstacleGroups();
+    }
 
     public TrackInfo GetTrackInfo()
     {
@@ -37,10 +64,14 @@ public class Ground : MonoBehaviour
     }
 
     /// <summary>
-    /// 重新使用：收集过的收集物和道具重新出现
+    /// 重新使用：障碍物组放回障碍物后重新摆出，收集过的收集物和道具重新出现
     /// </summary>
     public void ResetSpawns()
     {
+        ObstacleGroup[] groups = GetComponentsInChildren<ObstacleGroup>();
+        putbackCount = groups.Length;
+        foreach (ObstacleGroup group in groups)
+            group.PutbackObstacles();
         foreach (SpawnBase spawn in GetComponentsInChildren<SpawnBase>(true))
         {
             spawn.gameObject.SetActive(true);

@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 关卡模式的本局目标：按关卡类型计数，达到目标数时过关
+/// 关卡模式的本局目标：按关卡类型计数，达到目标数时过关，结算并显示关卡结果提示
 /// </summary>
 public class LevelModelManager : MonoBehaviour
 {
@@ -28,6 +29,15 @@ public class LevelModelManager : MonoBehaviour
     public bool isComplete;
     [HideInInspector]
     public bool showFinishCGAnim = true;
+    private const string TipConfigName = "LevelModelTipConfig";
+    private List<LevelModelTipAttribute> tipAttributes = new List<LevelModelTipAttribute>();
+
+    void Awake()
+    {
+        //从选关界面进入的是关卡模式
+        if (LTUIInterface.instance != null && LTUIInterface.instance.gameModel == GameModel.LevelModel && GameControl.Instance != null)
+            GameControl.Instance.isLevelMode = true;
+    }
 
     public void Initialize()
     {
@@ -36,6 +46,29 @@ public class LevelModelManager : MonoBehaviour
         targetNum = ModelLevelManager.instance.getLevelShowMessage().targetPoint;
         curNum = 0;
         isComplete = false;
+        FileUtil.loadConfig(TipConfigName, ref tipAttributes, null, false);
+        if (UIManager.instance != null)
+            UIManager.instance.ShowPanel("ModelLevelGamePanel");
+        ShowProgress();
+    }
+
+    void ShowProgress()
+    {
+        if (UI_ModelLevelGamePanel.instance != null)
+            UI_ModelLevelGamePanel.instance.progressLabel.text = curNum + "/" + targetNum;
+    }
+
+    /// <summary>
+    /// 关卡结束：记下结果（过关则发奖励、解锁下一关），显示结果提示
+    /// </summary>
+    public void LevelEnd(bool isWin)
+    {
+        Master.SetState(GameState.LevelComplete);
+        ModelLevelManager.instance.gameOverAndGetReward(isWin ? Mathf.Max(curNum, ModelLevelManager.instance.getLevelShowMessage().targetPoint) : curNum);
+        LevelModelTipAttribute tip = tipAttributes.Find(t => t.m_LevelId == levelID);
+        if (tip == null)
+            tip = new LevelModelTipAttribute();
+        LevelModelResultTipUI.Show(isWin, tip);
     }
 
     public void SetTargetNum(int num)
@@ -51,10 +84,12 @@ public class LevelModelManager : MonoBehaviour
         if (isComplete || type != levelType)
             return false;
         curNum++;
+        ShowProgress();
         if (curNum >= targetNum)
         {
             isComplete = true;
             GameEventDispatcher.dispatcherEvent(this, new ModelLevelCompleteEvent());
+            LevelEnd(true);
         }
         return true;
     }

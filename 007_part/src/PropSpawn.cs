@@ -47,6 +47,10 @@ public class PropSpawn : SpawnBase
             else if (propType == PropSpawnType.Shield)
                 skillCtrl.UseShield(duration);
         }
+        if (propType == PropSpawnType.PetItem)
+            GameEventDispatcher.dispatcherEvent(this, new PickUpPetEvent(0));
+        else if (propType == PropSpawnType.weaponItem)
+            GameEventDispatcher.dispatcherEvent(this, new PickUpWeaponEvent(GameDataManager.getCurrentRoleId() - 100 + 300));
         GameEventDispatcher.dispatcherEvent(characterCtrl, new CharacterGetPropEvent(characterCtrl, propType, duration));
         SpawnManager.Instance.AddObjectToPool(gameObject);
     }

@@ -123,6 +123,7 @@ public class LTUIInterface : MonoBehaviour
 
     public void GotoGameScene()
     {
+        LoadGameSceneUI.Show(true);
         StartCoroutine(LoadScene(GAME_SCENE_INDEX, null));
     }
 

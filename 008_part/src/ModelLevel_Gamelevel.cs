@@ -17,4 +17,14 @@ public class ModelLevel_Gamelevel : MonoBehaviour
     {
         UIManager.instance.ShowPanel(Name);
     }
+
+    /// <summary>
+    /// 选中一关开始游戏（关卡按钮）
+    /// </summary>
+    public void StartLevel(string levelId)
+    {
+        ModelLevelManager.instance.CurLevelID = int.Parse(levelId);
+        UIManager.instance.HidePanel(Name);
+        LTUIInterface.instance.GotoGameScene();
+    }
 }
