@@ -29,7 +29,7 @@ public class RunObstacleTests : GameTest
     public void ATutorialPromptWaitsForItsGestureAndTheTutorialEndsOnce()
     {
         StartAndSkipTheCG();
-        new GameObject("GameControl").AddComponent<GameControl>().enabled = false;
+        GameControlWithoutItsStart();
         TutorialManager tutorial = new GameObject("Managers").AddComponent<TutorialManager>();
         tutorial.Initialize();
         Assert.True(tutorial.IsTutorial);
@@ -55,5 +55,83 @@ public class RunObstacleTests : GameTest
         Assert.False(tutorial.IsTutorial);
         tutorial.Initialize();
         Assert.False(tutorial.IsTutorial);
+    }
+
+    // The scene's GameControl, asked whether the run is in level mode; its Start (the whole scene's start) does not run.
+    static void GameControlWithoutItsStart()
+    {
+        GameControl control = new GameObject("GameControl").AddComponent<GameControl>();
+        control.enabled = false;
+        typeof(GameControl).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, control);
+    }
+
+    // The player as the game scene holds it, standing at the start of the track, the run going.
+    static PlayerControl Player()
+    {
+        new GameObject("Main Camera").AddComponent<CameraFollow>();
+        GameControlWithoutItsStart();
+        new GameObject("Managers", typeof(GroundManager), typeof(SpawnManager));
+        GameObject player = new GameObject("Player");
+        player.tag = "Player";
+        player.AddComponent<Healthy>();
+        player.AddComponent<Character>();
+        player.AddComponent<CharacterController>();
+        PlayerControl control = player.AddComponent<PlayerControl>();
+        player.AddComponent<CharacterEventReceiver>();
+        Master.SetState(GameState.Running);
+        Engine.Frame();
+        return control;
+    }
+
+    [Fact]
+    public void AnObstacleGroupShowsItsObstaclesAheadAndAHitHurtsThePlayer()
+    {
+        StartAndSkipTheCG();
+        PlayerControl player = Player();
+        GameObject ground = new GameObject("Ground");
+        Ground segment = ground.AddComponent<Ground>();
+        segment.StartPoint = new GameObject("StartPoint").transform;
+        segment.EndPoint = new GameObject("EndPoint").transform;
+        segment.StartPoint.parent = segment.EndPoint.parent = ground.transform;
+        segment.EndPoint.localPosition = new Vector3(0, 0, 300);
+        ObstacleGroup group = new GameObject("Obstacles").AddComponent<ObstacleGroup>();
+        group.transform.parent = ground.transform;
+        group.obstacleInfoList = new[] { Info(1, 200), Info(2, 20) };
+        Engine.RunSeconds(0.5f);
+
+        ObstacleComponent[] shown = group.GetComponentsInChildren<ObstacleComponent>();
+        ObstacleComponent bar = Assert.Single(shown);
+        Assert.Equal(2, bar.obstacleID);
+        Assert.Equal(20f, bar.transform.position.z);
+        int hearts = player.character.healthy.HealthyValue;
+        player.SendMessage("OnTriggerEnter", bar.GetComponent<Collider>());
+        Assert.Equal(hearts - 1, player.character.healthy.HealthyValue);
+    }
+
+    static ObstacleComponentFieldInfo Info(int id, float z)
+    {
+        ObstacleComponentFieldInfo info = new ObstacleComponentFieldInfo();
+        info.obstacleID = id;
+        info.localPosition = new Vector3(0, 0, z);
+        info.localRotation = Quaternion.identity;
+        info.localScale = Vector3.one;
+        return info;
+    }
+
+    [Fact]
+    public void APickUpAddsItsItemAndFiresItsEvent()
+    {
+        StartAndSkipTheCG();
+        PlayerControl player = Player();
+        int events = 0;
+        GameEventDispatcher.addListener("G_CollectionCoinEvent", (sender, evt) => events++);
+        GameObject coin = new GameObject("Coin", typeof(BoxCollider));
+        PickupSpawn pickup = coin.AddComponent<PickupSpawn>();
+        pickup.spawnID = 1;
+        pickup.pickupDatas = new[] { new PickupData { type = PickUpType.金币, num = 1 } };
+        coin.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.Equal(1, GameDataManager.getVali(G_DataType.Coin_Collection, false));
+        Assert.Equal(1, events);
+        Assert.False(coin.activeSelf);
     }
 }
