@@ -123,14 +123,14 @@ public class RunObstacleTests : GameTest
     {
         StartAndSkipTheCG();
         PlayerControl player = Player();
-        int events = 0;
+        int events = 0, collected = GameDataManager.getVali(G_DataType.Coin_Collection, false);
         GameEventDispatcher.addListener("G_CollectionCoinEvent", (sender, evt) => events++);
         GameObject coin = new GameObject("Coin", typeof(BoxCollider));
         PickupSpawn pickup = coin.AddComponent<PickupSpawn>();
         pickup.spawnID = 1;
         pickup.pickupDatas = new[] { new PickupData { type = PickUpType.金币, num = 1 } };
         coin.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-        Assert.Equal(1, GameDataManager.getVali(G_DataType.Coin_Collection, false));
+        Assert.Equal(collected + 1, GameDataManager.getVali(G_DataType.Coin_Collection, false));
         Assert.Equal(1, events);
         Assert.False(coin.activeSelf);
     }
