@@ -97,6 +97,7 @@ public class RunObstacleTests : GameTest
         ObstacleGroup group = new GameObject("Obstacles").AddComponent<ObstacleGroup>();
         group.transform.parent = ground.transform;
         group.obstacleInfoList = new[] { Info(1, 200), Info(2, 20) };
+        group.monsterInfoList = new MonsterFieldInfo[0];
         Engine.RunSeconds(0.5f);
 
         ObstacleComponent[] shown = group.GetComponentsInChildren<ObstacleComponent>();
@@ -106,6 +107,9 @@ public class RunObstacleTests : GameTest
         int hearts = player.character.healthy.HealthyValue;
         player.SendMessage("OnTriggerEnter", bar.GetComponent<Collider>());
         Assert.Equal(hearts - 1, player.character.healthy.HealthyValue);
+        segment.ResetSpawns();                              // recycled: put back, then shown again
+        Engine.RunSeconds(0.5f);
+        Assert.Single(group.GetComponentsInChildren<ObstacleComponent>());
     }
 
     static ObstacleComponentFieldInfo Info(int id, float z)
