@@ -52,6 +52,18 @@ public class LevelModelManager : MonoBehaviour
         ShowProgress();
     }
 
+    /// <summary>
+    /// 跑动距离、时间的关卡：每跑过一米、一秒计一次
+    /// </summary>
+    void Update()
+    {
+        if (!Master.IsGameRun || isComplete || GameControl.Instance == null || !GameControl.Instance.isLevelMode)
+            return;
+        float run = levelType == LevelType.RunDistance ? DynamicData.RunDistance : levelType == LevelType.RunTime ? DynamicData.RunTime : 0f;
+        while (!isComplete && curNum < (int)run)
+            CompareTarget(levelType);
+    }
+
     void ShowProgress()
     {
         if (UI_ModelLevelGamePanel.instance != null)
