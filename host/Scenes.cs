@@ -14,9 +14,9 @@ public static class Scenes
         Engine.RegisterScene(0, "Loading", BuildLoading);
         Engine.RegisterScene(LTUIInterface.MENU_SCENE_INDEX, "Menu", BuildMenu);
         Engine.RegisterScene(LTUIInterface.GAME_SCENE_INDEX, "Game", BuildGame);
-        Engine.RegisterScene(LTUIInterface.ENDLESS_SCENE_INDEX, "Endless", () => { });
-        Engine.RegisterScene(LTUIInterface.TOWER_ENDLESS_SCENE_INDEX, "TowerEndless", () => { });
-        Engine.RegisterScene(LTUIInterface.DALUANDOU_SCENE_INDEX, "Daluandou", () => { });
+        Engine.RegisterScene(LTUIInterface.ENDLESS_SCENE_INDEX, "Endless", BuildEndless);
+        Engine.RegisterScene(LTUIInterface.TOWER_ENDLESS_SCENE_INDEX, "TowerEndless", BuildTowerEndless);
+        Engine.RegisterScene(LTUIInterface.DALUANDOU_SCENE_INDEX, "Daluandou", BuildDaluandou);
         Application.LoadLevel(0);
         Engine.RunFrames(1);
     }
@@ -84,6 +84,29 @@ public static class Scenes
     {
         GameObject game = (GameObject)Object.Instantiate(Resources.Load("Scenes/Game", typeof(GameObject)));
         game.name = "Game";
+    }
+
+    // The other modes' scenes: the game scene, and what the mode adds to it (Resources/Scenes/<mode>.prefab).
+    static void BuildEndless()
+    {
+        BuildMode("Endless");
+    }
+
+    static void BuildTowerEndless()
+    {
+        BuildMode("TowerEndless");
+    }
+
+    static void BuildDaluandou()
+    {
+        BuildMode("Daluandou");
+    }
+
+    static void BuildMode(string mode)
+    {
+        BuildGame();
+        GameObject added = (GameObject)Object.Instantiate(Resources.Load("Scenes/" + mode, typeof(GameObject)));
+        added.name = mode;
     }
 
     static GameObject Add(List<GameObject> objects, string name, params System.Type[] components)

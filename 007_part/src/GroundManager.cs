@@ -27,6 +27,8 @@ public class GroundManager : MonoBehaviour
     public Ground curGround;
     [HideInInspector]
     public SplineController splineCtrl;
+    public MapRandom mapRandom;
+    public bool isPetBossModel; public void EnterPetBossModel(bool enter) { isPetBossModel = enter; }   //宠物Boss战中
     private List<Ground> grounds = new List<Ground>();
     private Dictionary<string, GameObject> groundPrefabs = new Dictionary<string, GameObject>();
     private TrackInfo lastTrackInfo;

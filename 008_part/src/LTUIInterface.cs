@@ -613,4 +613,18 @@ public class LTUIInterface : MonoBehaviour
             GameRunUI.instance.ShowTowerSkillModel();
     }
     #endregion
+
+    #region 无尽模式的宠物Boss（UIEndlessGamePanel）
+    public void SetEndlessBossHealth(float curHealth, float maxHealth)
+    {
+        if (UIEndlessGamePanel.instance != null)
+            UIEndlessGamePanel.instance.UpdateBossHealth(curHealth, maxHealth);
+    }
+
+    public void ShowBossHurtInfo(BossHurtInfo info)
+    {
+        if (UIEndlessGamePanel.instance != null)
+            UIEndlessGamePanel.instance.ShowBossHurtInfo(info);
+    }
+    #endregion
 }

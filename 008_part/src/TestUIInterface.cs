@@ -334,7 +334,7 @@ public class TestUIInterface : UIInterface
 
     public int GetNextBossId()
     {
-        return -1;
+        return PetBossObstacleManager.Instance != null ? PetBossObstacleManager.Instance.GetNextBossID() : -1;
     }
     #endregion
 }

@@ -335,6 +335,7 @@ namespace UnityEngine
         public Color GetColor(string propertyName) { return props.TryGetValue(propertyName, out var v) && v is Color c ? c : (propertyName == "_Color" ? color : Color.white); }
         public void SetFloat(string propertyName, float value) { props[propertyName] = value; }
         public float GetFloat(string propertyName) { return props.TryGetValue(propertyName, out var v) && v is float f ? f : 0f; }
+        public void SetInt(string propertyName, int value) { props[propertyName] = value; }
         public void SetTexture(string propertyName, Texture t) { props[propertyName] = t; if (propertyName == "_MainTex") mainTexture = t; }
         public Texture GetTexture(string propertyName) { return props.TryGetValue(propertyName, out var v) ? v as Texture : (propertyName == "_MainTex" ? mainTexture : null); }
         public bool HasProperty(string propertyName) { return true; }
