@@ -107,6 +107,29 @@ public static class Scenes
         BuildGame();
         GameObject added = (GameObject)Object.Instantiate(Resources.Load("Scenes/" + mode, typeof(GameObject)));
         added.name = mode;
+        MonsterGeneratorManager waves = added.GetComponentInChildren<MonsterGeneratorManager>();
+        if (waves != null)
+        {
+            waves.generatorConfigs = new[] { Wave(added, 2), Wave(added, 3) };
+            // the defense line plays the player's crouch and unloads its weapon: the controllers the player prefab's wiring holds
+            PlayerControl player = Object.FindObjectOfType<PlayerControl>();
+            player.playerAnimCtrl = player.gameObject.AddComponent<AnimatorControl>();
+            player.playerModelCtrl = player.gameObject.AddComponent<PlayerModelController>();
+        }
+    }
+
+    // A wave of the defense line: `count` monsters from the spawn point, one a second.
+    static MonsterGneratorConfig Wave(GameObject scene, int count)
+    {
+        MonsterGenerator generator = new MonsterGenerator();
+        generator.prefab = (GameObject)Resources.Load("Monsters/Monster_1", typeof(GameObject));
+        generator.creationPoint = scene.transform.Find("SpawnPoint");
+        generator.maxNum = count;
+        generator.duration = 1f;
+        MonsterGneratorConfig wave = new MonsterGneratorConfig();
+        wave.generators = new[] { generator };
+        wave.interval = 2f;
+        return wave;
     }
 
     static GameObject Add(List<GameObject> objects, string name, params System.Type[] components)
