@@ -28,9 +28,21 @@ public class PetBossObstacleManager : MonoBehaviour
     private int targetRoadId = 0;
     private float lastRunDis = 0f;
     private int lastMapId = 0;
+    //宠物boss预制体
+    public GameObject petBossPrefab;
     private void Awake()
     {
         Instance = this;
+    }
+    /// <summary>
+    /// 跑到宠物boss出现的距离，boss在玩家前方出场
+    /// </summary>
+    private void Update()
+    {
+        if (!Master.IsGameRun || PetBossCtrl.Instance != null || bossID > bossDistance.Length || GetBossDistance() > 0f)
+            return;
+        GameObject boss = Instantiate(petBossPrefab);
+        boss.GetComponent<PetBossCtrl>().Init();
     }
     /// <summary>
     /// 更新预制体

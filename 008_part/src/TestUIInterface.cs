@@ -270,17 +270,20 @@ public class TestUIInterface : UIInterface
 
     public void UseSuperShield()
     {
-        throw new NotImplementedException();
+        SkillManager.Instance.skillControl.UseShield(10);
     }
 
     public void UseMissile(Vector3 screenPosition)
     {
-        throw new NotImplementedException();
+        RaycastHit hit;
+        if (Physics.Raycast(Camera.main.ScreenPointToRay(screenPosition), out hit))
+            foreach (Collider col in Physics.OverlapSphere(hit.point, 5f))
+                col.transform.SendMessageUpwards("OnHurt", 10f, SendMessageOptions.DontRequireReceiver);
     }
 
     public void UseSuperBomp()
     {
-        throw new NotImplementedException();
+        PlayerControl.Instance.attackCtrl.ClearAroundMonster();
     }
 
     public void ShakeScreen()

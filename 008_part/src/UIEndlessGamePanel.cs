@@ -255,6 +255,7 @@ public class UIEndlessGamePanel : MonoBehaviour
         tpCurvePetBg.enabled = false;
 
         BossHealthObj.SetActive(false);
+        GenerateChest(((Component)sender).transform.position);
     }
     #endregion
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // The chest of an endless-mode boss: its background shows when the chest moves in, the rewards when it opens.
@@ -28,19 +27,18 @@ public class UIEndlessRewardPanel : MonoBehaviour
         bg.SetActive(true);
     }
 
+    // The chest has opened: the boss's reward for this kill (by the kill count) shows and is granted.
     public static void InitReward()
     {
-        EndlessBossConfig config = EndlessManager.instance.GetBossCfgById(instance.bossId);
-        string text = "";
-        if (config != null)
-        {
-            List<Item> rewards = ConfigAnalyse.ChangeStringToItems(config.NormalRewards);
-            foreach (Item item in rewards)
-            {
-                ItemManager.instance.AddItem(item.itemId, item.Count);
-                text += item.name + "x" + item.Count + " ";
-            }
-        }
-        instance.rewardLabel.text = text;
+        Item reward = EndlessManager.instance.GetBossReward(instance.bossId);
+        instance.rewardLabel.text = reward.name + "x" + reward.Count;
+        UIEndlessGamePanel.instance.OnShowRewardEnd();
+    }
+
+    public void OnClose()
+    {
+        UIManager.instance.HidePanel(Name, false);
+        UIEndlessGamePanel.instance.HidePetTipsIcon();
+        LTUIInterface.instance.ResumeGame();
     }
 }

@@ -323,6 +323,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        Material() { }
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { if (source != null) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; } }
         public Shader shader { get; set; }

@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+// The other modes from the role hub: the endless pet boss, the tower endless, the monster melee.
+public class ModeTests : GameTest
+{
+    static void Send(string panel, string method)
+    {
+        UIManager.instance.GetPanel(panel).SendMessage(method);
+    }
+
+    // A first run past the CG, the tutorial done; the hub's button for the mode, the difficulty, the loading;
+    // the player keeps to the left lane, clear of the rocks.
+    void EnterFromTheHub(string method)
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        Send("RolesPanel", method);
+        Send("DifficultyChoicePanel", "Close");
+        Engine.RunSeconds(3);
+        Input.Swipe(-150, 0);
+    }
+
+    [Fact]
+    public void AnEndlessRunsPetBossComesAheadDiesOfItsHurtsAndItsChestGrantsTheKillsReward()
+    {
+        EnterFromTheHub("EnterEndless");
+        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
+        Assert.Equal("Boss名称--1", hud.BossName.text);
+        Engine.RunSeconds(16);
+        PetBossCtrl boss = PetBossCtrl.Instance;
+        Assert.True(boss.transform.position.z > PlayerControl.Instance.trans.position.z + 10);
+        boss.SendMessage("OnHurt", 500f);
+        Assert.Equal("500 / 1000", hud.BossHealthLbl.text);
+        boss.SendMessage("OnHurt", 500f);
+        Engine.RunSeconds(1);
+        Assert.Equal("Boss名称--2", hud.BossName.text);
+        Assert.True(hud.IsRewardPosVisible());
+
+        int fragments = ItemManager.instance.GetItem(1040).Count;
+        Send("UIEndlessGamePanel", "OnClickPetIcon");
+        Engine.RunSeconds(1);
+        Assert.Equal(GameState.Pause, Master.GameState);
+        hud.ChestPos.transform.GetChild(0).SendMessage("PlayChestOpenEnd");
+        Assert.Equal(fragments + 1, ItemManager.instance.GetItem(1040).Count);
+        Assert.Equal(1, PlayerUtils.GetInt("KillBossCount__1", 0));
+        Send("UIEndlessRewardPanel", "OnClose");
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+}
