@@ -107,14 +107,15 @@ public static class Scenes
         BuildGame();
         GameObject added = (GameObject)Object.Instantiate(Resources.Load("Scenes/" + mode, typeof(GameObject)));
         added.name = mode;
+        // the modes play the player's animations and reach its model (the defense line's crouch, the pet boss's rewards
+        // flying at it): the controllers the player prefab's wiring holds
+        PlayerControl player = Object.FindObjectOfType<PlayerControl>();
+        player.playerAnimCtrl = player.gameObject.AddComponent<AnimatorControl>();
+        player.playerModelCtrl = player.gameObject.AddComponent<PlayerModelController>();
         MonsterGeneratorManager waves = added.GetComponentInChildren<MonsterGeneratorManager>();
         if (waves != null)
         {
             waves.generatorConfigs = new[] { Wave(added, 2), Wave(added, 3) };
-            // the defense line plays the player's crouch and unloads its weapon: the controllers the player prefab's wiring holds
-            PlayerControl player = Object.FindObjectOfType<PlayerControl>();
-            player.playerAnimCtrl = player.gameObject.AddComponent<AnimatorControl>();
-            player.playerModelCtrl = player.gameObject.AddComponent<PlayerModelController>();
         }
     }
 

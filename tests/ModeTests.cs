@@ -22,7 +22,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void AnEndlessRunsPetBossComesAheadDiesOfItsHurtsAndItsChestGrantsTheKillsReward()
+    public void AnEndlessRunsPetBossComesAheadTheChargesAtItsIceKillItAndItsChestGrantsTheKillsReward()
     {
         EnterFromTheHub("EnterEndless");
         UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
@@ -30,10 +30,14 @@ public class ModeTests : GameTest
         Engine.RunSeconds(16);
         PetBossCtrl boss = PetBossCtrl.Instance;
         Assert.True(boss.transform.position.z > PlayerControl.Instance.trans.position.z + 10);
-        boss.SendMessage("OnHurt", 500f);
-        Assert.Equal("500 / 1000", hud.BossHealthLbl.text);
-        boss.SendMessage("OnHurt", 500f);
-        Engine.RunSeconds(1);
+        Assert.Equal("1000 / 1000", hud.BossHealthLbl.text);
+        while (GameObject.Find("PetBossIce") == null)
+            Engine.Frame();
+        Input.Swipe(150, 0);
+        Engine.RunSeconds(2);
+        Assert.Equal("550 / 1000", hud.BossHealthLbl.text);
+        Engine.RunSeconds(12);
+        Assert.False(hud.BossHealthObj.activeSelf);
         Assert.Equal("Boss名称--2", hud.BossName.text);
         Assert.True(hud.IsRewardPosVisible());
 
