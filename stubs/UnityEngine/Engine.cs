@@ -80,6 +80,7 @@ namespace UnityEngine
                 Time.t += Time.delta;
                 Time.unscaledT += FrameTime;
 
+                Input.Step();
                 RunStarts();
                 while (Time.fixedT + Time.fixedDeltaTime <= Time.t + 1e-6 && Time.fixedDeltaTime > 0f)
                 {
@@ -92,6 +93,7 @@ namespace UnityEngine
                 RunInvokes();
                 RunCoroutines(false);
                 foreach (var b in behaviours.ToArray()) if (b.enabledCalled && b.started && !b.destroyed) Call(b, "LateUpdate");
+                Physics.Step();
                 inEndOfFrame = true;
                 RunCoroutines(true);
                 inEndOfFrame = false;
@@ -131,6 +133,8 @@ namespace UnityEngine
             Resources.ClearCache();
             PlayerPrefs.ClearCache();
             WWW.ClearAll();
+            Input.Reset();
+            Physics.Reset();
         }
 
         // ---- objects and components ----
