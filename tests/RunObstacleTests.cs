@@ -26,35 +26,28 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
-    public void ATutorialPromptWaitsForItsGestureAndTheTutorialEndsOnce()
+    public void AFirstRunsTutorialPromptWaitsForItsSwipeAndTheTutorialEndsOnce()
     {
         StartAndSkipTheCG();
-        GameControlWithoutItsStart();
-        TutorialManager tutorial = new GameObject("Managers").AddComponent<TutorialManager>();
-        tutorial.Initialize();
-        Assert.True(tutorial.IsTutorial);
-        GameObject prompt = new GameObject("Tutorial");
-        prompt.AddComponent<TutorialShow>().gesture = Gesture.Left;
-        prompt.SendMessage("OnTriggerEnter", (Collider)null);
-        Engine.RunSeconds(0.5f);
+        StartRunFromTheHub(false);
+        Assert.True(TutorialManager.Instance.IsTutorial);
+        Engine.RunSeconds(0.6f);                            // the prompt, 30 m into the tutorial's segment
         GameObject leftPrompt = UIManager.instance.GetPanel("TutorialPanel").GetComponent<TutorialUI>().leftPanel;
         Assert.True(leftPrompt.activeSelf);
         Assert.True(Time.timeScale < 1f);
-
-        SwipeDir swipe = SwipeDir.Right;
-        tutorial.HandelInput(ref swipe);
-        Assert.Equal(SwipeDir.None, swipe);
+        Input.Swipe(150, 0);
+        Engine.RunSeconds(0.3f);
         Assert.True(leftPrompt.activeSelf);
-        swipe = SwipeDir.Left;
-        tutorial.HandelInput(ref swipe);
-        Assert.Equal(SwipeDir.Left, swipe);
+        Assert.Equal(0, PlayerControl.Instance.character.trackId);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(0.3f);
         Assert.False(leftPrompt.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-
-        new GameObject("TutorialEnd").AddComponent<TutorialEnd>().SendMessage("OnTriggerEnter", (Collider)null);
-        Assert.False(tutorial.IsTutorial);
-        tutorial.Initialize();
-        Assert.False(tutorial.IsTutorial);
+        Assert.Equal(-1, PlayerControl.Instance.character.trackId);
+        Engine.RunSeconds(2f);                              // past the tutorial's end
+        Assert.False(TutorialManager.Instance.IsTutorial);
+        TutorialManager.Instance.Initialize();
+        Assert.False(TutorialManager.Instance.IsTutorial);
     }
 
     // The scene's GameControl, asked whether the run is in level mode; its Start (the whole scene's start) does not run.
@@ -122,20 +115,34 @@ public class RunObstacleTests : GameTest
         return info;
     }
 
+    // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.
+    static void StartRunFromTheHub(bool tutorialDone = true)
+    {
+        if (tutorialDone)
+            PlayerPrefs.SetInt("IsTutorial", 0);
+        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
+        Engine.RunSeconds(2.5f);
+    }
+
     [Fact]
-    public void APickUpAddsItsItemAndFiresItsEvent()
+    public void OnTheRightLaneTheShieldIsTakenWithItsEventThePadSpeedsUpAndTheShieldedPlayerRunsThroughTheBar()
     {
         StartAndSkipTheCG();
-        PlayerControl player = Player();
-        int events = 0, collected = GameDataManager.getVali(G_DataType.Coin_Collection, false);
-        GameEventDispatcher.addListener("G_CollectionCoinEvent", (sender, evt) => events++);
-        GameObject coin = new GameObject("Coin", typeof(BoxCollider));
-        PickupSpawn pickup = coin.AddComponent<PickupSpawn>();
-        pickup.spawnID = 1;
-        pickup.pickupDatas = new[] { new PickupData { type = PickUpType.金币, num = 1 } };
-        coin.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-        Assert.Equal(collected + 1, GameDataManager.getVali(G_DataType.Coin_Collection, false));
-        Assert.Equal(1, events);
-        Assert.False(coin.activeSelf);
+        StartRunFromTheHub();
+        int props = 0;
+        GameEventDispatcher.addListener("CHARACTER_GET_PROP_EVT", (sender, evt) => props++);
+        Character character = PlayerControl.Instance.character;
+        int hearts = character.healthy.HealthyValue;
+        Input.Swipe(150, 0);
+        Engine.RunSeconds(0.9f);
+        Assert.Equal(2, props);                             // the magnet, then the shield
+        Assert.True(character.isShield);
+        Engine.RunSeconds(0.2f);
+        Assert.True(character.isAcc);
+        Engine.RunSeconds(1f);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(hearts, character.healthy.HealthyValue);
     }
 }
