@@ -540,11 +540,16 @@ public class LTUIInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// 没有复活：结算本局
+    /// 没有复活：结算本局（关卡模式：关卡失败的结果提示）
     /// </summary>
     public void ShowGameOver()
     {
         UIManager.instance.HidePanel("ResurrectPanel");
+        if (GameControl.Instance != null && GameControl.Instance.isLevelMode)
+        {
+            LevelModelManager.Instance.LevelEnd(false);
+            return;
+        }
         UIManager.instance.HidePanel("GameRunPanel");
         UIManager.instance.ShowPanel("GameOverPanel", GetTopDepth() + 100);
     }
