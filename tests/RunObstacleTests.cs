@@ -145,4 +145,27 @@ public class RunObstacleTests : GameTest
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.Equal(hearts, character.healthy.HealthyValue);
     }
+
+    [Fact]
+    public void ADeathTriggerKillsWhateverTheHeartsAndTheRevivalStartsAtTheSegmentsStart()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub();
+        Transform player = PlayerControl.Instance.trans;
+        GameObject water = new GameObject("Water", typeof(DeadTrigger));
+        BoxCollider box = water.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(12, 4, 1);
+        water.transform.position = player.position + new Vector3(0, 1, 5);
+        Engine.RunSeconds(0.5f);
+        Assert.True(PlayerControl.Instance.character.healthy.isDie);
+        Assert.True(PlayerControl.Instance.character.isDieByTrigger);
+        Vector3 start = GroundManager.Instance.curGround.StartPoint.position;
+        Assert.Equal(start, PlayerControl.Instance.character.rescurrectPoint);
+        Engine.RunSeconds(2);
+        UIManager.instance.GetPanel("ResurrectPanel").SendMessage("OnResurrection");   // the first revival is free
+        Engine.Frame();
+        Assert.False(PlayerControl.Instance.character.healthy.isDie);
+        Assert.InRange(player.position.z, start.z, start.z + 2);
+    }
 }
