@@ -127,7 +127,7 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
-    public void OnTheRightLaneTheShieldIsTakenWithItsEventThePadSpeedsUpAndTheShieldedPlayerRunsThroughTheBar()
+    public void OnTheRightLaneThePickUpsAreTakenWithTheirEventsThePadSpeedsUpAndTheShieldedPlayerRunsThroughTheBar()
     {
         StartAndSkipTheCG();
         StartRunFromTheHub();
@@ -139,6 +139,7 @@ public class RunObstacleTests : GameTest
         Engine.RunSeconds(0.9f);
         Assert.Equal(2, props);                             // the magnet, then the shield
         Assert.True(character.isShield);
+        Assert.Equal("sqdl_yuanjian_1", GameRunUI.instance.electricSprite.spriteName);  // the electric component between them
         Engine.RunSeconds(0.2f);
         Assert.True(character.isAcc);
         Engine.RunSeconds(1f);
