@@ -169,4 +169,23 @@ public class RunObstacleTests : GameTest
         Assert.False(PlayerControl.Instance.character.healthy.isDie);
         Assert.InRange(player.position.z, start.z, start.z + 2);
     }
+
+    [Fact]
+    public void AWeaponPickUpShowsItsGuideWhichWaitsForTheWeaponSkill()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub();
+        GameObject weapon = new GameObject("Weapon", typeof(BoxCollider));
+        weapon.tag = "Prop";
+        weapon.GetComponent<BoxCollider>().isTrigger = true;
+        weapon.AddComponent<PropSpawn>().propType = PropSpawnType.weaponItem;
+        weapon.transform.position = PlayerControl.Instance.trans.position + new Vector3(0, 0.5f, 5);
+        Engine.RunSeconds(1);
+        Assert.True(GameRunUI.instance.WeaponSkllBtn.activeSelf);
+        Assert.True(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
+        Assert.True(Time.timeScale < 0.5f);
+        GameRunUI.instance.UseWeaponSkill();
+        Assert.False(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }
