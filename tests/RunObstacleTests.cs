@@ -116,14 +116,14 @@ public class RunObstacleTests : GameTest
     }
 
     // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.
-    static void StartRunFromTheHub(bool tutorialDone = true)
+    static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f)
     {
         if (tutorialDone)
             PlayerPrefs.SetInt("IsTutorial", 0);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
         hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
         UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
-        Engine.RunSeconds(2.5f);
+        Engine.RunSeconds(seconds);
     }
 
     [Fact]
@@ -187,5 +187,18 @@ public class RunObstacleTests : GameTest
         GameRunUI.instance.UseWeaponSkill();
         Assert.False(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheLoadingPanelShowsTheProgressAndOneTipUntilTheRunStarts()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub(seconds: 0.1f);
+        LoadGameSceneUI loading = UIManager.instance.GetPanel("LoadGameScenePanel").GetComponent<LoadGameSceneUI>();
+        Assert.True(loading.gameObject.activeSelf);
+        Assert.StartsWith("加载中", loading.text.text);
+        Assert.Single(loading.tipLabels, tip => tip.gameObject.activeSelf);
+        Engine.RunSeconds(3);
+        Assert.False(loading.gameObject.activeSelf);
     }
 }
