@@ -5,24 +5,24 @@ using Xunit;
 public class RunObstacleTests : GameTest
 {
     [Fact]
-    public void ALevelRunThatMeetsItsTargetWinsAndGetsItsRewards()
+    public void ALevelRunThatMeetsItsTargetWinsGetsItsRewardsAndUnlocksTheNextLevel()
     {
         StartAndSkipTheCG();
-        ModelLevelManager.instance.CurLevelID = 2;          // level 2: pick up 20 coins
-        LevelModelManager level = new GameObject("Managers").AddComponent<LevelModelManager>();
-        level.Initialize();
+        StartRunFromTheHub(button: "StartGame_2", seconds: 0);  // level mode: the level select
         int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
-        for (int i = 0; i < 19; i++)
-            Assert.True(level.CompareTarget(LevelType.GetPickup));
-        Assert.False(level.CompareTarget(LevelType.KillMonster));
-        Assert.Equal("19/20", UI_ModelLevelGamePanel.instance.progressLabel.text);
+        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "1");  // level 1: run 1000 m
+        Engine.RunSeconds(2.5f);
+        Assert.True(GameControl.Instance.isLevelMode);
+        Input.Swipe(-150, 0);                               // the left lane is clear
+        Engine.RunSeconds(10);
+        Assert.Equal(GameState.Running, Master.GameState);
         Assert.Null(UIManager.instance.GetPanel(LevelModelResultTipUI.Name));
-
-        level.CompareTarget(LevelType.GetPickup);
-        Assert.True(level.isComplete);
+        Engine.RunSeconds(25);
+        Assert.Equal("1000/1000", UI_ModelLevelGamePanel.instance.progressLabel.text);
         Assert.True(UIManager.instance.GetPanel(LevelModelResultTipUI.Name).activeSelf);
         Assert.True(LevelModelResultTipUI.isSuccess);
-        Assert.Equal(coins + 800, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(coins + 500, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(2, ModelLevelManager.instance.lastLevelIndex());
     }
 
     [Fact]
@@ -116,12 +116,12 @@ public class RunObstacleTests : GameTest
     }
 
     // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.
-    static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f)
+    static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f, string button = "StartGame_1")
     {
         if (tutorialDone)
             PlayerPrefs.SetInt("IsTutorial", 0);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
-        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        hub.SendMessage("OnStartGameClick", hub.transform.Find(button).gameObject);
         UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
         Engine.RunSeconds(seconds);
     }
