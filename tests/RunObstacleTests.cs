@@ -77,7 +77,7 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
-    public void AnObstacleGroupShowsItsObstaclesAheadAndAHitHurtsThePlayer()
+    public void AnObstacleGroupShowsItsObstaclesAheadHidesThemBehindAndAHitHurtsThePlayer()
     {
         StartAndSkipTheCG();
         PlayerControl player = Player();
@@ -100,9 +100,14 @@ public class RunObstacleTests : GameTest
         int hearts = player.character.healthy.HealthyValue;
         player.SendMessage("OnTriggerEnter", bar.GetComponent<Collider>());
         Assert.Equal(hearts - 1, player.character.healthy.HealthyValue);
+        player.trans.position = new Vector3(0, 0, 90);      // the bar 70 m behind, the rock 110 m ahead
+        Engine.RunSeconds(0.2f);
+        Assert.False(bar.gameObject.activeSelf);
+        Assert.Equal(1, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
+        player.trans.position = Vector3.zero;
         segment.ResetSpawns();                              // recycled: put back, then shown again
         Engine.RunSeconds(0.5f);
-        Assert.Single(group.GetComponentsInChildren<ObstacleComponent>());
+        Assert.Equal(2, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
     }
 
     static ObstacleComponentFieldInfo Info(int id, float z)
