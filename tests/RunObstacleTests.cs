@@ -77,7 +77,7 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
-    public void AnObstacleGroupShowsItsObstaclesAheadHidesThemBehindAndAHitHurtsThePlayer()
+    public void AnObstacleGroupShowsItsObstaclesAndCoinsAheadHidesThemBehindAndAHitHurtsThePlayer()
     {
         StartAndSkipTheCG();
         PlayerControl player = Player();
@@ -91,7 +91,12 @@ public class RunObstacleTests : GameTest
         group.transform.parent = ground.transform;
         group.obstacleInfoList = new[] { Info(1, 200), Info(2, 20) };
         group.monsterInfoList = new MonsterFieldInfo[0];
+        PickupSpawnGroupInfo coins = new PickupSpawnGroupInfo();
+        coins.pickUpsPos = new[] { new Vector3(0, 0.5f, 10), new Vector3(0, 0.5f, 15) };
+        coins.rotation = Quaternion.identity;
+        group.pickupSpawnGroupInfos = new[] { coins };
         Engine.RunSeconds(0.5f);
+        Assert.Equal(2, group.GetComponentsInChildren<PickupSpawn>().Length);
 
         ObstacleComponent[] shown = group.GetComponentsInChildren<ObstacleComponent>();
         ObstacleComponent bar = Assert.Single(shown);

@@ -243,13 +243,18 @@ namespace UnityEngine
             }
             if (t.IsClass && t.GetCustomAttribute<SerializableAttribute>() != null)
             {
-                // a [Serializable] class: "member=value;member=value", the members it doesn't name keep their defaults
+                // a [Serializable] class: "member=value;member=value", the members it doesn't name keep their defaults;
+                // an array member's items split by '|'
                 var o = Activator.CreateInstance(t);
                 foreach (var pair in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var kv = pair.Split(new[] { '=' }, 2);
                     var mf = t.GetField(kv[0].Trim());
-                    mf.SetValue(o, Value(root, mf.FieldType, kv[1].Trim(), made));
+                    if (!mf.FieldType.IsArray) { mf.SetValue(o, Value(root, mf.FieldType, kv[1].Trim(), made)); continue; }
+                    var items = kv[1].Split('|').Select(x => Value(root, mf.FieldType.GetElementType(), x.Trim(), made)).ToArray();
+                    var array = Array.CreateInstance(mf.FieldType.GetElementType(), items.Length);
+                    for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+                    mf.SetValue(o, array);
                 }
                 return o;
             }
