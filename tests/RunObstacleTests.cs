@@ -5,56 +5,49 @@ using Xunit;
 public class RunObstacleTests : GameTest
 {
     [Fact]
-    public void ALevelRunThatMeetsItsTargetWinsAndGetsItsRewards()
+    public void ALevelRunThatMeetsItsTargetWinsGetsItsRewardsAndUnlocksTheNextLevel()
     {
         StartAndSkipTheCG();
-        ModelLevelManager.instance.CurLevelID = 2;          // level 2: pick up 20 coins
-        LevelModelManager level = new GameObject("Managers").AddComponent<LevelModelManager>();
-        level.Initialize();
+        StartRunFromTheHub(button: "StartGame_2", seconds: 0);  // level mode: the level select
         int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
-        for (int i = 0; i < 19; i++)
-            Assert.True(level.CompareTarget(LevelType.GetPickup));
-        Assert.False(level.CompareTarget(LevelType.KillMonster));
-        Assert.Equal("19/20", UI_ModelLevelGamePanel.instance.progressLabel.text);
+        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "1");  // level 1: run 1000 m
+        Engine.RunSeconds(2.5f);
+        Assert.True(GameControl.Instance.isLevelMode);
+        Input.Swipe(-150, 0);                               // the left lane is clear
+        Engine.RunSeconds(10);
+        Assert.Equal(GameState.Running, Master.GameState);
         Assert.Null(UIManager.instance.GetPanel(LevelModelResultTipUI.Name));
-
-        level.CompareTarget(LevelType.GetPickup);
-        Assert.True(level.isComplete);
+        Engine.RunSeconds(25);
+        Assert.Equal("1000/1000", UI_ModelLevelGamePanel.instance.progressLabel.text);
         Assert.True(UIManager.instance.GetPanel(LevelModelResultTipUI.Name).activeSelf);
         Assert.True(LevelModelResultTipUI.isSuccess);
-        Assert.Equal(coins + 800, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(coins + 500, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.Equal(2, ModelLevelManager.instance.lastLevelIndex());
     }
 
     [Fact]
-    public void ATutorialPromptWaitsForItsGestureAndTheTutorialEndsOnce()
+    public void AFirstRunsTutorialPromptWaitsForItsSwipeAndTheTutorialEndsOnce()
     {
         StartAndSkipTheCG();
-        GameControlWithoutItsStart();
-        TutorialManager tutorial = new GameObject("Managers").AddComponent<TutorialManager>();
-        tutorial.Initialize();
-        Assert.True(tutorial.IsTutorial);
-        GameObject prompt = new GameObject("Tutorial");
-        prompt.AddComponent<TutorialShow>().gesture = Gesture.Left;
-        prompt.SendMessage("OnTriggerEnter", (Collider)null);
-        Engine.RunSeconds(0.5f);
+        StartRunFromTheHub(false);
+        Assert.True(TutorialManager.Instance.IsTutorial);
+        Engine.RunSeconds(0.6f);                            // the prompt, 30 m into the tutorial's segment
         GameObject leftPrompt = UIManager.instance.GetPanel("TutorialPanel").GetComponent<TutorialUI>().leftPanel;
         Assert.True(leftPrompt.activeSelf);
         Assert.True(Time.timeScale < 1f);
-
-        SwipeDir swipe = SwipeDir.Right;
-        tutorial.HandelInput(ref swipe);
-        Assert.Equal(SwipeDir.None, swipe);
+        Input.Swipe(150, 0);
+        Engine.RunSeconds(0.3f);
         Assert.True(leftPrompt.activeSelf);
-        swipe = SwipeDir.Left;
-        tutorial.HandelInput(ref swipe);
-        Assert.Equal(SwipeDir.Left, swipe);
+        Assert.Equal(0, PlayerControl.Instance.character.trackId);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(0.3f);
         Assert.False(leftPrompt.activeSelf);
         Assert.Equal(1f, Time.timeScale);
-
-        new GameObject("TutorialEnd").AddComponent<TutorialEnd>().SendMessage("OnTriggerEnter", (Collider)null);
-        Assert.False(tutorial.IsTutorial);
-        tutorial.Initialize();
-        Assert.False(tutorial.IsTutorial);
+        Assert.Equal(-1, PlayerControl.Instance.character.trackId);
+        Engine.RunSeconds(2f);                              // past the tutorial's end
+        Assert.False(TutorialManager.Instance.IsTutorial);
+        TutorialManager.Instance.Initialize();
+        Assert.False(TutorialManager.Instance.IsTutorial);
     }
 
     // The scene's GameControl, asked whether the run is in level mode; its Start (the whole scene's start) does not run.
@@ -84,7 +77,7 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
-    public void AnObstacleGroupShowsItsObstaclesAheadAndAHitHurtsThePlayer()
+    public void AnObstacleGroupShowsItsObstaclesAndCoinsAheadHidesThemBehindAndAHitHurtsThePlayer()
     {
         StartAndSkipTheCG();
         PlayerControl player = Player();
@@ -98,7 +91,12 @@ public class RunObstacleTests : GameTest
         group.transform.parent = ground.transform;
         group.obstacleInfoList = new[] { Info(1, 200), Info(2, 20) };
         group.monsterInfoList = new MonsterFieldInfo[0];
+        PickupSpawnGroupInfo coins = new PickupSpawnGroupInfo();
+        coins.pickUpsPos = new[] { new Vector3(0, 0.5f, 10), new Vector3(0, 0.5f, 15) };
+        coins.rotation = Quaternion.identity;
+        group.pickupSpawnGroupInfos = new[] { coins };
         Engine.RunSeconds(0.5f);
+        Assert.Equal(2, group.GetComponentsInChildren<PickupSpawn>().Length);
 
         ObstacleComponent[] shown = group.GetComponentsInChildren<ObstacleComponent>();
         ObstacleComponent bar = Assert.Single(shown);
@@ -107,9 +105,14 @@ public class RunObstacleTests : GameTest
         int hearts = player.character.healthy.HealthyValue;
         player.SendMessage("OnTriggerEnter", bar.GetComponent<Collider>());
         Assert.Equal(hearts - 1, player.character.healthy.HealthyValue);
+        player.trans.position = new Vector3(0, 0, 90);      // the bar 70 m behind, the rock 110 m ahead
+        Engine.RunSeconds(0.2f);
+        Assert.False(bar.gameObject.activeSelf);
+        Assert.Equal(1, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
+        player.trans.position = Vector3.zero;
         segment.ResetSpawns();                              // recycled: put back, then shown again
         Engine.RunSeconds(0.5f);
-        Assert.Single(group.GetComponentsInChildren<ObstacleComponent>());
+        Assert.Equal(2, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
     }
 
     static ObstacleComponentFieldInfo Info(int id, float z)
@@ -122,20 +125,90 @@ public class RunObstacleTests : GameTest
         return info;
     }
 
+    // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.
+    static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f, string button = "StartGame_1")
+    {
+        if (tutorialDone)
+            PlayerPrefs.SetInt("IsTutorial", 0);
+        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find(button).gameObject);
+        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
+        Engine.RunSeconds(seconds);
+    }
+
     [Fact]
-    public void APickUpAddsItsItemAndFiresItsEvent()
+    public void OnTheRightLaneThePickUpsAreTakenWithTheirEventsThePadSpeedsUpAndTheShieldedPlayerRunsThroughTheBar()
     {
         StartAndSkipTheCG();
-        PlayerControl player = Player();
-        int events = 0, collected = GameDataManager.getVali(G_DataType.Coin_Collection, false);
-        GameEventDispatcher.addListener("G_CollectionCoinEvent", (sender, evt) => events++);
-        GameObject coin = new GameObject("Coin", typeof(BoxCollider));
-        PickupSpawn pickup = coin.AddComponent<PickupSpawn>();
-        pickup.spawnID = 1;
-        pickup.pickupDatas = new[] { new PickupData { type = PickUpType.金币, num = 1 } };
-        coin.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-        Assert.Equal(collected + 1, GameDataManager.getVali(G_DataType.Coin_Collection, false));
-        Assert.Equal(1, events);
-        Assert.False(coin.activeSelf);
+        StartRunFromTheHub();
+        int props = 0;
+        GameEventDispatcher.addListener("CHARACTER_GET_PROP_EVT", (sender, evt) => props++);
+        Character character = PlayerControl.Instance.character;
+        int hearts = character.healthy.HealthyValue;
+        Input.Swipe(150, 0);
+        Engine.RunSeconds(0.9f);
+        Assert.Equal(2, props);                             // the magnet, then the shield
+        Assert.True(character.isShield);
+        Assert.Equal("sqdl_yuanjian_1", GameRunUI.instance.electricSprite.spriteName);  // the electric component between them
+        Engine.RunSeconds(0.2f);
+        Assert.True(character.isAcc);
+        Engine.RunSeconds(1f);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(hearts, character.healthy.HealthyValue);
+    }
+
+    [Fact]
+    public void ADeathTriggerKillsWhateverTheHeartsAndTheRevivalStartsAtTheSegmentsStart()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub();
+        Transform player = PlayerControl.Instance.trans;
+        GameObject water = new GameObject("Water", typeof(DeadTrigger));
+        BoxCollider box = water.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(12, 4, 1);
+        water.transform.position = player.position + new Vector3(0, 1, 5);
+        Engine.RunSeconds(0.5f);
+        Assert.True(PlayerControl.Instance.character.healthy.isDie);
+        Assert.True(PlayerControl.Instance.character.isDieByTrigger);
+        Vector3 start = GroundManager.Instance.curGround.StartPoint.position;
+        Assert.Equal(start, PlayerControl.Instance.character.rescurrectPoint);
+        Engine.RunSeconds(2);
+        UIManager.instance.GetPanel("ResurrectPanel").SendMessage("OnResurrection");   // the first revival is free
+        Engine.Frame();
+        Assert.False(PlayerControl.Instance.character.healthy.isDie);
+        Assert.InRange(player.position.z, start.z, start.z + 2);
+    }
+
+    [Fact]
+    public void AWeaponPickUpShowsItsGuideWhichWaitsForTheWeaponSkill()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub();
+        GameObject weapon = new GameObject("Weapon", typeof(BoxCollider));
+        weapon.tag = "Prop";
+        weapon.GetComponent<BoxCollider>().isTrigger = true;
+        weapon.AddComponent<PropSpawn>().propType = PropSpawnType.weaponItem;
+        weapon.transform.position = PlayerControl.Instance.trans.position + new Vector3(0, 0.5f, 5);
+        Engine.RunSeconds(1);
+        Assert.True(GameRunUI.instance.WeaponSkllBtn.activeSelf);
+        Assert.True(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
+        Assert.True(Time.timeScale < 0.5f);
+        GameRunUI.instance.UseWeaponSkill();
+        Assert.False(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheLoadingPanelShowsTheProgressAndOneTipUntilTheRunStarts()
+    {
+        StartAndSkipTheCG();
+        StartRunFromTheHub(seconds: 0.1f);
+        LoadGameSceneUI loading = UIManager.instance.GetPanel("LoadGameScenePanel").GetComponent<LoadGameSceneUI>();
+        Assert.True(loading.gameObject.activeSelf);
+        Assert.StartsWith("加载中", loading.text.text);
+        Assert.Single(loading.tipLabels, tip => tip.gameObject.activeSelf);
+        Engine.RunSeconds(3);
+        Assert.False(loading.gameObject.activeSelf);
     }
 }

@@ -254,19 +254,25 @@ namespace UnityEngine
             }
             if (t.IsClass && t.GetCustomAttribute<SerializableAttribute>() != null)
             {
-                // a [Serializable] class: "member=value;member=value", the members it doesn't name keep their defaults
+                // a [Serializable] class: "member=value;member=value", the members it doesn't name keep their defaults;
+                // an array member's items split by '|'
                 var o = Activator.CreateInstance(t);
                 foreach (var pair in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     var kv = pair.Split(new[] { '=' }, 2);
                     var mf = t.GetField(kv[0].Trim());
-                    mf.SetValue(o, Value(root, mf.FieldType, kv[1].Trim(), made));
+                    if (!mf.FieldType.IsArray) { mf.SetValue(o, Value(root, mf.FieldType, kv[1].Trim(), made)); continue; }
+                    var items = kv[1].Split('|').Select(x => Value(root, mf.FieldType.GetElementType(), x.Trim(), made)).ToArray();
+                    var array = Array.CreateInstance(mf.FieldType.GetElementType(), items.Length);
+                    for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+                    mf.SetValue(o, array);
                 }
                 return o;
             }
-            if (t != typeof(Vector3) && t != typeof(Vector2)) return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
+            if (t != typeof(Vector3) && t != typeof(Vector2) && t != typeof(Quaternion)) return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
             var n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+            if (t == typeof(Quaternion)) return new Quaternion(n[0], n[1], n[2], n[3]);
             return new Vector2(n[0], n[1]);
         }
 
