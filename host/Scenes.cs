@@ -112,9 +112,11 @@ public static class Scenes
         PlayerControl player = Object.FindObjectOfType<PlayerControl>();
         player.playerAnimCtrl = player.gameObject.AddComponent<AnimatorControl>();
         player.playerModelCtrl = player.gameObject.AddComponent<PlayerModelController>();
+        player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
         MonsterGeneratorManager waves = added.GetComponentInChildren<MonsterGeneratorManager>();
         if (waves != null)
         {
+            GroundManager.Instance.mapId = 2;   // the open field (Grounds/Ground_1_2) where the line is held
             waves.generatorConfigs = new[] { Wave(added, 2), Wave(added, 3) };
         }
     }
@@ -127,6 +129,9 @@ public static class Scenes
         generator.creationPoint = scene.transform.Find("SpawnPoint");
         generator.maxNum = count;
         generator.duration = 1f;
+        generator.health = 3;
+        generator.attackforce = 1;
+        generator.speed = 5;
         MonsterGneratorConfig wave = new MonsterGneratorConfig();
         wave.generators = new[] { generator };
         wave.interval = 2f;

@@ -51,4 +51,47 @@ public class ModeTests : GameTest
         Send("UIEndlessRewardPanel", "OnClose");
         Assert.Equal(GameState.Running, Master.GameState);
     }
+    static int Monsters()
+    {
+        return Object.FindObjectsOfType<MonsterControl>().Length;
+    }
+
+    [Fact]
+    public void ATowerRunsWaveBitesTheTowerAndTheSuperBombClearsItForTheLastWave()
+    {
+        EnterFromTheHub("EnterTowerEndless");
+        Engine.RunSeconds(4);
+        Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        Assert.Equal(2, Monsters());
+        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        Send("GameRunPanel", "UseSuperBomp");
+        Assert.Equal(0, ItemManager.instance.GetItem((int)ItemID.Bomb).Count);
+        Engine.RunSeconds(1);
+        Assert.Equal(0, Monsters());
+        Assert.Equal("最后一波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        Assert.Equal("1/2", GameRunUI.instance.waveLabel.text);
+        Engine.RunSeconds(10);
+        Assert.True(GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>().health < 10);
+    }
+
+    [Fact]
+    public void AMonsterMeleeFromTheActivityListRunsItsWavesAndShowsItsResultWhenLeftUntouched()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        UIActivityManager.Instance.HasUpdateUserInfo = true;
+        Send("RolesPanel", "EnterActivity");
+        Send("DifficultyChoicePanel", "Close");
+        Send("ActivityListPanel", "OnActivity2");
+        Send("MonsterModelShowPane", "EnterMonsterModelPanel");
+        Engine.RunSeconds(16);
+        Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        Assert.Equal(2, Monsters());
+        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        Send("GameRunPanel", "UseSuperBomp");
+        Engine.RunSeconds(3);
+        Assert.Equal("第2波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        Engine.RunSeconds(45);
+        Assert.True(UIManager.instance.GetPanel("MonsterModelResultPanel").activeSelf);
+    }
 }
