@@ -22,7 +22,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void AnEndlessRunsPetBossComesAheadTheChargesAtItsIceKillItAndItsChestGrantsTheKillsReward()
+    public void AnEndlessRunsPetBossComesAheadChargesAtItsIceKillItAndItsChestGrantsTheKillsReward()
     {
         EnterFromTheHub("EnterEndless");
         UIEndlessGamePanel hud = UIEndlessGamePanel.instance;

@@ -35,11 +35,11 @@ public class PetBossObstacleManager : MonoBehaviour
         Instance = this;
     }
     /// <summary>
-    /// 跑到宠物boss出现的距离，boss在玩家前方出场
+    /// Boss模式下跑到宠物boss出现的距离，boss在玩家前方出场
     /// </summary>
     private void Update()
     {
-        if (!Master.IsGameRun || PetBossCtrl.Instance != null || bossID > bossDistance.Length || GetBossDistance() > 0f)
+        if (!Master.IsGameRun || LTUIInterface.instance.CurEndlessType != EndlessType.BossMode || PetBossCtrl.Instance != null || bossID > bossDistance.Length || GetBossDistance() > 0f)
             return;
         GameObject boss = Instantiate(petBossPrefab);
         boss.GetComponent<PetBossCtrl>().Init();
