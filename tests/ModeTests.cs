@@ -62,6 +62,7 @@ public class ModeTests : GameTest
         EnterFromTheHub("EnterTowerEndless");
         Engine.RunSeconds(4);
         Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        Assert.True(GameRunUI.instance.towerSkill.activeSelf);
         Assert.Equal(2, Monsters());
         ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
         Send("GameRunPanel", "UseSuperBomp");

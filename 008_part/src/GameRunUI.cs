@@ -2121,6 +2121,7 @@ public class GameRunUI : MonoBehaviour
         {
             Invoke("ShowCallGuidObj", 2f);
         }
+        if (ltuiInterface.gameModel == GameModel.无尽塔防模式) ConfirmTowerSkillNormal();
         totalWave = maxWave;
         nowTowerIndex = weaveId;
         waveLabel.text = (weaveId - 1) + "/" + maxWave;
