@@ -70,7 +70,7 @@ public class MonsterBossTests : GameTest
     }
 
     [Fact]
-    public void ACalledHelperAppearsBesideThePlayerAndPausesTheRunForItsEntrance()
+    public void ACalledHelperAppearsBesideThePlayerAndAfterItsEntranceShootsTheMonsters()
     {
         new GameObject("UICamera", typeof(Camera), typeof(UICamera));
         NPCAutomManager helpers = new GameObject("NPCAutomManager").AddComponent<NPCAutomManager>();
@@ -78,14 +78,20 @@ public class MonsterBossTests : GameTest
         helpers.RightAutomPosition = new GameObject("Right").transform;
         helpers.LeftCamera = new GameObject("LeftCamera").AddComponent<Camera>();
         helpers.RightCamera = new GameObject("RightCamera").AddComponent<Camera>();
+        helpers.petBullects = (GameObject)Resources.Load("Bullets/Missile_1", typeof(GameObject));
+        Monster("Monster_2", new Vector3(0, 0, 30));
         Engine.Frame();
 
         helpers.CreateAutom(1, 2);
-        Engine.RunSeconds(0.5f);
+        Engine.Frame();
         Assert.Equal("Player_2(Clone)", helpers.RightAutomObj.name);
         Assert.Same(helpers.RightAutomPosition, helpers.RightAutomObj.transform.parent);
-        Assert.NotNull(helpers.RightAutomObj.GetComponent<NPCAutomAttackController>());
         Assert.Equal(GameState.Pause, Master.GameState);
         Assert.True(helpers.RightCamera.enabled);
+
+        Engine.RunSeconds(3);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.False(helpers.RightCamera.enabled);
+        Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
     }
 }

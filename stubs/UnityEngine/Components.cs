@@ -96,7 +96,8 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        public float normalizedTime { get { return 0f; } }
+        internal float time;
+        public float normalizedTime { get { return time; } }
         public float length { get { return 0f; } }
         public int fullPathHash { get { return 0; } }
         public int shortNameHash { get { return 0; } }
@@ -110,6 +111,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        // No controller: each trigger or play enters a state of a second that runs on the frame clock.
+        float stateStart = Time.time;
+        void Enter() { stateStart = Time.time; }
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
@@ -119,13 +123,13 @@ namespace UnityEngine
         public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetTrigger(string name) { parameters[name] = true; }
+        public void SetTrigger(string name) { parameters[name] = true; Enter(); }
         public void ResetTrigger(string name) { parameters[name] = false; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-        public void Play(string stateName) { }
-        public void Play(string stateName, int layer) { }
-        public void Play(string stateName, int layer, float normalizedTime) { }
-        public void CrossFade(string stateName, float transitionDuration) { }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { time = (Time.time - stateStart) * speed }; }
+        public void Play(string stateName) { Enter(); }
+        public void Play(string stateName, int layer) { Enter(); }
+        public void Play(string stateName, int layer, float normalizedTime) { Enter(); }
+        public void CrossFade(string stateName, float transitionDuration) { Enter(); }
         public void Rebind() { }
         public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
     }
