@@ -94,4 +94,26 @@ public class MonsterBossTests : GameTest
         Assert.False(helpers.RightCamera.enabled);
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
     }
+
+    [Fact]
+    public void TheBossHealthBarOnTheHudFollowsItsHitsAndItsDeathPlaysTheVictoryCG()
+    {
+        UIManager.instance.ShowPanel("GameRunPanel");
+        player.attackCtrl.isEnableWeapon = true;
+        GameObject go = (GameObject)Object.Instantiate(Resources.Load("Bosses/BossGolza_1", typeof(GameObject)), new Vector3(0, 0, 20), Quaternion.identity);
+        BossGolzaCtrl boss = go.GetComponent<BossGolzaCtrl>();
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(BossGolzaCtrl.BossGolzaStats.移动, boss.stats);
+
+        go.SendMessage("OnHurt", 40f);
+        Engine.Frame();
+        Assert.Equal(0.6f, GameRunUI.instance.bossBlood.value, 3);
+        Assert.Equal("60/100", GameRunUI.instance.bossBloodLabel.text);
+
+        go.SendMessage("OnHurt", 60f);
+        Engine.Frame();
+        Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, boss.stats);
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.NotNull(Object.FindObjectOfType<BossGolzaCGCtrl>());
+    }
 }
