@@ -16,6 +16,8 @@ public class MonsterBossTests : GameTest
         go.AddComponent<CharacterEventReceiver>();
         player = go.AddComponent<PlayerControl>();
         player.attackCtrl = go.AddComponent<PlayerAttackCtrl>();
+        player.playerAnimCtrl = go.AddComponent<AnimatorControl>();
+        player.playerModelCtrl = go.AddComponent<PlayerModelController>();
         player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
         new GameObject("Managers").AddComponent<MonsterManager>();
         MonsterManager.Instance.gameObject.AddComponent<SpawnManager>();
@@ -115,5 +117,19 @@ public class MonsterBossTests : GameTest
         Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, boss.stats);
         Assert.Equal(GameState.Pause, Master.GameState);
         Assert.NotNull(Object.FindObjectOfType<BossGolzaCGCtrl>());
+    }
+
+    [Fact]
+    public void EnteringADefenseStretchStartsTheMonsterWavesOfItsConfigWhichComeAtThePlayer()
+    {
+        GameObject stretch = (GameObject)Object.Instantiate(Resources.Load("Monsters/DefenseWaves_1", typeof(GameObject)), new Vector3(0, 0, 5), Quaternion.identity);
+        Engine.Frame();
+        stretch.SendMessage("OnTriggerEnter", player.gameObject.AddComponent<BoxCollider>());
+        Engine.RunSeconds(2.5f);
+        MonsterControl[] monsters = Object.FindObjectsOfType<MonsterControl>();
+        Assert.Equal(3, monsters.Length);
+        Assert.All(monsters, m => Assert.InRange(m.transform.position.z, 10f, 44.9f));
+        Assert.Equal(stretch.GetComponent<MonsterGeneratorManager>(), player.attackCtrl.monsterGenManager);
+        Assert.False(player.EnableInput);
     }
 }

@@ -198,6 +198,17 @@ namespace UnityEngine
             for (int i = 0; i < members.Length - 1 && holder != null; i++)
             {
                 var hf = holder.GetType().GetField(members[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                // Class.array.N.member: element N of an array of [Serializable] classes, the array grown to hold it.
+                if (hf != null && hf.FieldType.IsArray && i + 2 < members.Length && int.TryParse(members[i + 1], out int n))
+                {
+                    var et = hf.FieldType.GetElementType();
+                    var arr = (Array)hf.GetValue(holder) ?? Array.CreateInstance(et, 0);
+                    if (arr.Length <= n) { var grown = Array.CreateInstance(et, n + 1); Array.Copy(arr, grown, arr.Length); arr = grown; hf.SetValue(holder, arr); }
+                    if (arr.GetValue(n) == null) arr.SetValue(Activator.CreateInstance(et), n);
+                    holder = arr.GetValue(n);
+                    i++;
+                    continue;
+                }
                 if (hf != null && hf.GetValue(holder) == null) hf.SetValue(holder, Activator.CreateInstance(hf.FieldType));
                 holder = hf?.GetValue(holder);
             }
