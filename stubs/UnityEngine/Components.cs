@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: cameras, animation, audio, colliders, renderers, assets and the Android bridge; plain state, nothing drawn or heard.
+// Stand-in for Unity's engine: cameras, animation, audio, colliders (their bounds and moves in Physics.cs), renderers, assets and the Android bridge; plain state, nothing drawn or heard.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -270,6 +270,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
+        public Bounds bounds { get { return Physics.BoundsOf(this); } }
     }
     public class BoxCollider : Collider
     {
@@ -300,7 +301,9 @@ namespace UnityEngine
         {
             transform.position += motion;
             velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
+            collisionFlags = Physics.StandOnGround(this, motion);
+            isGrounded = (collisionFlags & CollisionFlags.Below) != 0;
+            return collisionFlags;
         }
         public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
     }
