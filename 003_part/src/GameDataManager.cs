@@ -1139,7 +1139,7 @@ public enum G_DataType
     MODEL_ROLE = Role_Id,
     MONSTER_AI = 82,
     MUSIC = 83,
-    NEW_MONSTER_COUNT = 84,
+    NEW_MONSTER_COUNT = GameRankDirrectKillMonsterNum,
     NewMeryIsBuy = 85,
     OPENGIFT_REWARD = Open_Gift_Reward,
     OneBear = 86,

@@ -68,6 +68,16 @@ public class PlayerAttackCtrl : MonoBehaviour
 
     void Update()
     {
+        //角色模型创建后，启用它手中的武器
+        if (weapon == null && playerControl != null && playerControl.playerContainer != null)
+        {
+            BulletEmitter emitter = playerControl.playerContainer.GetComponentInChildren<BulletEmitter>();
+            if (emitter != null)
+            {
+                EnableWeapon(emitter);
+                emitter.EnableEmitter(1);
+            }
+        }
         //进入守城区域（DefenseTrigger）后开始刷怪
         if (monsterGenManager != null && monsterGenManager != startedGenManager)
         {

@@ -264,9 +264,10 @@ namespace UnityEngine
                 }
                 return o;
             }
-            if (t != typeof(Vector3) && t != typeof(Vector2)) return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
+            if (t != typeof(Vector3) && t != typeof(Vector2) && t != typeof(Quaternion)) return Convert.ChangeType(text, t, System.Globalization.CultureInfo.InvariantCulture);
             var n = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
+            if (t == typeof(Quaternion)) return new Quaternion(n[0], n[1], n[2], n[3]);
             return new Vector2(n[0], n[1]);
         }
 
