@@ -133,3 +133,28 @@ public class MonsterBossTests : GameTest
         Assert.False(player.EnableInput);
     }
 }
+
+// The fights in a run from the hub, on the game scene the host builds.
+public class RunFightTests : GameTest
+{
+    [Fact]
+    public void TouchingAMonsterOnTheTrackShootsItAndTheHudCountsTheKill()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
+        Engine.RunSeconds(2.3f);
+        MonsterControl monster = Object.FindObjectOfType<MonsterControl>();
+        for (int i = 0; i < 2; i++)
+        {
+            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
+            Input.Tap(screen.x, screen.y);
+            Engine.RunSeconds(0.2f);
+        }
+        Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+}
+
