@@ -292,6 +292,8 @@ public class TestUIInterface : UIInterface
     }
     public void CallNPCAutom(int pos, int id)
     {
+        if (NPCAutomManager.instance != null)
+            NPCAutomManager.instance.CreateAutom(pos, id);
     }
 
     public void PreViewWeapon(int level,int roleId)
