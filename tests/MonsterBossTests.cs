@@ -156,5 +156,24 @@ public class RunFightTests : GameTest
         Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
         Assert.Equal(GameState.Running, Master.GameState);
     }
+
+    // No hub button starts this mode: the activity's entrance sets the mode and loads the game scene.
+    [Fact]
+    public void InTheCatchTheNpcRunTheNpcRunsAheadAndIsCaughtWhenThePlayerPassesIt()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        LTUIInterface.instance.gameModel = GameModel.CatchNpc;
+        LTUIInterface.instance.GotoGameScene();
+        Engine.RunSeconds(2.3f);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(1);
+        NPCControl npc = NPCManager.Instance.npcControl;
+        Assert.True(npc.trans.position.z > PlayerControl.Instance.trans.position.z + 60);
+        Assert.Equal(0, ActivityManager.Instance.catchNpcNum);
+        Engine.RunSeconds(6);
+        Assert.True(npc.IsCatch);
+        Assert.Equal(1, ActivityManager.Instance.catchNpcNum);
+    }
 }
 

@@ -22,6 +22,20 @@ public class ActivityManager : MonoBehaviour
     public void Initialize()
     {
         gameModel = (GameModel)GameDataManager.getVali(G_DataType.GAME_MODEL);
+        catchNpcNum = 0;
+        //追NPC和比分活动：NPC管理器按活动的NPC初始化
+        if ((IsGameMode(GameModel.CatchNpc) || IsGameMode(GameModel.活动)) && NPCManager.Instance != null)
+            NPCManager.Instance.Init();
+    }
+
+    void Update()
+    {
+        if (!Master.IsGameRun || NPCManager.Instance == null)
+            return;
+        if (IsGameMode(GameModel.CatchNpc))
+            NPCManager.Instance.Logic();            //NPC跑到前方，玩家追上即捕获
+        else if (IsGameMode(GameModel.活动))
+            NPCManager.Instance.ActivityLogic();    //分数超过NPC即算追上
     }
 
     [HideInInspector]
