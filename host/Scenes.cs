@@ -26,7 +26,7 @@ public static class Scenes
     {
         List<GameObject> objects = new List<GameObject>();
         GameObject root = Add(objects, UIRootName, typeof(UIManager), typeof(UIScaleSet));
-        GameObject camera = Add(objects, "Camera", typeof(Camera), typeof(SetLiuHaiCameraRect));
+        GameObject camera = Add(objects, "Camera", typeof(Camera), typeof(UICamera), typeof(SetLiuHaiCameraRect));
         camera.GetComponent<SetLiuHaiCameraRect>().uiCamera = camera.GetComponent<Camera>();
         camera.transform.SetParent(root.transform, false);
         Add(objects, "LTUIInterface", typeof(LTUIInterface));
