@@ -16,6 +16,8 @@ public class MonsterBossTests : GameTest
         go.AddComponent<CharacterEventReceiver>();
         player = go.AddComponent<PlayerControl>();
         player.attackCtrl = go.AddComponent<PlayerAttackCtrl>();
+        player.playerAnimCtrl = go.AddComponent<AnimatorControl>();
+        player.playerModelCtrl = go.AddComponent<PlayerModelController>();
         player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
         new GameObject("Managers").AddComponent<MonsterManager>();
         MonsterManager.Instance.gameObject.AddComponent<SpawnManager>();
@@ -70,7 +72,7 @@ public class MonsterBossTests : GameTest
     }
 
     [Fact]
-    public void ACalledHelperAppearsBesideThePlayerAndPausesTheRunForItsEntrance()
+    public void ACalledHelperAppearsBesideThePlayerAndAfterItsEntranceShootsTheMonsters()
     {
         new GameObject("UICamera", typeof(Camera), typeof(UICamera));
         NPCAutomManager helpers = new GameObject("NPCAutomManager").AddComponent<NPCAutomManager>();
@@ -78,14 +80,100 @@ public class MonsterBossTests : GameTest
         helpers.RightAutomPosition = new GameObject("Right").transform;
         helpers.LeftCamera = new GameObject("LeftCamera").AddComponent<Camera>();
         helpers.RightCamera = new GameObject("RightCamera").AddComponent<Camera>();
+        helpers.petBullects = (GameObject)Resources.Load("Bullets/Missile_1", typeof(GameObject));
+        Monster("Monster_2", new Vector3(0, 0, 30));
         Engine.Frame();
 
         helpers.CreateAutom(1, 2);
-        Engine.RunSeconds(0.5f);
+        Engine.Frame();
         Assert.Equal("Player_2(Clone)", helpers.RightAutomObj.name);
         Assert.Same(helpers.RightAutomPosition, helpers.RightAutomObj.transform.parent);
-        Assert.NotNull(helpers.RightAutomObj.GetComponent<NPCAutomAttackController>());
         Assert.Equal(GameState.Pause, Master.GameState);
         Assert.True(helpers.RightCamera.enabled);
+
+        Engine.RunSeconds(3);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.False(helpers.RightCamera.enabled);
+        Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
+    }
+
+    [Fact]
+    public void TheBossHealthBarOnTheHudFollowsItsHitsAndItsDeathPlaysTheVictoryCG()
+    {
+        UIManager.instance.ShowPanel("GameRunPanel");
+        player.attackCtrl.isEnableWeapon = true;
+        GameObject go = (GameObject)Object.Instantiate(Resources.Load("Bosses/BossGolza_1", typeof(GameObject)), new Vector3(0, 0, 20), Quaternion.identity);
+        BossGolzaCtrl boss = go.GetComponent<BossGolzaCtrl>();
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(BossGolzaCtrl.BossGolzaStats.移动, boss.stats);
+
+        go.SendMessage("OnHurt", 40f);
+        Engine.Frame();
+        Assert.Equal(0.6f, GameRunUI.instance.bossBlood.value, 3);
+        Assert.Equal("60/100", GameRunUI.instance.bossBloodLabel.text);
+
+        go.SendMessage("OnHurt", 60f);
+        Engine.Frame();
+        Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, boss.stats);
+        Assert.Equal(GameState.Pause, Master.GameState);
+        Assert.NotNull(Object.FindObjectOfType<BossGolzaCGCtrl>());
+    }
+
+    [Fact]
+    public void EnteringADefenseStretchStartsTheMonsterWavesOfItsConfigWhichComeAtThePlayer()
+    {
+        GameObject stretch = (GameObject)Object.Instantiate(Resources.Load("Monsters/DefenseWaves_1", typeof(GameObject)), new Vector3(0, 0, 5), Quaternion.identity);
+        Engine.Frame();
+        stretch.SendMessage("OnTriggerEnter", player.gameObject.AddComponent<BoxCollider>());
+        Engine.RunSeconds(2.5f);
+        MonsterControl[] monsters = Object.FindObjectsOfType<MonsterControl>();
+        Assert.Equal(3, monsters.Length);
+        Assert.All(monsters, m => Assert.InRange(m.transform.position.z, 10f, 44.9f));
+        Assert.Equal(stretch.GetComponent<MonsterGeneratorManager>(), player.attackCtrl.monsterGenManager);
+        Assert.False(player.EnableInput);
     }
 }
+
+// The fights in a run from the hub, on the game scene the host builds.
+public class RunFightTests : GameTest
+{
+    [Fact]
+    public void TouchingAMonsterOnTheTrackShootsItAndTheHudCountsTheKill()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
+        Engine.RunSeconds(2.3f);
+        MonsterControl monster = Object.FindObjectOfType<MonsterControl>();
+        for (int i = 0; i < 2; i++)
+        {
+            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
+            Input.Tap(screen.x, screen.y);
+            Engine.RunSeconds(0.2f);
+        }
+        Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
+        Assert.Equal(GameState.Running, Master.GameState);
+    }
+
+    // No hub button starts this mode: the activity's entrance sets the mode and loads the game scene.
+    [Fact]
+    public void InTheCatchTheNpcRunTheNpcRunsAheadAndIsCaughtWhenThePlayerPassesIt()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        LTUIInterface.instance.gameModel = GameModel.CatchNpc;
+        LTUIInterface.instance.GotoGameScene();
+        Engine.RunSeconds(2.3f);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(1);
+        NPCControl npc = NPCManager.Instance.npcControl;
+        Assert.True(npc.trans.position.z > PlayerControl.Instance.trans.position.z + 60);
+        Assert.Equal(0, ActivityManager.Instance.catchNpcNum);
+        Engine.RunSeconds(6);
+        Assert.True(npc.IsCatch);
+        Assert.Equal(1, ActivityManager.Instance.catchNpcNum);
+    }
+}
+
