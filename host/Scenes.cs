@@ -112,30 +112,10 @@ public static class Scenes
         PlayerControl player = Object.FindObjectOfType<PlayerControl>();
         player.playerAnimCtrl = player.gameObject.AddComponent<AnimatorControl>();
         player.playerModelCtrl = player.gameObject.AddComponent<PlayerModelController>();
-        player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
-        MonsterGeneratorManager waves = added.GetComponentInChildren<MonsterGeneratorManager>();
-        if (waves != null)
+        if (added.GetComponentInChildren<MonsterGeneratorManager>() != null)
         {
             GroundManager.Instance.mapId = 2;   // the open field (Grounds/Ground_1_2) where the line is held
-            waves.generatorConfigs = new[] { Wave(added, 2), Wave(added, 3) };
         }
-    }
-
-    // A wave of the defense line: `count` monsters from the spawn point, one a second.
-    static MonsterGneratorConfig Wave(GameObject scene, int count)
-    {
-        MonsterGenerator generator = new MonsterGenerator();
-        generator.prefab = (GameObject)Resources.Load("Monsters/Monster_1", typeof(GameObject));
-        generator.creationPoint = scene.transform.Find("SpawnPoint");
-        generator.maxNum = count;
-        generator.duration = 1f;
-        generator.health = 3;
-        generator.attackforce = 1;
-        generator.speed = 5;
-        MonsterGneratorConfig wave = new MonsterGneratorConfig();
-        wave.generators = new[] { generator };
-        wave.interval = 2f;
-        return wave;
     }
 
     static GameObject Add(List<GameObject> objects, string name, params System.Type[] components)
