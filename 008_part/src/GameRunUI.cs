@@ -2122,6 +2122,7 @@ public class GameRunUI : MonoBehaviour
             Invoke("ShowCallGuidObj", 2f);
         }
         if (ltuiInterface.gameModel == GameModel.无尽塔防模式) ConfirmTowerSkillNormal();
+        if (ltuiInterface.gameModel == GameModel.怪兽大乱斗 && !monsterSkill.activeSelf) ShowTowerSkillModel();
         totalWave = maxWave;
         nowTowerIndex = weaveId;
         waveLabel.text = (weaveId - 1) + "/" + maxWave;
