@@ -175,5 +175,31 @@ public class RunFightTests : GameTest
         Assert.True(npc.IsCatch);
         Assert.Equal(1, ActivityManager.Instance.catchNpcNum);
     }
-}
 
+    [Fact]
+    public void TheKillTheBossLevelsBossFallsToShotsAndItsDeathEndsTheLevelWithItsReward()
+    {
+        StartAndSkipTheCG();
+        RunObstacleTests.StartRunFromTheHub(button: "StartGame_2", seconds: 0);               // level mode: the level select
+        int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
+        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "4");  // level 4: kill the boss
+        Engine.RunSeconds(5);                                                                  // the boss comes, the player runs back
+        BossGolzaCtrl boss = Object.FindObjectOfType<BossGolzaCtrl>();
+        Assert.Equal(BossGolzaCtrl.BossGolzaStats.移动, boss.stats);
+        Assert.True(PlayerControl.Instance.character.isRunBack);
+        for (int i = 0; i < 3; i++)
+        {
+            Vector3 screen = Camera.main.WorldToScreenPoint(boss.transform.position + Vector3.up * 3);
+            Input.Tap(screen.x, screen.y);
+            Engine.RunSeconds(0.2f);
+        }
+        Assert.True(GameRunUI.instance.bossBlood.value < 1f);
+
+        boss.SendMessage("OnHurt", 100f);
+        Engine.RunSeconds(4);                                                                  // the victory CG
+        Assert.True(LevelModelResultTipUI.isSuccess);
+        Assert.True(UIManager.instance.GetPanel(LevelModelResultTipUI.Name).activeSelf);
+        Assert.Equal(diamonds + 20, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        Assert.True(boss == null);
+    }
+}

@@ -126,7 +126,7 @@ public class RunObstacleTests : GameTest
     }
 
     // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.
-    static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f, string button = "StartGame_1")
+    internal static void StartRunFromTheHub(bool tutorialDone = true, float seconds = 2.5f, string button = "StartGame_1")
     {
         if (tutorialDone)
             PlayerPrefs.SetInt("IsTutorial", 0);

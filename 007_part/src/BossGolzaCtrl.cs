@@ -667,6 +667,7 @@ public class BossGolzaCtrl : MonoBehaviour
             Master.GameState = GameState.Running;
             LevelModelManager.Instance.showFinishCGAnim = false;
             GameDataManager.addVal(G_DataType.CHEST_GUARDER, 1);
+            LevelModelManager.Instance.CompareTarget(LevelType.KillBoss);
             //清理掉石头
             if (stoneCtrls != null)
             {

@@ -24,7 +24,7 @@ public class Character : MonoBehaviour
     public float flyHeight = 5f;
     public bool isRide;
     public bool isRunBack;
-    public bool isReverse;              //反向奔跑
+    public bool isReverse;              //反向奔跑（沿赛道反方向移动，如Boss）
     public bool isInvicinble;
     public bool isShield;
     public bool isMagnet;
@@ -77,7 +77,7 @@ public class Character : MonoBehaviour
         {
             TrackInfo info = GroundManager.Instance.GetTrackInfo(position);
             if (info != null)
-                return info;
+                return isReverse ? new TrackInfo(info.start, -info.direct, info.normal) : info;
         }
         return new TrackInfo(new Vector3(0f, position.y, position.z), Vector3.forward, Vector3.up);
     }

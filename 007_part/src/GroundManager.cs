@@ -23,6 +23,9 @@ public class GroundManager : MonoBehaviour
     public int mapId = 1;
     public int tutorialMapId = 0;                   //新手教学的地图，教学时放在最前面
     public bool isReverse = false;
+    public int bossMapId = 3;                       //击杀Boss关卡：Boss所在的地图，第二段
+    public int bossLevelMapId = 2;                  //击杀Boss关卡：其余赛道的地图（空地）
+    private bool hasBossGround;
     [HideInInspector]
     public Ground curGround;
     [HideInInspector]
@@ -50,6 +53,8 @@ public class GroundManager : MonoBehaviour
         grounds.Clear();
         if (TutorialManager.Instance != null && TutorialManager.Instance.IsTutorial)
             AddGround(LoadGround(SceneID, tutorialMapId));
+        if (hasBossGround)
+            AddBossGround();
         while (grounds.Count < groundCount)
             AddGround(LoadGround(SceneID, mapId));
         curGround = grounds[0];
@@ -61,6 +66,32 @@ public class GroundManager : MonoBehaviour
     public void InitLevelModel(int levelID)
     {
         this.levelID = levelID;
+        hasBossGround = LevelModelManager.Instance.levelType == LevelType.KillBoss;
+    }
+
+    /// <summary>
+    /// 击杀Boss关卡：一段空地之后是Boss所在的赛道，其余都是空地
+    /// </summary>
+    void AddBossGround()
+    {
+        mapId = bossLevelMapId;
+        AddGround(LoadGround(SceneID, mapId));
+        AddGround(LoadGround(SceneID, bossMapId));
+    }
+
+    /// <summary>
+    /// 向后奔跑（Boss战）：玩家身后不足一段赛道时，在最后面接上一段
+    /// </summary>
+    void AddGroundBehind(Vector3 playerPos)
+    {
+        Ground first = grounds[0];
+        Vector3 length = first.EndPoint.position - first.StartPoint.position;
+        if (Vector3.Dot(playerPos - first.StartPoint.position, length.normalized) > length.magnitude)
+            return;
+        Ground ground = LoadGround(SceneID, mapId);
+        ground.PlaceAt(first.StartPoint.position - (ground.EndPoint.position - ground.StartPoint.position));
+        ground.nextGround = first;
+        grounds.Insert(0, ground);
     }
 
     /// <summary>
@@ -121,6 +152,8 @@ public class GroundManager : MonoBehaviour
         if (curGround == null || PlayerControl.Instance == null || !Master.IsGameRun)
             return;
         Vector3 playerPos = PlayerControl.Instance.trans.position;
+        if (PlayerControl.Instance.character.isRunBack)
+            AddGroundBehind(playerPos);
         while (curGround.nextGround != null && curGround.IsPassed(playerPos))
         {
             curGround = curGround.nextGround;

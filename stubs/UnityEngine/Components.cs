@@ -97,16 +97,27 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal float time;
+        internal string name, tag;
         public float normalizedTime { get { return time; } }
         public float length { get { return 0f; } }
         public int fullPathHash { get { return 0; } }
         public int shortNameHash { get { return 0; } }
         public bool loop { get { return false; } }
-        public bool IsName(string name) { return false; }
-        public bool IsTag(string tag) { return false; }
+        public bool IsName(string name) { return name != null && name == this.name; }
+        public bool IsTag(string tag) { return tag != null && tag == this.tag; }
     }
 
     public class RuntimeAnimatorController : Object { }
+
+    // A state of the controller a prefab's animator had, in its plainest form (`Animator.states` in a prefab file): `length` seconds
+    // (0: it holds), then `next`; a set `trigger` enters it (where its `when`, "PARAM VALUE", matches that integer parameter);
+    // `startEvent` and `endEvent` ("Method" or "Method ARG") are its animation events, sent to the animator's object.
+    [Serializable]
+    public class AnimatorControllerState
+    {
+        public string name = "", tag = "", trigger = "", when = "", next = "", startEvent = "", endEvent = "";
+        public float length = 1f;
+    }
 
     public class Animator : Behaviour
     {
@@ -114,6 +125,40 @@ namespace UnityEngine
         // No controller: each trigger or play enters a state of a second that runs on the frame clock.
         float stateStart = Time.time;
         void Enter() { stateStart = Time.time; }
+        // With states: the first plays once the animator's object is active, and the engine steps them each frame after Update.
+        public AnimatorControllerState[] states = new AnimatorControllerState[0];
+        AnimatorControllerState current;
+        string pendingTrigger;
+        bool ended;
+        static readonly List<Animator> stepped = new List<Animator>();
+        public Animator() { stepped.Add(this); }
+        internal static void Track(Animator clone) { stepped.Add(clone); }
+        internal static void ResetAll() { stepped.Clear(); }
+        internal static void StepAll()
+        {
+            stepped.RemoveAll(a => a.destroyed);
+            foreach (var a in stepped.ToArray()) if (a.states.Length > 0 && a.enabled && a.go != null && !a.go.IsAsset && a.go.activeInHierarchy) a.Step();
+        }
+        void Step()
+        {
+            if (current == null) { EnterState(states[0]); return; }
+            var triggered = pendingTrigger == null ? null : states.FirstOrDefault(s => s.trigger == pendingTrigger && (s.when == "" || GetInteger(s.when.Split(' ')[0]).ToString() == s.when.Split(' ')[1]));
+            pendingTrigger = null;
+            if (triggered != null) { EnterState(triggered); return; }
+            if (ended || current.length <= 0f || (Time.time - stateStart) * speed < current.length) return;
+            ended = true;
+            Fire(current.endEvent);
+            var next = states.FirstOrDefault(s => s.name == current.next);
+            if (next != null) EnterState(next);
+        }
+        void EnterState(AnimatorControllerState state) { current = state; ended = false; Enter(); Fire(state.startEvent); }
+        void Fire(string animationEvent)
+        {
+            if (string.IsNullOrEmpty(animationEvent)) return;
+            string[] call = animationEvent.Split(' ');
+            if (call.Length > 1) gameObject.SendMessage(call[0], int.Parse(call[1]));
+            else gameObject.SendMessage(call[0]);
+        }
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
@@ -123,9 +168,9 @@ namespace UnityEngine
         public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetTrigger(string name) { parameters[name] = true; Enter(); }
+        public void SetTrigger(string name) { parameters[name] = true; if (states.Length > 0) pendingTrigger = name; else Enter(); }
         public void ResetTrigger(string name) { parameters[name] = false; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { time = (Time.time - stateStart) * speed }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { time = (Time.time - stateStart) * speed / (current != null && current.length > 0f ? current.length : 1f), name = current?.name, tag = current?.tag }; }
         public void Play(string stateName) { Enter(); }
         public void Play(string stateName, int layer) { Enter(); }
         public void Play(string stateName, int layer, float normalizedTime) { Enter(); }

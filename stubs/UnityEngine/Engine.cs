@@ -92,6 +92,7 @@ namespace UnityEngine
                 foreach (var b in behaviours.ToArray()) if (b.enabledCalled && b.started && !b.destroyed) Call(b, "Update");
                 RunInvokes();
                 RunCoroutines(false);
+                Animator.StepAll();
                 foreach (var b in behaviours.ToArray()) if (b.enabledCalled && b.started && !b.destroyed) Call(b, "LateUpdate");
                 Physics.Step();
                 inEndOfFrame = true;
@@ -135,6 +136,7 @@ namespace UnityEngine
             WWW.ClearAll();
             Input.Reset();
             Physics.Reset();
+            Animator.ResetAll();
         }
 
         // ---- objects and components ----
@@ -433,7 +435,7 @@ namespace UnityEngine
             {
                 x.asset = false;
                 objects.Add(x);
-                foreach (var c in x.comps) if (c is MonoBehaviour mb) behaviours.Add(mb);
+                foreach (var c in x.comps) if (c is MonoBehaviour mb) behaviours.Add(mb); else if (c is Animator an) Animator.Track(an);
             }
             RefreshTree(root);
             return root;
