@@ -24,7 +24,7 @@ public class GroundManager : MonoBehaviour
     public int tutorialMapId = 0;                   //新手教学的地图，教学时放在最前面
     public bool isReverse = false;
     public int bossMapId = 3;                       //击杀Boss关卡：Boss所在的地图，第二段
-    public int bossLevelMapId = 2;                  //击杀Boss关卡：其余赛道的地图（空地）
+    public int bossLevelMapId = 4;                  //击杀Boss关卡：其余赛道的地图（空地）
     private bool hasBossGround;
     [HideInInspector]
     public Ground curGround;
