@@ -487,6 +487,8 @@ namespace UnityEngine
                 foreach (var e in src) nl.Add(e is Object ? Redirect(e, map) : e);
                 return nl;
             }
+            // A dictionary (an animator's parameters) is the clone's own too.
+            if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(Dictionary<,>)) return Activator.CreateInstance(vt, v);
             // A [Serializable] class held in a field is serialized data: the clone gets its own copy.
             if (vt.IsClass && vt != typeof(string) && !typeof(Delegate).IsAssignableFrom(vt) && vt.IsDefined(typeof(SerializableAttribute), false))
             {
