@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -94,5 +95,21 @@ public class ModeTests : GameTest
         Assert.Equal("第2波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Engine.RunSeconds(45);
         Assert.True(UIManager.instance.GetPanel("MonsterModelResultPanel").activeSelf);
+    }
+    [Fact]
+    public void TheHomelandsCollectRunCountsTheMaterialsOnTheLeftLaneAndItsEndGrantsThem()
+    {
+        StartAndSkipTheCG();
+        PlayerPrefs.SetInt("IsTutorial", 0);
+        UIHomelandPanel.Show();
+        Send("UIHomelandPanel", "OnCollectClick");
+        Engine.RunSeconds(3);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(5);
+        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
+        Assert.False(hud.LeftSlider.activeSelf);
+        Assert.Equal(new[] { "×1", "×1", "×1" }, new[] { hud.MatCountA.text, hud.MatCountB.text, hud.MatCountC.text });
+        LTUIInterface.instance.ShowGameOver();
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
     }
 }

@@ -1254,6 +1254,9 @@ public enum PickUpType
     抽奖券 = G_DataType.抽奖券,
     ELECTRIC = G_DataType.Collect_Item,
     SCORE = 积分,
+    重建材料A = 160,
+    重建材料B = 161,
+    重建材料C = 162,
 }
 
 public enum GameChannel

@@ -159,6 +159,10 @@ public class PickupSpawn : SpawnBase {
                 GameDataManager.addVal(pickupDatas[i].type, pickupDatas[i].id, pickupDatas[i].num);
                 if (LTUIInterface.instance != null) LTUIInterface.instance.ShowElectricCollectAni(pickupDatas[i].id, pickupDatas[i].num);
             }
+            else if (pickupDatas[i].type >= PickUpType.重建材料A)
+            {
+                UIEndlessGamePanel.instance.RefreshCollectPart((PickUpTypeExtend)pickupDatas[i].type, pickupDatas[i].num);
+            }
             else
             {
                 GameDataManager.addVal(pickupDatas[i].type, pickupDatas[i].num);
