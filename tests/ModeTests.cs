@@ -112,4 +112,17 @@ public class ModeTests : GameTest
         LTUIInterface.instance.ShowGameOver();
         Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
     }
+    [Fact]
+    public void AtTheTowersDefenseLineTheDriverButtonPutsThePlayerOnTheTurretWhoseEmitterIsTheWeapon()
+    {
+        EnterFromTheHub("EnterTowerEndless");
+        Engine.RunSeconds(4);
+        Assert.True(GameRunUI.instance.DriverButton.activeSelf);
+        Send("GameRunPanel", "OnDriverClick");
+        Engine.RunSeconds(2);
+        PlayerControl player = PlayerControl.Instance;
+        Assert.Equal("Driver_1(Clone)", player.attackCtrl.weapon.name);
+        Assert.True(player.character.isRide);
+        Assert.False(GameRunUI.instance.DriverButton.activeSelf);
+    }
 }

@@ -41,6 +41,8 @@ public class DefenseTrigger : MonoBehaviour {
                 LTUIInterface.instance.ResetCoinUseInDaLuanDou();
             }
             PlayerControl.Instance.playerModelCtrl.UnloadWeapon();
+            if (GameRunUI.instance != null)
+                GameRunUI.instance.ShowDriverButton();
         }
     }
 }

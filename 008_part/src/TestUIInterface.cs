@@ -265,7 +265,7 @@ public class TestUIInterface : UIInterface
 
     public void CallWeapon()
     {
-        throw new NotImplementedException();
+        PlayerControl.Instance.playerContainer.StartRideAirShip();
     }
 
     public void UseSuperShield()
