@@ -16,10 +16,11 @@ public class RunTests : GameTest
     }
 
     // A first run past the CG, the tutorial already done: the hub's start, the difficulty, the loading.
-    void StartRun()
+    void StartRun(int petId = -1)
     {
         StartAndSkipTheCG();
         PlayerPrefs.SetInt("IsTutorial", 0);
+        PetManager.SharedPetManager().SetSelectedPetId(petId);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
         hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
         Send("DifficultyChoicePanel", "Close");
@@ -115,6 +116,20 @@ public class RunTests : GameTest
         Assert.True(PlayerControl.Instance.character.isMagnet);
         Assert.Equal(0, ItemManager.instance.GetItem((int)ItemID.Magnet).Count);
         Engine.RunSeconds(10.5f);
+        Assert.False(PlayerControl.Instance.character.isMagnet);
+    }
+
+    [Fact]
+    public void ThePetsSkillFromTheHudDrawsTheCoinsForItsTimeThenEnds()
+    {
+        StartRun(31);
+        Input.Swipe(-150, 0);
+        Send("GameRunPanel", "UsePetSkill");
+        Assert.True(SkillManager.Instance.isPetSkilling);
+        Engine.RunSeconds(2);
+        Assert.True(GameDataManager.getVali(G_DataType.Coin_Collection) > 4);
+        Engine.RunSeconds(3.2f);
+        Assert.False(SkillManager.Instance.IsSkilling());
         Assert.False(PlayerControl.Instance.character.isMagnet);
     }
 }

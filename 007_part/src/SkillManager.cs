@@ -47,6 +47,30 @@ public class SkillManager : MonoBehaviour
         this.playerModelCtrl = playerModelCtrl;
     }
 
+    private float skillTime;
+
+    /// <summary>
+    /// 技能到时：结束释放，通知界面
+    /// </summary>
+    void Update()
+    {
+        if (IsSkilling() && Master.IsGameRun && (skillTime -= Time.deltaTime) <= 0f)
+        {
+            isPetSkilling = isPlayerSkilling = isWeaponSkilling = false;
+            GameRunUI.instance.FinishSkill();
+        }
+    }
+
+    /// <summary>
+    /// 宠物技能：技能时长内收集场景中的金币
+    /// </summary>
+    public void UsePetSkill(PetSkill skill)
+    {
+        isPetSkilling = true;
+        skillTime = skill.m_Duration;
+        skillControl.UseMagnet(skill.m_Duration);
+    }
+
     public bool IsSkilling()
     {
         return isPetSkilling || isPlayerSkilling || isWeaponSkilling;

@@ -30,7 +30,7 @@ public class TestUIInterface : UIInterface
     }
     public bool isTutorial()
     {
-        return false;
+        return TutorialManager.Instance != null && TutorialManager.Instance.IsTutorial;
     }
     public void addPet()
     {
@@ -83,7 +83,7 @@ public class TestUIInterface : UIInterface
     private int cardDistance = 100;
     public String getPlayerRunTime()
     {
-        return "";
+        return TimeSpan.FromSeconds((int)DynamicData.RunTime).ToString(@"mm\:ss");
     }
     public int getPlayerScore()
     {
@@ -240,12 +240,12 @@ public class TestUIInterface : UIInterface
 
     public string GetSkillName(int petId)
     {
-        return null;
+        return PetManager.SharedPetManager().GetPetAttribute(petId).m_PetSkill.m_Name;
     }
 
     public float GetSkillCDTime(int petid, int evoLevel)
     {
-        return 0;
+        return PetManager.SharedPetManager().GetPetAttribute(petid).GetSkillCD(evoLevel);
     }
 
 
@@ -292,6 +292,7 @@ public class TestUIInterface : UIInterface
 
     public void UpGradeWeapon(int level)
     {
+        PlayerControl.Instance.attackCtrl.weapon.Upgrade(level);
     }
     public void CallNPCAutom(int pos, int id)
     {
@@ -306,10 +307,13 @@ public class TestUIInterface : UIInterface
 
     public void UsePetSkill()
     {
+        SkillManager.Instance.UsePetSkill(PetManager.SharedPetManager().GetPetAttribute(GameDataManager.getCurrentPetId()).m_PetSkill);
     }
 
     public void ReloadPet(int petId)
     {
+        PlayerControl.Instance.playerContainer.petId = petId - 31;
+        PlayerControl.Instance.playerContainer.CreatePet();
     }
     public bool IsSkilling()
     {
@@ -322,15 +326,18 @@ public class TestUIInterface : UIInterface
     }
     public void TakeWeapon()
     {
+        PlayerControl.Instance.playerContainer.playerModelCtrl.GetComponent<Animator>().SetBool("takeWeapon", true);
     }
     public void PutDownWeapon()
     {
+        PlayerControl.Instance.playerContainer.playerModelCtrl.GetComponent<Animator>().SetBool("takeWeapon", false);
     }
     #endregion
 
     #region 新加接口
     public void SetFortShoot(bool allow)
     {
+        PlayerControl.Instance.attackCtrl.weapon.isLockFire = !allow;
     }
     public bool UseWeaponSkill()
     {
