@@ -71,6 +71,21 @@ public class SkillManager : MonoBehaviour
         skillControl.UseMagnet(skill.m_Duration);
     }
 
+    /// <summary>
+    /// 角色（装备）或武器技能：角色施放技能，周围的怪物受到致命伤害，释放期间不受伤害
+    /// </summary>
+    public bool UseSkill(bool isWeapon, float duration)
+    {
+        if (!canUseSkill || !Master.IsGameRun)
+            return false;
+        isWeaponSkilling = isWeapon;
+        isPlayerSkilling = !isWeapon;
+        skillTime = duration;
+        GameEventDispatcher.dispatcherEvent(PlayerControl.Instance, new AnimatorEvent(AnimatorEventType.Use_Skill, 0));
+        PlayerControl.Instance.attackCtrl.ClearAroundMonster();
+        return true;
+    }
+
     public bool IsSkilling()
     {
         return isPetSkilling || isPlayerSkilling || isWeaponSkilling;

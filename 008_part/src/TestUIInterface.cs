@@ -154,7 +154,7 @@ public class TestUIInterface : UIInterface
     {
         get
         {
-            return null;
+            return cardDistance > 0 && DynamicData.RunDistance >= cardDistance ? ItemManager.instance.CloneItem((int)ItemID.TOY_0 + UnityEngine.Random.Range(0, 4), 1) : null;
         }
         set
         {
@@ -252,7 +252,7 @@ public class TestUIInterface : UIInterface
     public bool UseSkill(int skillId, int level, ref float duration)
     {
         duration = 20;
-        return true;
+        return SkillManager.Instance.UseSkill(false, duration);
     }
 
     public int getSkillItemId(int skillId)
@@ -341,7 +341,7 @@ public class TestUIInterface : UIInterface
     }
     public bool UseWeaponSkill()
     {
-        return false;
+        return SkillManager.Instance.UseSkill(true, 1f);
     }
 
     public int GetNextBossId()
