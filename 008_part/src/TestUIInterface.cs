@@ -302,7 +302,7 @@ public class TestUIInterface : UIInterface
 
     public void PreViewWeapon(int level,int roleId)
     {
-
+        PreViewBatteryController.instance.PreViewWeapon(level, roleId);
     }
 
     public void UsePetSkill()
