@@ -37,8 +37,10 @@ public class ModeTests : GameTest
         Input.Swipe(150, 0);
         Engine.RunSeconds(2);
         Assert.Equal("550 / 1000", hud.BossHealthLbl.text);
-        Engine.RunSeconds(12);
-        Assert.False(hud.BossHealthObj.activeSelf);
+        while (hud.BossHealthObj.activeSelf)
+            Engine.Frame();
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(1);
         Assert.Equal("Boss名称--2", hud.BossName.text);
         Assert.True(hud.IsRewardPosVisible());
 

@@ -106,6 +106,23 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void TheHubReopenedAfterARunBuildsTheRoleModel()
+    {
+        StartRun();
+        bool thrown = false;
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnMenu");
+        Send("BackMainPanel", "OnOk");
+        Engine.RunSeconds(3);
+        GameObject main = UIManager.instance.GetPanel("MainPanel");
+        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
+        Engine.RunSeconds(1);
+        Assert.False(thrown);
+        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
+    }
+
+    [Fact]
     public void TheHudMagnetUsesOneMagnetOnThePlayer()
     {
         StartRun();

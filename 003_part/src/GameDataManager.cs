@@ -1117,7 +1117,7 @@ public enum G_DataType
     CurReviveTimes = Resurrect_Count,
     CurrentCoin = Coin_Collection,
     CurrentGameModel = Game_Mode,
-    CurrentKill = Kill_NPC,
+    CurrentKill = GameRankDirrectKillMonsterNum,
     CurrentScore = Score_Game,
     DT_BESCO = 69,
     Distance = Distance_Game,

@@ -176,7 +176,7 @@ public class RankManager : MonoBehaviour
 						detail = "[000000]网络连接中...[-]";
 						if (handleScoreCallback != null)
 								handleScoreCallback (detail);
-						int score = GameDataManager.getVali (G_DataType.CurrentScore);
+						int score = (int)DynamicData.RunScore;
 						int distance = 0;
 						if (DynamicData.RunDistance > 0) {
 								distance = (int)DynamicData.RunDistance;

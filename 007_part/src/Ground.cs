@@ -72,6 +72,8 @@ public class Ground : MonoBehaviour
         putbackCount = groups.Length;
         foreach (ObstacleGroup group in groups)
             group.PutbackObstacles();
+        foreach (ObstacleComponent obstacle in GetComponentsInChildren<ObstacleComponent>())
+            obstacle.Init();
         foreach (SpawnBase spawn in GetComponentsInChildren<SpawnBase>(true))
         {
             spawn.gameObject.SetActive(true);

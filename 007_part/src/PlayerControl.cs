@@ -104,6 +104,7 @@ public class PlayerControl : CharacterControl
         if (UIManager.instance == null || New_ClickResurrectionUI.ShowPreDieUI())
             return;
         UIManager.instance.ShowPanel("ResurrectPanel", UIManager.instance.GetTopPanelZ() + 100);
+        ResurrectUI.instance.message = new ChallengeFailedResultMessage { targetPoint = LevelModelManager.Instance.curNum };
     }
 
     /// <summary>

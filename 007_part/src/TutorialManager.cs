@@ -190,6 +190,7 @@ public class TutorialManager : MonoBehaviour
 		isEnableInput = true;
 		IsTutorialByPlayerPrefs = false;
         GameDataManager.setVal(G_DataType.F_IS_TUTORIAL, 0);
+        UIManager.instance.HidePanel("TutorialPanel");
 		MusicManager.instance.PlayEndTutorial();
         if (GameControl.Instance.isLevelMode && LevelModelManager.Instance != null)
         {

@@ -912,6 +912,7 @@ public class RolesUI : MonoBehaviour {
     public void EnterEndless()
     {
         hideSignIn();
+        UIManager.instance.HidePanel(Name);
         AldeniaManager.instance.logSender.SendPageLog(false, "人物选择界面", "无尽模式按钮","");
         GameDataManager.setVal(G_DataType.GAME_DIFFICULTY, LTUIInterface.instance.UIGameDifficulty);
         GameDataManager.setVal(G_DataType.CURRENT_WEAPON_ID, UIWeaponManager.instance.GetCurWeaponId());
@@ -955,6 +956,7 @@ public class RolesUI : MonoBehaviour {
     public void EnterTowerEndless()
     {
         hideSignIn();
+        UIManager.instance.HidePanel(Name);
         GameDataManager.setVal(G_DataType.GAME_DIFFICULTY, LTUIInterface.instance.UIGameDifficulty);
         GameDataManager.setVal(G_DataType.CURRENT_WEAPON_ID, UIWeaponManager.instance.GetCurWeaponId());
         GameDataManager.setVal(G_DataType.CURRENT_EQUIP_ID, EquipmentManager.instance.GetCurrentEquipId());
@@ -1022,6 +1024,7 @@ public class RolesUI : MonoBehaviour {
 				GameDataManager.setVal(G_DataType.ENEMY_STAR_LEVEL, mRole.Level);
                 GameDataManager.setVal(G_DataType.GAME_DIFFICULTY, LTUIInterface.instance.UIGameDifficulty);
                 LTUIInterface.instance.SelectRole(mRole.itemId);
+                lastRoleId = -1;
 
 				LTUIInterface.instance.IsTestPet = false;
 				GameModel model = LTUIInterface.instance.gameModel;

@@ -1,6 +1,7 @@
 // Stand-in for the channel game-center SDK's Java class (com.dorteza.gamecenter.sdk.offline.api.SdkAPI) that AldeniaSDK
 // reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
-// named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update and the game rank;
+// named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update, the game rank and
+// the rank a score beats;
 // its other calls do nothing.
 using System.Collections;
 using UnityEngine;
@@ -12,6 +13,7 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         const string PACKAGE_LIST_URL = "http://users.example:8100/bigbear/getPacksList/";
         const string UPDATE_USER_URL = "http://users.example:8100/user/updateUser";
         const string GAME_RANK_URL = "http://users.example:8100/bigbear/getAddRank/";
+        const string BEAT_RATE_URL = "http://users.example:8100/bigbear/getRate";
 
         public static void getPacksListT(string callbackName)
         {
@@ -32,6 +34,14 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         {
             AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
             sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(GAME_RANK_URL + type)));
+        }
+
+        public static void getRateT(string score, string callbackName)
+        {
+            WWWForm form = new WWWForm();
+            form.AddField("score", score);
+            AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
+            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(BEAT_RATE_URL, form)));
         }
 
         static IEnumerator Answer(AldeniaSDK sdk, string callbackName, WWW www)
