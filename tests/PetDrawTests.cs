@@ -44,7 +44,7 @@ public class PetDrawTests : GameTest
         Engine.RunSeconds(3);
         Assert.Equal(0, ItemManager.instance.GetItem(Net).Count);
         Assert.Equal(1, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
-        Assert.NotNull(Panel(GetPetTipUI.Name));
+        Assert.Equal("1级" + ItemManager.instance.GetItem(Pet1).name, Panel(GetPetTipUI.Name).GetComponent<GetPetTipUI>().name.text);
         Assert.NotNull(nest.transform.Find("pets/Pet1/Pet_UI_1(Clone)"));
     }
 
@@ -65,6 +65,8 @@ public class PetDrawTests : GameTest
         Assert.Equal(level, pets.GetPetItem(Pet1).Level);
         Assert.Equal(exp, pet.m_Exp);
         Assert.Equal(0, ItemManager.instance.GetItem(pack.mFood.m_ItemId).Count);
+        Engine.RunSeconds(15);
+        Assert.Equal("LV" + level, Panel(CheckPetUI.Name).GetComponent<CheckPetUI>().petLevel.text);
     }
 
     [Fact]

@@ -470,6 +470,7 @@ public class CheckPetUI : MonoBehaviour
 				// 继续更新的话，先关掉
 				StopCoroutine("UpdateExp");
 			}
+			StartCoroutine("UpdateExp", level - showLevel + (float)exp / int.Parse(petAttribute.m_Config.m_StrExpByLevel.Split(',')[level - 1]));
 		}
 		
 		// 存储数据

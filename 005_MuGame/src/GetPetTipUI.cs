@@ -26,6 +26,7 @@ public class GetPetTipUI : MonoBehaviour
     {
         if (this.pet != null)
             Object.Destroy(this.pet);
+        ShowGetPet();
     }
 
     //显示对话框

@@ -206,6 +206,7 @@ public class PetRewardManager : MonoBehaviour {
     /// <returns>是否完成开蛋，true完成，false没有完成。</returns>
     public bool OpenEgg(int petId, OpenEggCallback callBack) {
         m_OpenEggCb = callBack;
+        m_MostRecentRewardItem = PetManager.SharedPetManager().GetPetItem(petId);
         PetModelManager petModel = PetModelManager.SharedPetModelManager();
         PetAttribute petAttr = PetManager.SharedPetManager().GetPetAttribute(petId);
         PetManager.SharedPetManager().UpdatePetAge(petAttr);

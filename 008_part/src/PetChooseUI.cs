@@ -688,6 +688,7 @@ public class PetChooseUI : MonoBehaviour {
 
     void BuyPetResult() {
         DownloadPetUI.Hide();
+        UIManager.instance.HidePanel(LoadingPetAssetUI.Name, false);
         Refresh();
     }
 
