@@ -98,6 +98,18 @@ public class PetDrawTests : GameTest
     }
 
     [Fact]
+    public void AnOwnedPetsModelDownloadTakesTheLoadingOverlayAway()
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(34, 1);
+        PetChooseUI.Show(34);
+        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        Engine.RunSeconds(3);
+        Assert.NotNull(PetModelManager.SharedPetModelManager().m_PetModels[3]);
+        Assert.Null(Panel(LoadingPetAssetUI.Name));
+    }
+
+    [Fact]
     public void ATenDrawTakesItsPriceAndGrantsTenRewards()
     {
         BootWithPet();
