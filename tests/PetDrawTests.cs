@@ -86,13 +86,19 @@ public class PetDrawTests : GameTest
         Assert.Equal(35, ItemManager.instance.GetItem(Pet1Fragment).Count);
     }
 
+    // Pet 34's page, given some of an item, after a tap on its buy button.
+    void TapBuyOfPet34(int itemId, int count)
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(itemId, count);
+        PetChooseUI.Show(34);
+        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+    }
+
     [Fact]
     public void APetSoldForFragmentsOnlyShowsHowManyAreMissing()
     {
-        BootWithPet();
-        ItemManager.instance.AddItem(1043, 12);
-        PetChooseUI.Show(34);
-        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        TapBuyOfPet34(1043, 12);
         Assert.Equal(0, ItemManager.instance.GetItem(34).Count);
         Assert.Equal("×18", Panel("UILackPetFrgmtPanel").GetComponent<UILackPetFrgmtPanel>().CountLbl.text);
     }
@@ -100,10 +106,7 @@ public class PetDrawTests : GameTest
     [Fact]
     public void AnOwnedPetsModelDownloadTakesTheLoadingOverlayAway()
     {
-        BootWithPet();
-        ItemManager.instance.AddItem(34, 1);
-        PetChooseUI.Show(34);
-        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        TapBuyOfPet34(34, 1);
         Engine.RunSeconds(3);
         Assert.NotNull(PetModelManager.SharedPetModelManager().m_PetModels[3]);
         Assert.Null(Panel(LoadingPetAssetUI.Name));
