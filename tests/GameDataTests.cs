@@ -31,11 +31,15 @@ public class GameDataTests : GameTest
     [Fact]
     public void ARemovedListenerHearsNothing()
     {
-        int calls = 0;
+        int calls = 0, kept = 0;
         OnGameEvent listener = (sender, evt) => calls++;
+        OnGameEvent other = (sender, evt) => kept++;
         GameEventDispatcher.addListener(ItemCountChangeEvent.Tag, listener);
+        GameEventDispatcher.addListener(ItemCountChangeEvent.Tag, other);
         GameEventDispatcher.removeListener(ItemCountChangeEvent.Tag, listener);
         ItemManager.instance.AddItem(ItemID.Coin, 1);
+        GameEventDispatcher.removeListener(ItemCountChangeEvent.Tag, other);
         Assert.Equal(0, calls);
+        Assert.Equal(1, kept);
     }
 }

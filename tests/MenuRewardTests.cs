@@ -28,9 +28,7 @@ public class MenuRewardTests : GameTest
         VipManager.instance.VipLevelUpToLevel(1);
         card.OnClickCard();
         int before = Count(card.bindCard.itemId);
-        Engine.RunSeconds(0.5f);
-        card.SendMessage("OnRotateHalf"); // the end of the card's flip tween, as the prefab's tween calls it
-        Engine.RunSeconds(0.5f);
+        Engine.RunSeconds(1);
         Assert.True(card.isShowContent);
         Assert.Equal(before + card.bindCard.count, Count(card.bindCard.itemId));
     }

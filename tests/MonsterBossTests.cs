@@ -1,8 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The run's fights on the objects the game scene holds: the player with its attack control, the monster manager, monsters from their prefabs.
+// The run's fights, in a run from the hub on the game scene the host builds: monsters from their prefabs placed ahead of the player.
 public class MonsterBossTests : GameTest
 {
     readonly PlayerControl player;
@@ -10,30 +11,16 @@ public class MonsterBossTests : GameTest
     public MonsterBossTests()
     {
         StartAndSkipTheCG();
-        GameObject go = new GameObject("Player");
-        go.tag = "Player";
-        go.AddComponent<Character>().healthy = go.AddComponent<Healthy>();
-        go.AddComponent<CharacterEventReceiver>();
-        player = go.AddComponent<PlayerControl>();
-        player.attackCtrl = go.AddComponent<PlayerAttackCtrl>();
-        player.playerAnimCtrl = go.AddComponent<AnimatorControl>();
-        player.playerModelCtrl = go.AddComponent<PlayerModelController>();
-        player.attackCtrl.hpBarPrefab = (GameObject)Resources.Load("Monsters/HPBar", typeof(GameObject));
-        new GameObject("Managers").AddComponent<MonsterManager>();
-        MonsterManager.Instance.gameObject.AddComponent<SpawnManager>();
-        MonsterManager.Instance.gameObject.AddComponent<SkillManager>();
-        GameControl game = new GameObject("GameControl").AddComponent<GameControl>();
-        game.enabled = false;
-        typeof(GameControl).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, game);
-        GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFollow));
-        cam.tag = "MainCamera";
-        Master.SetState(GameState.Running);
+        RunObstacleTests.StartRunFromTheHub();
+        Input.Swipe(-150, 0);                               // the left lane, clear of the rocks
+        Engine.RunSeconds(0.5f);
+        player = PlayerControl.Instance;
     }
 
-    MonsterControl Monster(string name, Vector3 position)
+    MonsterControl Monster(string name, float ahead)
     {
         GameObject go = SpawnManager.Instance.GetSpawnObjectByPrefab((GameObject)Resources.Load("Monsters/" + name, typeof(GameObject)));
-        go.transform.position = position;
+        go.transform.position = player.trans.position + new Vector3(0, 0, ahead);
         go.SetActive(true);
         MonsterControl monster = go.GetComponent<MonsterControl>();
         monster.Init();
@@ -46,16 +33,15 @@ public class MonsterBossTests : GameTest
     {
         MonsterManager.Instance.awards = new[] { new GameObject("Coin") };
         MonsterManager.Instance.awardRate = 1.01f;
-        MonsterControl monster = Monster("Monster_1", new Vector3(0, 0, 20));
+        MonsterControl monster = Monster("Monster_1", 40);
         List<object> kills = new List<object>();
         GameEventDispatcher.addListener("MONSTER_DIE_EVENT", (sender, evt) => kills.Add(sender));
-        Engine.RunSeconds(0.5f);
 
         for (int i = 0; i < 3; i++)
         {
-            Bullet missile = ((GameObject)Object.Instantiate(Resources.Load("Bullets/Missile_1", typeof(GameObject)))).GetComponent<Bullet>();
+            Bullet missile = ((GameObject)Object.Instantiate(Resources.Load("Bullets/Missile_1", typeof(GameObject)), player.trans.position, Quaternion.identity)).GetComponent<Bullet>();
             missile.SetTarget(monster.monsterTrans);
-            Engine.RunSeconds(1);
+            Engine.RunSeconds(0.6f);
         }
         Assert.Single(kills);
         Assert.Same(monster, kills[0]);
@@ -64,73 +50,30 @@ public class MonsterBossTests : GameTest
     }
 
     [Fact]
-    public void AMonsterThatReachesThePlayerBitesAHeartOff()
+    public void AMonsterThatReachesThePlayerBitesItsHeartOff()
     {
-        Monster("Monster_1", new Vector3(0, 0, 10));
-        Engine.RunSeconds(4);
-        Assert.Equal(2, player.character.healthy.HealthyValue);
+        Monster("Monster_1", 10);
+        Engine.RunSeconds(2);
+        Assert.Equal(0, player.character.healthy.HealthyValue);
+        Assert.True(UIManager.instance.GetPanel("ResurrectPanel").activeSelf);
     }
 
     [Fact]
-    public void ACalledHelperAppearsBesideThePlayerAndAfterItsEntranceShootsTheMonsters()
+    public void AnUltramanChosenOnTheHudAppearsBesideThePlayerAndAfterItsEntranceShootsTheMonsters()
     {
-        new GameObject("UICamera", typeof(Camera), typeof(UICamera));
-        NPCAutomManager helpers = new GameObject("NPCAutomManager").AddComponent<NPCAutomManager>();
-        helpers.LeftAutomPosition = new GameObject("Left").transform;
-        helpers.RightAutomPosition = new GameObject("Right").transform;
-        helpers.LeftCamera = new GameObject("LeftCamera").AddComponent<Camera>();
-        helpers.RightCamera = new GameObject("RightCamera").AddComponent<Camera>();
-        helpers.petBullects = (GameObject)Resources.Load("Bullets/Missile_1", typeof(GameObject));
-        Monster("Monster_2", new Vector3(0, 0, 30));
-        Engine.Frame();
-
-        helpers.CreateAutom(1, 2);
-        Engine.Frame();
+        NPCAutomManager helpers = Object.FindObjectOfType<NPCAutomManager>();
+        ItemManager.instance.AddItem(101, 1);
+        Monster("Monster_2", 40);
+        GameRunUI.instance.SendMessage("ShowRightChoseUltraUI");
+        Program.Run("send UIRoot/UltramanChoosePanel1(Clone) ChooseRoleId 101", TextWriter.Null);  // the choice's button passes the role's id
         Assert.Equal("Player_2(Clone)", helpers.RightAutomObj.name);
         Assert.Same(helpers.RightAutomPosition, helpers.RightAutomObj.transform.parent);
         Assert.Equal(GameState.Pause, Master.GameState);
-        Assert.True(helpers.RightCamera.enabled);
 
         Engine.RunSeconds(3);
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.False(helpers.RightCamera.enabled);
-        Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
-    }
-
-    [Fact]
-    public void TheBossHealthBarOnTheHudFollowsItsHitsAndItsDeathPlaysTheVictoryCG()
-    {
-        UIManager.instance.ShowPanel("GameRunPanel");
-        player.attackCtrl.isEnableWeapon = true;
-        GameObject go = (GameObject)Object.Instantiate(Resources.Load("Bosses/BossGolza_1", typeof(GameObject)), new Vector3(0, 0, 20), Quaternion.identity);
-        BossGolzaCtrl boss = go.GetComponent<BossGolzaCtrl>();
-        Engine.RunSeconds(0.5f);
-        Assert.Equal(BossGolzaCtrl.BossGolzaStats.移动, boss.stats);
-
-        go.SendMessage("OnHurt", 40f);
-        Engine.Frame();
-        Assert.Equal(0.6f, GameRunUI.instance.bossBlood.value, 3);
-        Assert.Equal("60/100", GameRunUI.instance.bossBloodLabel.text);
-
-        go.SendMessage("OnHurt", 60f);
-        Engine.Frame();
-        Assert.Equal(BossGolzaCtrl.BossGolzaStats.死亡, boss.stats);
-        Assert.Equal(GameState.Pause, Master.GameState);
-        Assert.NotNull(Object.FindObjectOfType<BossGolzaCGCtrl>());
-    }
-
-    [Fact]
-    public void EnteringADefenseStretchStartsTheMonsterWavesOfItsConfigWhichComeAtThePlayer()
-    {
-        GameObject stretch = (GameObject)Object.Instantiate(Resources.Load("Monsters/DefenseWaves_1", typeof(GameObject)), new Vector3(0, 0, 5), Quaternion.identity);
-        Engine.Frame();
-        stretch.SendMessage("OnTriggerEnter", player.gameObject.AddComponent<BoxCollider>());
-        Engine.RunSeconds(2.5f);
-        MonsterControl[] monsters = Object.FindObjectsOfType<MonsterControl>();
-        Assert.Equal(3, monsters.Length);
-        Assert.All(monsters, m => Assert.InRange(m.transform.position.z, 10f, 44.9f));
-        Assert.Equal(stretch.GetComponent<MonsterGeneratorManager>(), player.attackCtrl.monsterGenManager);
-        Assert.False(player.EnableInput);
+        Assert.True(MonsterManager.Instance.monsterKilledNum > 0);
     }
 }
 

@@ -58,13 +58,12 @@ public class RolesWeaponsTests : GameTest
     [Fact]
     public void ALockedRoleIsBoughtWithDiamondsAndAMoneyRoleStaysLocked()
     {
-        GameObject hub = Hub(0, 100);
-        hub.SendMessage("ResetClick");
+        Hub(0, 100);
         Send("RolesPanel", "NextBtnClick");
         Send("RolesPanel", "OnBuy");
         Assert.Equal(0, Count(101));
         ConfirmUnpaid();
-        hub.SendMessage("ResetClick");
+        Engine.RunSeconds(0.5f);
         Send("RolesPanel", "NextBtnClick");
         Send("RolesPanel", "OnBuy");
         Assert.Equal(1, Count(102));
@@ -209,6 +208,9 @@ public class RolesWeaponsTests : GameTest
         Send("RolesPanel", "ShowAutomFamily");
         Send("AutomanFamilyGiftPanel", "OnBuyAutomanFamilyGift");
         ConfirmUnpaid(2);
+        Send("AutomanFamilyGiftPanel", "OnClose");
+        Engine.RunSeconds(1.2f);
+        Assert.False(UIManager.instance.GetPanel("AutomanFamilyGiftPanel").activeSelf);
         Send("RolesPanel", "ShowWeaponGif");
         Send("UIWeaponGiftPanel", "OnBuyWeaponGift");
         ConfirmUnpaid(3);

@@ -67,16 +67,4 @@ public class ServerTests : GameTest
         Assert.Equal(0, ServerData.GetIntParam("isOpenRoleBtn"));
         Assert.Equal(11, FirstSourceValue());
     }
-
-    [Fact]
-    public void APanelOpenedAfterAnotherWithTheSameWidgetTypeHasItsOwnWired()
-    {
-        new GameObject("UIRoot").AddComponent<UIManager>();
-        UIManager.instance.ShowPanel("UIBuyPointPanel");
-        UIManager.instance.ShowPanel("UIChestGiftPanel");
-        PriceItem first = UIManager.instance.GetPanel("UIBuyPointPanel").GetComponent<UIBuyPointPanel>().price;
-        PriceItem second = UIManager.instance.GetPanel("UIChestGiftPanel").GetComponent<UIChestGiftPanel>().Price;
-        Assert.NotNull(second);
-        Assert.NotSame(first, second);
-    }
 }

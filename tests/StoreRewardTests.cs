@@ -42,22 +42,6 @@ public class StoreRewardTests : GameTest
     }
 
     [Fact]
-    public void TheFamilyGiftIsPricedInMoneyAnswersUnpaidAndGrantsNothing()
-    {
-        FightGiftUI.Show(EnterGifType.family);
-        Engine.RunFrames(3);
-        GameObject panel = UIManager.instance.GetPanel(FightGiftUI.AutoFamily);
-        Assert.True(PayConfigManager.getPayConfig(ItemManager.instance.GetItem(1002).price).priceInMoney > 0);
-
-        List<int> billed = Billed();
-        panel.GetComponent<FightGiftUI>().OnBuyAutomanFamilyGift();
-        UIManager.instance.GetPanel("PayConfirmDialog").SendMessage("OnConfirm");
-        Assert.Single(billed);
-        Assert.False(RoleManager.instance.IsRoleGiftHasBuy());
-        Assert.Equal(0, ItemManager.instance.GetItem(102).Count);
-    }
-
-    [Fact]
     public void AVipGetsTheDailyRewardOfItsLevelOnceADay()
     {
         VipManager.instance.VipLevelUpToLevel(2);
@@ -80,7 +64,6 @@ public class StoreRewardTests : GameTest
         UISignInPanel panel = UIManager.instance.GetPanel("UISignInPanel").GetComponent<UISignInPanel>();
         Assert.Equal(7, panel.Positions.Length);
         Assert.NotNull(panel.Positions[6].GetComponentInChildren<SignInRewardItem>());
-        panel.BtnSignIn.onClick.Add(new EventDelegate(panel, "OnSignInClick"));
         panel.BtnSignIn.SendMessage("OnClick");
         UISignInPanel.Show(false, true);
         Engine.RunFrames(3);

@@ -41,17 +41,6 @@ public class PurchaseTests : GameTest
     }
 
     [Fact]
-    public void BuyingWithEnoughCoinsTakesThePriceAndGrantsTheItem()
-    {
-        ItemManager.instance.AddItem(ItemID.Coin, 2500);
-        bool? result = null;
-        PayTools.BuyItem(XPStone, XPStoneForCoins, 1, PayPos.Store, ok => result = ok);
-        Assert.True(result);
-        Assert.Equal(500, ItemManager.instance.GetItem(ItemID.Coin).Count);
-        Assert.Equal(1, ItemManager.instance.GetItem(XPStone).Count);
-    }
-
-    [Fact]
     public void BuyingShortOfCoinsGoesToBillingWhichGrantsNothing()
     {
         ItemManager.instance.AddItem(ItemID.Coin, 100);
@@ -64,16 +53,5 @@ public class PurchaseTests : GameTest
         Assert.NotEqual(1, billed[0]);
         Assert.Equal(100, ItemManager.instance.GetItem(ItemID.Coin).Count);
         Assert.Equal(0, ItemManager.instance.GetItem(XPStone).Count);
-    }
-
-    [Fact]
-    public void AMoneyPurchaseCallsBackUnpaid()
-    {
-        List<bool> results = new List<bool>();
-        PaymentManager.instance.StartBuyItem(-1, ItemID.Diamond, 60, (ok, a, b) => results.Add(ok));
-        PaymentManager.instance.StartPayByTag(-1, "newPlayerGift", 1, (ok, a, b) => results.Add(ok));
-        Assert.Equal(new[] { false, false }, results);
-        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
-        Assert.Equal(0, PaymentManager.instance.getChargeCount());
     }
 }

@@ -484,7 +484,7 @@ namespace UnityEngine
             {
                 var src = (IList)v;
                 var nl = (IList)Activator.CreateInstance(vt);
-                foreach (var e in src) nl.Add(e is Object ? Redirect(e, map) : e);
+                foreach (var e in src) nl.Add(Redirect(e, map));
                 return nl;
             }
             // A dictionary (an animator's parameters) is the clone's own too.

@@ -185,12 +185,14 @@ namespace UnityEngine
         }
 
         // A line "PATH: Class.member = VALUE": an object of the prefab by its path (a component of the field's type on it), an asset as Resources/PATH,
-        // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), or nothing for null.
+        // a list of paths or values split by commas, a plain value (numbers split by spaces for a vector), an NGUI event, or nothing for null.
         static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
         {
             if (target == "GameObject.layer") { go.layer = LayerMask.NameToLayer(value); return; }
             int dot = target.IndexOf('.');
-            Component c = dot < 0 ? null : target.Substring(0, dot) == "Transform" ? go.transform : go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == target.Substring(0, dot));
+            // Class#N: the Nth component of that class on the object (from 0), where it has several
+            string[] cls = (dot < 0 ? "" : target.Substring(0, dot)).Split('#');
+            Component c = dot < 0 ? null : cls[0] == "Transform" ? go.transform : go.GetComponents<Component>().Where(x => x.GetType().Name == cls[0]).ElementAtOrDefault(cls.Length > 1 ? int.Parse(cls[1]) : 0);
             string[] members = target.Substring(dot + 1).Split('.');
             string name = members[members.Length - 1];
             object holder = c;
@@ -242,6 +244,13 @@ namespace UnityEngine
                 var comp = go.GetComponent(t);
                 if (comp == null && !t.IsAbstract && (comp = go.AddComponent(t)) != null) made.Add(comp);
                 return comp;
+            }
+            if (t == typeof(EventDelegate))
+            {
+                // an NGUI event as the inspector holds it: "TARGETPATH Class.Method", that component's method on the object at the path
+                int sp = text.LastIndexOf(' ');
+                string[] cm = text.Substring(sp + 1).Split('.');
+                return new EventDelegate(Child(root, sp < 0 ? "" : text.Substring(0, sp)).GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == cm[0]) as MonoBehaviour, cm[1]);
             }
             if (t == typeof(string)) return text;
             if (typeof(Object).IsAssignableFrom(t)) return Load(text, t); // an asset (art: a blank placeholder) by its path
