@@ -125,4 +125,30 @@ public class ModeTests : GameTest
         Assert.True(player.character.isRide);
         Assert.False(GameRunUI.instance.DriverButton.activeSelf);
     }
+    [Fact]
+    public void AnEndlessRunsEndOpensTheDailyRewardsWhoseCloseLeadsToTheHomelandsRebuild()
+    {
+        EnterFromTheHub("EnterEndless");
+        LTUIInterface.instance.ShowGameOver();
+        Send("GameOverPanel", "OnRestart");
+        Assert.True(UIManager.instance.GetPanel("UIDailyRewardPanel").activeSelf);
+        Send("UIDailyRewardPanel", "OnClose");
+        Engine.RunSeconds(3);
+        Send("UIHomelandPanel", "OnRebuildClick");
+        Assert.True(UIManager.instance.GetPanel("UILackOfMaterialPanel").activeSelf);
+    }
+    [Fact]
+    public void AWonLevelPushesTheClearanceChestsAndThePickedOneGrantsItsReward()
+    {
+        StartAndSkipTheCG();
+        RunObstacleTests.StartRunFromTheHub(button: "StartGame_2", seconds: 0);
+        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "1");
+        Engine.RunSeconds(2.5f);
+        LevelModelManager.Instance.LevelEnd(true);
+        int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
+        UIManager.instance.GetPanel("UIOpenChestsPanel").SendMessage("OnClickChest", 3);
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        Assert.True(UIManager.instance.GetPanel("UIOpenChestsPanel").GetComponent<UIOpenChestsPanel>().BtnGetAll.activeSelf);
+    }
 }

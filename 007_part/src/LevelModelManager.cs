@@ -81,6 +81,8 @@ public class LevelModelManager : MonoBehaviour
         if (tip == null)
             tip = new LevelModelTipAttribute();
         LevelModelResultTipUI.Show(isWin, tip);
+        if (isWin && EndlessManager.instance.IsPushChests())
+            UIOpenChestsPanel.Show(100);
     }
 
     public void SetTargetNum(int num)

@@ -105,6 +105,8 @@ public class ObstacleComponent : MonoBehaviour
             case TriggerResult.加速:
             case TriggerResult.加速推送:
                 GameEventDispatcher.dispatcherEvent(characterCtrl, new CharacterAccEvent(true, characterCtrl, triggerData.accTime));
+                if (triggerResult == TriggerResult.加速推送 && EndlessManager.instance.IsShowSpeedUpGift())
+                    UISpeedUpGiftPanel.Show(EndlessManager.instance.GetChestGiftCfg(EndlessManager.instance.LevelChestGiftIndex));
                 break;
             case TriggerResult.加速攻击:
                 GameEventDispatcher.dispatcherEvent(characterCtrl, new CharacterAccHitEvent(true, characterCtrl, triggerData.accTime, triggerData.accHitDamage, triggerData.accHitMaxSpeed));

@@ -75,6 +75,8 @@ public class DifficultyChoice : MonoBehaviour {
         {
             RolesUI.instance.EnterTowerEndless();
         }
+        else if (from == OpenEggFrom.none)
+            LTUIInterface.instance.GotoGameScene();
         else
         {
             RolesUI.instance.StartGame();

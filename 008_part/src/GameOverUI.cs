@@ -232,7 +232,9 @@ public class GameOverUI:MonoBehaviour,IOpenTresureBox
         ResetGameData();
 
         UIManager.instance.HidePanel("GameOverPanel", false);
-		LTUIInterface.instance.GotoMenuScene(OnMenuLoaded);
+        if (LTUIInterface.instance.gameModel == GameModel.无尽模式)
+            UIDailyRewardPanel.Show(OpenDailyRewardFrom.EndlessMode, GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false));
+		else LTUIInterface.instance.GotoMenuScene(OnMenuLoaded);
     }
 
     private void ResetGameData()

@@ -193,7 +193,7 @@ public class LevelModelResultTipUI : MonoBehaviour {
 		UIManager.instance.HidePanel (Name, false);
 	    UIManager.instance.HidePanel ("GameRunPanel", false);
 		UIManager.instance.HidePanel ("ModelLevelGamePanel", false);
-		LTUIInterface.instance.GotoMenuScene (new LTUIInterface.OnMenuSceneLoaded (OnMenuLoaded));
+		UIDailyRewardPanel.Show(OpenDailyRewardFrom.LevelMode, GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false));
 	}
 	
 	private void OnMenuLoaded ()

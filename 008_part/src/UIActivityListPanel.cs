@@ -186,6 +186,7 @@ public class UIActivityListPanel : MonoBehaviour
     public void OnClose()
     {
         UIManager.instance.HidePanel(Name, false);
+        LTUIInterface.instance.gameModel = GameModel.NormalType;
     }
 
     private void ClosePage(bool confirm)

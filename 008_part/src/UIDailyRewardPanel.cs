@@ -368,6 +368,7 @@ public class UIDailyRewardPanel : MonoBehaviour
                         LTUIInterface.instance.GotoMenuScene(delegate()
                         {
                             GameObject.Find("Start").SendMessage("ZoomIn");
+                            showRebuidHomeUI();
                         });
                     }
                     break;
