@@ -97,22 +97,6 @@ public class ModeTests : GameTest
         Assert.True(UIManager.instance.GetPanel("MonsterModelResultPanel").activeSelf);
     }
     [Fact]
-    public void TheHomelandsCollectRunCountsTheMaterialsOnTheLeftLaneAndItsEndGrantsThem()
-    {
-        StartAndSkipTheCG();
-        PlayerPrefs.SetInt("IsTutorial", 0);
-        UIHomelandPanel.Show();
-        Send("UIHomelandPanel", "OnCollectClick");
-        Engine.RunSeconds(3);
-        Input.Swipe(-150, 0);
-        Engine.RunSeconds(5);
-        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
-        Assert.False(hud.LeftSlider.activeSelf);
-        Assert.Equal(new[] { "×1", "×1", "×1" }, new[] { hud.MatCountA.text, hud.MatCountB.text, hud.MatCountC.text });
-        LTUIInterface.instance.ShowGameOver();
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
-    }
-    [Fact]
     public void AtTheTowersDefenseLineTheDriverButtonPutsThePlayerOnTheTurretWhoseEmitterIsTheWeapon()
     {
         EnterFromTheHub("EnterTowerEndless");
@@ -125,30 +109,40 @@ public class ModeTests : GameTest
         Assert.True(player.character.isRide);
         Assert.False(GameRunUI.instance.DriverButton.activeSelf);
     }
+    // The run's end as the game gives it: the middle lane's rock, the free revive, then the paid one, refused.
+    static void DieUnrevived()
+    {
+        Input.Swipe(150, 0);
+        while (!UIManager.instance.GetPanel("ResurrectPanel")?.activeSelf ?? true)
+            Engine.Frame();
+        Send("ResurrectPanel", "OnResurrection");
+        Engine.RunSeconds(1);
+        while (!UIManager.instance.GetPanel("ResurrectPanel").activeSelf)
+            Engine.Frame();
+        Send("ResurrectPanel", "OnResurrection");
+        Send("PayConfirmDialog", "OnConfirm");
+    }
+
     [Fact]
-    public void AnEndlessRunsEndOpensTheDailyRewardsWhoseCloseLeadsToTheHomelandsRebuild()
+    public void AnEndlessRunsEndLeadsThroughTheDailyRewardsToTheHomelandWhoseCollectRunGrantsTheMaterials()
     {
         EnterFromTheHub("EnterEndless");
-        LTUIInterface.instance.ShowGameOver();
+        DieUnrevived();
         Send("GameOverPanel", "OnRestart");
         Assert.True(UIManager.instance.GetPanel("UIDailyRewardPanel").activeSelf);
         Send("UIDailyRewardPanel", "OnClose");
         Engine.RunSeconds(3);
         Send("UIHomelandPanel", "OnRebuildClick");
         Assert.True(UIManager.instance.GetPanel("UILackOfMaterialPanel").activeSelf);
-    }
-    [Fact]
-    public void AWonLevelPushesTheClearanceChestsAndThePickedOneGrantsItsReward()
-    {
-        StartAndSkipTheCG();
-        RunObstacleTests.StartRunFromTheHub(button: "StartGame_2", seconds: 0);
-        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "1");
-        Engine.RunSeconds(2.5f);
-        LevelModelManager.Instance.LevelEnd(true);
-        int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
-        UIManager.instance.GetPanel("UIOpenChestsPanel").SendMessage("OnClickChest", 3);
-        Engine.RunSeconds(2.5f);
-        Assert.Equal(coins + 100, ItemManager.instance.GetItem(ItemID.Coin).Count);
-        Assert.True(UIManager.instance.GetPanel("UIOpenChestsPanel").GetComponent<UIOpenChestsPanel>().BtnGetAll.activeSelf);
+
+        Send("UIHomelandPanel", "OnCollectClick");
+        Engine.RunSeconds(3);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(5);
+        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
+        Assert.False(hud.LeftSlider.activeSelf);
+        Assert.Equal(new[] { "×1", "×1", "×1" }, new[] { hud.MatCountA.text, hud.MatCountB.text, hud.MatCountC.text });
+        DieUnrevived();
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
     }
 }

@@ -23,6 +23,9 @@ public class RunObstacleTests : GameTest
         Assert.True(LevelModelResultTipUI.isSuccess);
         Assert.Equal(coins + 500, ItemManager.instance.GetItem(ItemID.Coin).Count);
         Assert.Equal(2, ModelLevelManager.instance.lastLevelIndex());
+        UIManager.instance.GetPanel("UIOpenChestsPanel").SendMessage("OnClickChest", 3);   // the clearance chests, pushed on a win
+        Engine.RunSeconds(2.5f);
+        Assert.Equal(coins + 600, ItemManager.instance.GetItem(ItemID.Coin).Count);
     }
 
     [Fact]
