@@ -254,7 +254,7 @@ public class GameOverUI:MonoBehaviour,IOpenTresureBox
     
     public void showExchange()
     {
-        UIManager.instance.ShowPanel("ExchangePanel", 2000);
+        UIManager.instance.ShowPanel("ToyExchangePanel", 2000);
     }
     /// <summary>
     /// 显示宝箱模型
