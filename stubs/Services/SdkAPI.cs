@@ -1,6 +1,7 @@
 // Stand-in for the channel game-center SDK's Java class (com.dorteza.gamecenter.sdk.offline.api.SdkAPI) that AldeniaSDK
 // reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
-// named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update and the game rank;
+// named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update, the game rank and
+// the redeem code (a code the folder doesn't hold fails, and the callback gets an empty answer);
 // its other calls do nothing.
 using System.Collections;
 using UnityEngine;
@@ -12,6 +13,7 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         const string PACKAGE_LIST_URL = "http://users.example:8100/bigbear/getPacksList/";
         const string UPDATE_USER_URL = "http://users.example:8100/user/updateUser";
         const string GAME_RANK_URL = "http://users.example:8100/bigbear/getAddRank/";
+        const string CD_KEY_URL = "http://users.example:8100/bigbear/getCDKey/";
 
         public static void getPacksListT(string callbackName)
         {
@@ -32,6 +34,12 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         {
             AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
             sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(GAME_RANK_URL + type)));
+        }
+
+        public static void getCDKeyT(string cdKey, string callbackName)
+        {
+            AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
+            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(CD_KEY_URL + cdKey)));
         }
 
         static IEnumerator Answer(AldeniaSDK sdk, string callbackName, WWW www)
