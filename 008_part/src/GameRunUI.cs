@@ -318,6 +318,7 @@ public class GameRunUI : MonoBehaviour
             normalSkill.SetActive(false);
             leftSkill.SetActive(false);
             coinAniFinish = false;
+            GameDataManager.setVal(G_DataType.MUSIC, -2);
         }
         else {
             normalSkill.SetActive(true);
