@@ -76,8 +76,7 @@ public class ModeTests : GameTest
         Assert.True(GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>().health < 10);
     }
 
-    [Fact]
-    public void AMonsterMeleeFromTheActivityListRunsItsWavesAndShowsItsResultWhenLeftUntouched()
+    void EnterTheMelee()
     {
         StartAndSkipTheCG();
         PlayerPrefs.SetInt("IsTutorial", 0);
@@ -87,6 +86,12 @@ public class ModeTests : GameTest
         Send("ActivityListPanel", "OnActivity2");
         Send("MonsterModelShowPane", "EnterMonsterModelPanel");
         Engine.RunSeconds(16);
+    }
+
+    [Fact]
+    public void AMonsterMeleeFromTheActivityListRunsItsWavesAndShowsItsResultWhenLeftUntouched()
+    {
+        EnterTheMelee();
         Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Assert.Equal(2, Monsters());
         ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
@@ -95,6 +100,33 @@ public class ModeTests : GameTest
         Assert.Equal("第2波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Engine.RunSeconds(45);
         Assert.True(UIManager.instance.GetPanel("MonsterModelResultPanel").activeSelf);
+    }
+
+    [Fact]
+    public void AMeleeKillOfTheSecondRoundDropsItsDiamond()
+    {
+        EnterTheMelee();
+        int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
+        ItemManager.instance.AddItem((int)ItemID.Bomb, 3);
+        for (int wave = 0; wave < 3; wave++)
+        {
+            Send("GameRunPanel", "UseSuperBomp");
+            Engine.RunSeconds(5);
+        }
+        Assert.Equal(diamonds + 2, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+    }
+
+    [Fact]
+    public void TheGameOversToyCardAndExchangeOpenTheToyExchange()
+    {
+        EnterFromTheHub("EnterEndless");
+        LTUIInterface.instance.ShowGameOver();
+        GameObject over = UIManager.instance.GetPanel("GameOverPanel");
+        over.SendMessage("OnItemClick", over.transform.Find("Items/2").gameObject);
+        Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
+        Send("ToyExchangePanel", "OnClose");
+        Send("GameOverPanel", "showExchange");
+        Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
     }
     [Fact]
     public void TheHomelandsCollectRunCountsTheMaterialsOnTheLeftLaneAndItsEndGrantsThem()

@@ -69,6 +69,19 @@ public class ServerTests : GameTest
     }
 
     [Fact]
+    public void AWrongRedeemCodeGetsTheInvalidAnswer()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.ShowPanel("InputCodeView");
+        GameObject view = UIManager.instance.GetPanel("InputCodeView");
+        view.GetComponent<InputCodeUI>().inputText.text = "WRONG1";
+        view.SendMessage("OnSure");
+        Engine.RunSeconds(1);
+        Assert.Equal("无效的操作", UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void APanelOpenedAfterAnotherWithTheSameWidgetTypeHasItsOwnWired()
     {
         new GameObject("UIRoot").AddComponent<UIManager>();
