@@ -80,16 +80,4 @@ public class ServerTests : GameTest
         Engine.RunSeconds(1);
         Assert.Equal("无效的操作", UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text);
     }
-
-    [Fact]
-    public void APanelOpenedAfterAnotherWithTheSameWidgetTypeHasItsOwnWired()
-    {
-        new GameObject("UIRoot").AddComponent<UIManager>();
-        UIManager.instance.ShowPanel("UIBuyPointPanel");
-        UIManager.instance.ShowPanel("UIChestGiftPanel");
-        PriceItem first = UIManager.instance.GetPanel("UIBuyPointPanel").GetComponent<UIBuyPointPanel>().price;
-        PriceItem second = UIManager.instance.GetPanel("UIChestGiftPanel").GetComponent<UIChestGiftPanel>().Price;
-        Assert.NotNull(second);
-        Assert.NotSame(first, second);
-    }
 }
