@@ -44,7 +44,7 @@ public class PetDrawTests : GameTest
         Engine.RunSeconds(3);
         Assert.Equal(0, ItemManager.instance.GetItem(Net).Count);
         Assert.Equal(1, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
-        Assert.NotNull(Panel(GetPetTipUI.Name));
+        Assert.Equal("1级" + ItemManager.instance.GetItem(Pet1).name, Panel(GetPetTipUI.Name).GetComponent<GetPetTipUI>().name.text);
         Assert.NotNull(nest.transform.Find("pets/Pet1/Pet_UI_1(Clone)"));
     }
 
@@ -65,6 +65,8 @@ public class PetDrawTests : GameTest
         Assert.Equal(level, pets.GetPetItem(Pet1).Level);
         Assert.Equal(exp, pet.m_Exp);
         Assert.Equal(0, ItemManager.instance.GetItem(pack.mFood.m_ItemId).Count);
+        Engine.RunSeconds(15);
+        Assert.Equal("LV" + level, Panel(CheckPetUI.Name).GetComponent<CheckPetUI>().petLevel.text);
     }
 
     [Fact]
@@ -84,15 +86,30 @@ public class PetDrawTests : GameTest
         Assert.Equal(35, ItemManager.instance.GetItem(Pet1Fragment).Count);
     }
 
+    // Pet 34's page, given some of an item, after a tap on its buy button.
+    void TapBuyOfPet34(int itemId, int count)
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(itemId, count);
+        PetChooseUI.Show(34);
+        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+    }
+
     [Fact]
     public void APetSoldForFragmentsOnlyShowsHowManyAreMissing()
     {
-        BootWithPet();
-        ItemManager.instance.AddItem(1043, 12);
-        PetChooseUI.Show(34);
-        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        TapBuyOfPet34(1043, 12);
         Assert.Equal(0, ItemManager.instance.GetItem(34).Count);
         Assert.Equal("×18", Panel("UILackPetFrgmtPanel").GetComponent<UILackPetFrgmtPanel>().CountLbl.text);
+    }
+
+    [Fact]
+    public void AnOwnedPetsModelDownloadTakesTheLoadingOverlayAway()
+    {
+        TapBuyOfPet34(34, 1);
+        Engine.RunSeconds(3);
+        Assert.NotNull(PetModelManager.SharedPetModelManager().m_PetModels[3]);
+        Assert.Null(Panel(LoadingPetAssetUI.Name));
     }
 
     [Fact]
