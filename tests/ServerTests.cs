@@ -67,4 +67,17 @@ public class ServerTests : GameTest
         Assert.Equal(0, ServerData.GetIntParam("isOpenRoleBtn"));
         Assert.Equal(11, FirstSourceValue());
     }
+
+    [Fact]
+    public void AWrongRedeemCodeGetsTheInvalidAnswer()
+    {
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.ShowPanel("InputCodeView");
+        GameObject view = UIManager.instance.GetPanel("InputCodeView");
+        view.GetComponent<InputCodeUI>().inputText.text = "WRONG1";
+        view.SendMessage("OnSure");
+        Engine.RunSeconds(1);
+        Assert.Equal("无效的操作", UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text);
+    }
 }
