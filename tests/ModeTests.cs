@@ -120,7 +120,7 @@ public class ModeTests : GameTest
     public void TheGameOversToyCardAndExchangeOpenTheToyExchange()
     {
         EnterFromTheHub("EnterEndless");
-        LTUIInterface.instance.ShowGameOver();
+        DieUnrevived();
         GameObject over = UIManager.instance.GetPanel("GameOverPanel");
         over.SendMessage("OnItemClick", over.transform.Find("Items/2").gameObject);
         Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
