@@ -33,19 +33,39 @@ public class PetDrawTests : GameTest
         PetManager.SharedPetManager().SetSelectedPetId(Pet1);
     }
 
+    // The nest's egg of pet 1 clicked.
+    GameObject ClickEgg()
+    {
+        UIManager.instance.ShowPanel(PetUI.Name);
+        GameObject nest = Panel(PetUI.Name);
+        nest.SendMessage("ClickPet", nest.transform.Find("pets/Pet1/OpenEgg").gameObject);
+        return nest;
+    }
+
     [Fact]
     public void HatchingSpendsANetAndGivesThePet()
     {
         BootWithPet();
         ItemManager.instance.AddItem(Net, 1);
-        UIManager.instance.ShowPanel(PetUI.Name);
-        GameObject nest = Panel(PetUI.Name);
-        nest.SendMessage("ClickPet", nest.transform.Find("pets/Pet1/OpenEgg").gameObject);
+        GameObject nest = ClickEgg();
         Engine.RunSeconds(3);
         Assert.Equal(0, ItemManager.instance.GetItem(Net).Count);
         Assert.Equal(1, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
         Assert.NotNull(Panel(GetPetTipUI.Name));
         Assert.NotNull(nest.transform.Find("pets/Pet1/Pet_UI_1(Clone)"));
+    }
+
+    [Fact]
+    public void ANetBoughtShortOfDiamondsReachesBillingAndGrantsNothing()
+    {
+        BootWithPet();
+        List<int> billed = new List<int>();
+        PaymentManager.instance.onPayResult += (req, code, charge, msg) => billed.Add(charge);
+        ClickEgg();
+        Panel(BuyPetNetUI.Name).SendMessage("OnBuy");
+        Panel("PayConfirmDialog").SendMessage("OnConfirm");
+        Assert.Equal(new[] { 3 }, billed);
+        Assert.Equal(0, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
     }
 
     [Fact]

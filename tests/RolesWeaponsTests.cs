@@ -72,6 +72,25 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
+    public void ALockedRoleViewClosedUnpaidStartsTheRunWithTheOwnedRole()
+    {
+        GameObject hub = Hub(0, 10);
+        LTUIInterface.instance.HasChooseDifficult = true;
+        for (int i = 0; i < 2; i++)
+        {
+            hub.SendMessage("ResetClick");
+            Send("RolesPanel", "NextBtnClick");
+        }
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        Send("LockRoleAlertView", "OnButtonClick");
+        ConfirmUnpaid();
+        Send("LockRoleAlertView", "OnClose");
+        Engine.RunSeconds(3);
+        Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.NotNull(GameObject.Find("GameRunPanel(Clone)"));
+    }
+
+    [Fact]
     public void ARoleLevelUpTakesItsCoinsAndOneKeyMaxIsUnpaid()
     {
         Hub(3000, 0);
@@ -89,7 +108,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpen()
+    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpenAndTheirXPSurvivesARestart()
     {
         Hub(2500, 0);
         Send("RolesPanel", "OpenRolePropertyUI");
@@ -103,6 +122,10 @@ public class RolesWeaponsTests : GameTest
         Send("RolePropertyPanel", "OnKeyUpgrade");
         Send("XPStonePanel", "OnUseXPStone");
         Assert.Equal(0, Count(XPStone));
+        Assert.Equal(400, RolePropertyManager.instance.GetExperence());
+        ForgetInventory();
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
         Assert.Equal(400, RolePropertyManager.instance.GetExperence());
     }
 
@@ -119,7 +142,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlocked()
+    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlockedAndTheHubShowsTheNext()
     {
         Hub(0, 0);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
@@ -127,6 +150,7 @@ public class RolesWeaponsTests : GameTest
         Send("TaskGiftPanel", "OnBuyClick");
         Send("TaskGiftPanel", "OnBuyClick");
         Assert.Equal(1000, Count(Coin));
+        Assert.Equal("解锁第2关", hub.transform.Find("task").GetComponent<UI_TaskItem>().desMessage.text);
         UITaskManager.instance.BuyTask(2);
         Assert.Equal(0, Count(XPStone));
     }

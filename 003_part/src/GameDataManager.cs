@@ -1157,7 +1157,7 @@ public enum G_DataType
     ROLE_SHOW_LEVEL = 91,
     RUNNING_TARGET_NPC_ID = 92,
     SELECTED_PET = Pet_ID,
-    SELECTED_ROLE_ID = Role_Id,
+    SELECTED_ROLE_ID = 141,
     ScriptDefineSymbols = Channel_ScriptDefineSymbol,
     SelectPetId = Pet_ID,
     ShareCounts = 93,

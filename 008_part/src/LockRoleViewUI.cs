@@ -183,7 +183,7 @@ public class LockRoleViewUI : MonoBehaviour {
 			if(from == EnterLockRoleRrom.gamerun && callBack!=null) {
 				callBack(true);
 				ClosePanel();
-			}
+			} else OnClose();
 		}
 	}
 	

@@ -325,6 +325,7 @@ public class RolesUI : MonoBehaviour {
 		RolesNum = RoleManager.instance.GetRoleCount ();
 		GameEventDispatcher.addListener ("ItemUpgradeEvent", OnRoleUpgradeEvent);
 		GameEventDispatcher.addListener ("ItemCountChangeEvent", OnRoleUnlockEvent);
+		GameEventDispatcher.addListener ("UITaskChangeEvent", OnUITaskChange);
 	}
 
     void SetSpecialChanelTxt()
@@ -372,6 +373,7 @@ public class RolesUI : MonoBehaviour {
     {
         GameEventDispatcher.removeListener ("ItemUpgradeEvent", OnRoleUpgradeEvent);
 		GameEventDispatcher.removeListener ("ItemCountChangeEvent", OnRoleUnlockEvent);
+		GameEventDispatcher.removeListener ("UITaskChangeEvent", OnUITaskChange);
     }
 
     void Update() {
@@ -474,7 +476,7 @@ public class RolesUI : MonoBehaviour {
         ShowTask();
         UITaskChangeEvent taskChangEvt = evt as UITaskChangeEvent;
         UITaskMessage taskMessage = UITaskManager.instance.GetTaskMessageById(taskChangEvt.curTaskId);
-        if(taskMessage.packages[0].tag == "role" && taskMessage.packages.Count == 1)
+        if(taskMessage != null && taskMessage.packages[0].tag == "role" && taskMessage.packages.Count == 1)
         {
             PushOneKeyPanel.Show(taskMessage.packages[0].itemId);
         }
