@@ -75,11 +75,8 @@ public class RolesWeaponsTests : GameTest
     {
         GameObject hub = Hub(0, 10);
         LTUIInterface.instance.HasChooseDifficult = true;
-        for (int i = 0; i < 2; i++)
-        {
-            hub.SendMessage("ResetClick");
-            Send("RolesPanel", "NextBtnClick");
-        }
+        Send("RolesPanel", "NextBtnClick");
+        Send("RolesPanel", "NextBtnClick");
         hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
         Send("LockRoleAlertView", "OnButtonClick");
         ConfirmUnpaid();
