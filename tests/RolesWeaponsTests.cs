@@ -71,6 +71,22 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
+    public void ALockedRoleViewClosedUnpaidStartsTheRunWithTheOwnedRole()
+    {
+        GameObject hub = Hub(0, 10);
+        LTUIInterface.instance.HasChooseDifficult = true;
+        Send("RolesPanel", "NextBtnClick");
+        Send("RolesPanel", "NextBtnClick");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        Send("LockRoleAlertView", "OnButtonClick");
+        ConfirmUnpaid();
+        Send("LockRoleAlertView", "OnClose");
+        Engine.RunSeconds(3);
+        Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.NotNull(GameObject.Find("GameRunPanel(Clone)"));
+    }
+
+    [Fact]
     public void ARoleLevelUpTakesItsCoinsAndOneKeyMaxIsUnpaid()
     {
         Hub(3000, 0);
@@ -88,7 +104,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpen()
+    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpenAndTheirXPSurvivesARestart()
     {
         Hub(2500, 0);
         Send("RolesPanel", "OpenRolePropertyUI");
@@ -102,6 +118,10 @@ public class RolesWeaponsTests : GameTest
         Send("RolePropertyPanel", "OnKeyUpgrade");
         Send("XPStonePanel", "OnUseXPStone");
         Assert.Equal(0, Count(XPStone));
+        Assert.Equal(400, RolePropertyManager.instance.GetExperence());
+        ForgetInventory();
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
         Assert.Equal(400, RolePropertyManager.instance.GetExperence());
     }
 
@@ -118,7 +138,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlocked()
+    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlockedAndTheHubShowsTheNext()
     {
         Hub(0, 0);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
@@ -126,6 +146,7 @@ public class RolesWeaponsTests : GameTest
         Send("TaskGiftPanel", "OnBuyClick");
         Send("TaskGiftPanel", "OnBuyClick");
         Assert.Equal(1000, Count(Coin));
+        Assert.Equal("解锁第2关", hub.transform.Find("task").GetComponent<UI_TaskItem>().desMessage.text);
         UITaskManager.instance.BuyTask(2);
         Assert.Equal(0, Count(XPStone));
     }
