@@ -33,19 +33,39 @@ public class PetDrawTests : GameTest
         PetManager.SharedPetManager().SetSelectedPetId(Pet1);
     }
 
+    // The nest's egg of pet 1 clicked.
+    GameObject ClickEgg()
+    {
+        UIManager.instance.ShowPanel(PetUI.Name);
+        GameObject nest = Panel(PetUI.Name);
+        nest.SendMessage("ClickPet", nest.transform.Find("pets/Pet1/OpenEgg").gameObject);
+        return nest;
+    }
+
     [Fact]
     public void HatchingSpendsANetAndGivesThePet()
     {
         BootWithPet();
         ItemManager.instance.AddItem(Net, 1);
-        UIManager.instance.ShowPanel(PetUI.Name);
-        GameObject nest = Panel(PetUI.Name);
-        nest.SendMessage("ClickPet", nest.transform.Find("pets/Pet1/OpenEgg").gameObject);
+        GameObject nest = ClickEgg();
         Engine.RunSeconds(3);
         Assert.Equal(0, ItemManager.instance.GetItem(Net).Count);
         Assert.Equal(1, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
-        Assert.NotNull(Panel(GetPetTipUI.Name));
+        Assert.Equal("1级" + ItemManager.instance.GetItem(Pet1).name, Panel(GetPetTipUI.Name).GetComponent<GetPetTipUI>().name.text);
         Assert.NotNull(nest.transform.Find("pets/Pet1/Pet_UI_1(Clone)"));
+    }
+
+    [Fact]
+    public void ANetBoughtShortOfDiamondsReachesBillingAndGrantsNothing()
+    {
+        BootWithPet();
+        List<int> billed = new List<int>();
+        PaymentManager.instance.onPayResult += (req, code, charge, msg) => billed.Add(charge);
+        ClickEgg();
+        Panel(BuyPetNetUI.Name).SendMessage("OnBuy");
+        Panel("PayConfirmDialog").SendMessage("OnConfirm");
+        Assert.Equal(new[] { 3 }, billed);
+        Assert.Equal(0, PetManager.SharedPetManager().GetPetAttribute(Pet1).m_Age);
     }
 
     [Fact]
@@ -65,6 +85,8 @@ public class PetDrawTests : GameTest
         Assert.Equal(level, pets.GetPetItem(Pet1).Level);
         Assert.Equal(exp, pet.m_Exp);
         Assert.Equal(0, ItemManager.instance.GetItem(pack.mFood.m_ItemId).Count);
+        Engine.RunSeconds(15);
+        Assert.Equal("LV" + level, Panel(CheckPetUI.Name).GetComponent<CheckPetUI>().petLevel.text);
     }
 
     [Fact]
@@ -84,15 +106,30 @@ public class PetDrawTests : GameTest
         Assert.Equal(35, ItemManager.instance.GetItem(Pet1Fragment).Count);
     }
 
+    // Pet 34's page, given some of an item, after a tap on its buy button.
+    void TapBuyOfPet34(int itemId, int count)
+    {
+        BootWithPet();
+        ItemManager.instance.AddItem(itemId, count);
+        PetChooseUI.Show(34);
+        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+    }
+
     [Fact]
     public void APetSoldForFragmentsOnlyShowsHowManyAreMissing()
     {
-        BootWithPet();
-        ItemManager.instance.AddItem(1043, 12);
-        PetChooseUI.Show(34);
-        Panel(PetChooseUI.Name).SendMessage("OnBuyClick");
+        TapBuyOfPet34(1043, 12);
         Assert.Equal(0, ItemManager.instance.GetItem(34).Count);
         Assert.Equal("×18", Panel("UILackPetFrgmtPanel").GetComponent<UILackPetFrgmtPanel>().CountLbl.text);
+    }
+
+    [Fact]
+    public void AnOwnedPetsModelDownloadTakesTheLoadingOverlayAway()
+    {
+        TapBuyOfPet34(34, 1);
+        Engine.RunSeconds(3);
+        Assert.NotNull(PetModelManager.SharedPetModelManager().m_PetModels[3]);
+        Assert.Null(Panel(LoadingPetAssetUI.Name));
     }
 
     [Fact]

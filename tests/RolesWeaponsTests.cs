@@ -58,17 +58,32 @@ public class RolesWeaponsTests : GameTest
     [Fact]
     public void ALockedRoleIsBoughtWithDiamondsAndAMoneyRoleStaysLocked()
     {
-        GameObject hub = Hub(0, 100);
-        hub.SendMessage("ResetClick");
+        Hub(0, 100);
         Send("RolesPanel", "NextBtnClick");
         Send("RolesPanel", "OnBuy");
         Assert.Equal(0, Count(101));
         ConfirmUnpaid();
-        hub.SendMessage("ResetClick");
+        Engine.RunSeconds(0.5f);
         Send("RolesPanel", "NextBtnClick");
         Send("RolesPanel", "OnBuy");
         Assert.Equal(1, Count(102));
         Assert.Equal(40, Count(Diamond));
+    }
+
+    [Fact]
+    public void ALockedRoleViewClosedUnpaidStartsTheRunWithTheOwnedRole()
+    {
+        GameObject hub = Hub(0, 10);
+        LTUIInterface.instance.HasChooseDifficult = true;
+        Send("RolesPanel", "NextBtnClick");
+        Send("RolesPanel", "NextBtnClick");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        Send("LockRoleAlertView", "OnButtonClick");
+        ConfirmUnpaid();
+        Send("LockRoleAlertView", "OnClose");
+        Engine.RunSeconds(3);
+        Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.NotNull(GameObject.Find("GameRunPanel(Clone)"));
     }
 
     [Fact]
@@ -89,7 +104,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpen()
+    public void XPStonesAreBoughtAndUsedWhileTheRolePropertiesAreOpenAndTheirXPSurvivesARestart()
     {
         Hub(2500, 0);
         Send("RolesPanel", "OpenRolePropertyUI");
@@ -103,6 +118,10 @@ public class RolesWeaponsTests : GameTest
         Send("RolePropertyPanel", "OnKeyUpgrade");
         Send("XPStonePanel", "OnUseXPStone");
         Assert.Equal(0, Count(XPStone));
+        Assert.Equal(400, RolePropertyManager.instance.GetExperence());
+        ForgetInventory();
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
         Assert.Equal(400, RolePropertyManager.instance.GetExperence());
     }
 
@@ -119,7 +138,7 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
-    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlocked()
+    public void TasksAreClaimedOnceAndOnlyWhenTheirLevelIsUnlockedAndTheHubShowsTheNext()
     {
         Hub(0, 0);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
@@ -127,6 +146,7 @@ public class RolesWeaponsTests : GameTest
         Send("TaskGiftPanel", "OnBuyClick");
         Send("TaskGiftPanel", "OnBuyClick");
         Assert.Equal(1000, Count(Coin));
+        Assert.Equal("解锁第2关", hub.transform.Find("task").GetComponent<UI_TaskItem>().desMessage.text);
         UITaskManager.instance.BuyTask(2);
         Assert.Equal(0, Count(XPStone));
     }
@@ -209,6 +229,9 @@ public class RolesWeaponsTests : GameTest
         Send("RolesPanel", "ShowAutomFamily");
         Send("AutomanFamilyGiftPanel", "OnBuyAutomanFamilyGift");
         ConfirmUnpaid(2);
+        Send("AutomanFamilyGiftPanel", "OnClose");
+        Engine.RunSeconds(1.2f);
+        Assert.False(UIManager.instance.GetPanel("AutomanFamilyGiftPanel").activeSelf);
         Send("RolesPanel", "ShowWeaponGif");
         Send("UIWeaponGiftPanel", "OnBuyWeaponGift");
         ConfirmUnpaid(3);

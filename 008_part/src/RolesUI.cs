@@ -325,6 +325,7 @@ public class RolesUI : MonoBehaviour {
 		RolesNum = RoleManager.instance.GetRoleCount ();
 		GameEventDispatcher.addListener ("ItemUpgradeEvent", OnRoleUpgradeEvent);
 		GameEventDispatcher.addListener ("ItemCountChangeEvent", OnRoleUnlockEvent);
+		GameEventDispatcher.addListener ("UITaskChangeEvent", OnUITaskChange);
 	}
 
     void SetSpecialChanelTxt()
@@ -372,6 +373,7 @@ public class RolesUI : MonoBehaviour {
     {
         GameEventDispatcher.removeListener ("ItemUpgradeEvent", OnRoleUpgradeEvent);
 		GameEventDispatcher.removeListener ("ItemCountChangeEvent", OnRoleUnlockEvent);
+		GameEventDispatcher.removeListener ("UITaskChangeEvent", OnUITaskChange);
     }
 
     void Update() {
