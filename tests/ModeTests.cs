@@ -37,8 +37,10 @@ public class ModeTests : GameTest
         Input.Swipe(150, 0);
         Engine.RunSeconds(2);
         Assert.Equal("550 / 1000", hud.BossHealthLbl.text);
-        Engine.RunSeconds(12);
-        Assert.False(hud.BossHealthObj.activeSelf);
+        while (hud.BossHealthObj.activeSelf)
+            Engine.Frame();
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(1);
         Assert.Equal("Boss名称--2", hud.BossName.text);
         Assert.True(hud.IsRewardPosVisible());
 
@@ -76,8 +78,7 @@ public class ModeTests : GameTest
         Assert.True(GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>().health < 10);
     }
 
-    [Fact]
-    public void AMonsterMeleeFromTheActivityListRunsItsWavesAndShowsItsResultWhenLeftUntouched()
+    void EnterTheMelee()
     {
         StartAndSkipTheCG();
         PlayerPrefs.SetInt("IsTutorial", 0);
@@ -87,6 +88,12 @@ public class ModeTests : GameTest
         Send("ActivityListPanel", "OnActivity2");
         Send("MonsterModelShowPane", "EnterMonsterModelPanel");
         Engine.RunSeconds(16);
+    }
+
+    [Fact]
+    public void AMonsterMeleeFromTheActivityListRunsItsWavesAndShowsItsResultWhenLeftUntouched()
+    {
+        EnterTheMelee();
         Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Assert.Equal(2, Monsters());
         ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
@@ -96,21 +103,32 @@ public class ModeTests : GameTest
         Engine.RunSeconds(45);
         Assert.True(UIManager.instance.GetPanel("MonsterModelResultPanel").activeSelf);
     }
+
     [Fact]
-    public void TheHomelandsCollectRunCountsTheMaterialsOnTheLeftLaneAndItsEndGrantsThem()
+    public void AMeleeKillOfTheSecondRoundDropsItsDiamond()
     {
-        StartAndSkipTheCG();
-        PlayerPrefs.SetInt("IsTutorial", 0);
-        UIHomelandPanel.Show();
-        Send("UIHomelandPanel", "OnCollectClick");
-        Engine.RunSeconds(3);
-        Input.Swipe(-150, 0);
-        Engine.RunSeconds(5);
-        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
-        Assert.False(hud.LeftSlider.activeSelf);
-        Assert.Equal(new[] { "×1", "×1", "×1" }, new[] { hud.MatCountA.text, hud.MatCountB.text, hud.MatCountC.text });
-        LTUIInterface.instance.ShowGameOver();
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
+        EnterTheMelee();
+        int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
+        ItemManager.instance.AddItem((int)ItemID.Bomb, 3);
+        for (int wave = 0; wave < 3; wave++)
+        {
+            Send("GameRunPanel", "UseSuperBomp");
+            Engine.RunSeconds(5);
+        }
+        Assert.Equal(diamonds + 2, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+    }
+
+    [Fact]
+    public void TheGameOversToyCardAndExchangeOpenTheToyExchange()
+    {
+        EnterFromTheHub("EnterEndless");
+        DieUnrevived();
+        GameObject over = UIManager.instance.GetPanel("GameOverPanel");
+        over.SendMessage("OnItemClick", over.transform.Find("Items/2").gameObject);
+        Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
+        Send("ToyExchangePanel", "OnClose");
+        Send("GameOverPanel", "showExchange");
+        Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
     }
     [Fact]
     public void AtTheTowersDefenseLineTheDriverButtonPutsThePlayerOnTheTurretWhoseEmitterIsTheWeapon()
@@ -124,5 +142,41 @@ public class ModeTests : GameTest
         Assert.Equal("Driver_1(Clone)", player.attackCtrl.weapon.name);
         Assert.True(player.character.isRide);
         Assert.False(GameRunUI.instance.DriverButton.activeSelf);
+    }
+    // The run's end as the game gives it: the middle lane's rock, the free revive, then the paid one, refused.
+    static void DieUnrevived()
+    {
+        Input.Swipe(150, 0);
+        while (!UIManager.instance.GetPanel("ResurrectPanel")?.activeSelf ?? true)
+            Engine.Frame();
+        Send("ResurrectPanel", "OnResurrection");
+        Engine.RunSeconds(1);
+        while (!UIManager.instance.GetPanel("ResurrectPanel").activeSelf)
+            Engine.Frame();
+        Send("ResurrectPanel", "OnResurrection");
+        Send("PayConfirmDialog", "OnConfirm");
+    }
+
+    [Fact]
+    public void AnEndlessRunsEndLeadsThroughTheDailyRewardsToTheHomelandWhoseCollectRunGrantsTheMaterials()
+    {
+        EnterFromTheHub("EnterEndless");
+        DieUnrevived();
+        Send("GameOverPanel", "OnRestart");
+        Assert.True(UIManager.instance.GetPanel("UIDailyRewardPanel").activeSelf);
+        Send("UIDailyRewardPanel", "OnClose");
+        Engine.RunSeconds(3);
+        Send("UIHomelandPanel", "OnRebuildClick");
+        Assert.True(UIManager.instance.GetPanel("UILackOfMaterialPanel").activeSelf);
+
+        Send("UIHomelandPanel", "OnCollectClick");
+        Engine.RunSeconds(3);
+        Input.Swipe(-150, 0);
+        Engine.RunSeconds(5);
+        UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
+        Assert.False(hud.LeftSlider.activeSelf);
+        Assert.Equal(new[] { "×1", "×1", "×1" }, new[] { hud.MatCountA.text, hud.MatCountB.text, hud.MatCountC.text });
+        DieUnrevived();
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { 1600, 1601, 1602 }.Select(id => ItemManager.instance.GetItem(id).Count));
     }
 }

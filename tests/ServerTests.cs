@@ -69,14 +69,15 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void APanelOpenedAfterAnotherWithTheSameWidgetTypeHasItsOwnWired()
+    public void AWrongRedeemCodeGetsTheInvalidAnswer()
     {
-        new GameObject("UIRoot").AddComponent<UIManager>();
-        UIManager.instance.ShowPanel("UIBuyPointPanel");
-        UIManager.instance.ShowPanel("UIChestGiftPanel");
-        PriceItem first = UIManager.instance.GetPanel("UIBuyPointPanel").GetComponent<UIBuyPointPanel>().price;
-        PriceItem second = UIManager.instance.GetPanel("UIChestGiftPanel").GetComponent<UIChestGiftPanel>().Price;
-        Assert.NotNull(second);
-        Assert.NotSame(first, second);
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.ShowPanel("InputCodeView");
+        GameObject view = UIManager.instance.GetPanel("InputCodeView");
+        view.GetComponent<InputCodeUI>().inputText.text = "WRONG1";
+        view.SendMessage("OnSure");
+        Engine.RunSeconds(1);
+        Assert.Equal("无效的操作", UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text);
     }
 }

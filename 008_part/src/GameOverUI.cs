@@ -232,7 +232,9 @@ public class GameOverUI:MonoBehaviour,IOpenTresureBox
         ResetGameData();
 
         UIManager.instance.HidePanel("GameOverPanel", false);
-		LTUIInterface.instance.GotoMenuScene(OnMenuLoaded);
+        if (LTUIInterface.instance.gameModel == GameModel.无尽模式)
+            UIDailyRewardPanel.Show(OpenDailyRewardFrom.EndlessMode, GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false));
+		else LTUIInterface.instance.GotoMenuScene(OnMenuLoaded);
     }
 
     private void ResetGameData()
@@ -254,7 +256,7 @@ public class GameOverUI:MonoBehaviour,IOpenTresureBox
     
     public void showExchange()
     {
-        UIManager.instance.ShowPanel("ExchangePanel", 2000);
+        UIManager.instance.ShowPanel("ToyExchangePanel", 2000);
     }
     /// <summary>
     /// 显示宝箱模型
