@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         Engine.PersistentDataPath = saveFolder;
+        UnityEngine.Random.seed = 1;    // the game's draws the same in every test run
         ForgetInventory();
         // A new process: the config update's server root is static and grows by the app id at each start.
         typeof(ConfigUpdateManager).GetField("UPDATE_FIEL_URL_ROOT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://config.example/u3d/");
