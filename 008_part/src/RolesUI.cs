@@ -1390,7 +1390,7 @@ public class RolesUI : MonoBehaviour {
     {
     }
 
-    int lastRoleId = 0;
+    internal int lastRoleId = 0;
 	public float ChangeTime = 3f;
 
     bool selectDifficulty = false;
