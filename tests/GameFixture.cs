@@ -17,7 +17,10 @@ public abstract class GameTest : IDisposable
         Engine.PersistentDataPath = saveFolder;
         UnityEngine.Random.seed = 1;    // the game's draws the same in every test run
         ForgetInventory();
-        // A new process: the config update's server root is static and grows by the app id at each start.
+        // A new process: the game's data is made again at its first boot.
+        typeof(GameDataManager).GetField("mData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ((System.Collections.IDictionary)typeof(GameDataManager).GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        // The config update's server root is static and grows by the app id at each start.
         typeof(ConfigUpdateManager).GetField("UPDATE_FIEL_URL_ROOT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://config.example/u3d/");
     }
 
