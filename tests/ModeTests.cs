@@ -19,6 +19,7 @@ public class ModeTests : GameTest
         Send("RolesPanel", method);
         Send("DifficultyChoicePanel", "Close");
         Engine.RunSeconds(3);
+        Assert.False(UIManager.instance.GetPanel("RolesPanel").activeSelf);
         Input.Swipe(-150, 0);
     }
 
@@ -171,6 +172,7 @@ public class ModeTests : GameTest
 
         Send("UIHomelandPanel", "OnCollectClick");
         Engine.RunSeconds(3);
+        Assert.False(UIManager.instance.GetPanel("RolesPanel").activeSelf);
         Input.Swipe(-150, 0);
         Engine.RunSeconds(5);
         UIEndlessGamePanel hud = UIEndlessGamePanel.instance;
