@@ -89,6 +89,7 @@ public class ModeTests : GameTest
         Send("ActivityListPanel", "OnActivity2");
         Send("MonsterModelShowPane", "EnterMonsterModelPanel");
         Engine.RunSeconds(16);
+        Assert.False(UIManager.instance.GetPanel("RolesPanel").activeSelf);
     }
 
     [Fact]

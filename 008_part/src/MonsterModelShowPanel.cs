@@ -135,6 +135,7 @@ public class MonsterModelShowPanel : MonoBehaviour
         OnClose();
         MonsterModelManager.instance.ClreaMonsterModelData();    //点击开始游戏后清除数据
         UIManager.instance.HidePanel("ActivityListPanel", false);              //游戏开始 隐藏活动界面  
+        UIManager.instance.HidePanel(RolesUI.Name);
     }
 
     /// <summary>
