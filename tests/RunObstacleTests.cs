@@ -29,6 +29,23 @@ public class RunObstacleTests : GameTest
     }
 
     [Fact]
+    public void ALostLevelRunOfARoleAboveLevelOneShowsTheFailResultWithItsPushAndGoesOnToTheDaysRewards()
+    {
+        StartAndSkipTheCG();
+        ItemManager.instance.UpgradeItemTo(100, 2);
+        StartRunFromTheHub(button: "StartGame_2", seconds: 0);
+        UIManager.instance.GetPanel(ModelLevel_Gamelevel.Name).SendMessage("StartLevel", "1");
+        while (!UIManager.instance.GetPanel("ResurrectPanel")?.activeSelf ?? true)    // the middle lane's rock
+            Engine.Frame();
+        Engine.RunSeconds(1);
+        UIManager.instance.GetPanel("ResurrectPanel").SendMessage("OnClose");
+        Assert.Equal("挑战失败", UI_ModelLevelResultPanel.instance.resultLabel.text);
+        Assert.NotEqual("", UI_ModelLevelResultPanel.instance.pushLabel.text);
+        UI_ModelLevelResultPanel.instance.SendMessage("OnClose");
+        Assert.True(UIManager.instance.GetPanel("UIDailyRewardPanel").activeSelf);
+    }
+
+    [Fact]
     public void AFirstRunsTutorialPromptWaitsForItsSwipeAndTheTutorialEndsOnce()
     {
         StartAndSkipTheCG();

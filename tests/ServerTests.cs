@@ -69,15 +69,19 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void AWrongRedeemCodeGetsTheInvalidAnswer()
+    public void ARedeemCodeGivesItsRewardOnceAndThenGetsTheInvalidAnswer()
     {
         Scenes.Start(saveFolder);
         Engine.RunSeconds(3);
-        UIManager.instance.ShowPanel("InputCodeView");
-        GameObject view = UIManager.instance.GetPanel("InputCodeView");
-        view.GetComponent<InputCodeUI>().inputText.text = "WRONG1";
-        view.SendMessage("OnSure");
-        Engine.RunSeconds(1);
+        for (int i = 0; i < 2; i++)
+        {
+            UIManager.instance.ShowPanel("InputCodeView");
+            GameObject view = UIManager.instance.GetPanel("InputCodeView");
+            view.GetComponent<InputCodeUI>().inputText.text = "BOAT2026";
+            view.SendMessage("OnSure");
+            Engine.RunSeconds(1);
+        }
+        Assert.Equal(500, ItemManager.instance.GetItem(ItemID.Coin).Count);
         Assert.Equal("无效的操作", UIManager.instance.UIRoot.Find("AlertTip").GetComponent<UILabel>().text);
     }
 }

@@ -25,6 +25,14 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
         pushLabel.text = push == null ? "" : push.positionDes;
     }
 
+    // Its close goes on as the level's result tip's does: the day's kill-count rewards, whose close goes back to the hub.
+    public void OnClose()
+    {
+        UIManager.instance.HidePanel("ModelLevelResultPanel", false);
+        UIManager.instance.HidePanel("GameRunPanel", false);
+        UIDailyRewardPanel.Show(OpenDailyRewardFrom.LevelMode, GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false));
+    }
+
     public void showStarRewards()
     {
         string text = "";

@@ -1,7 +1,8 @@
 // Stand-in for the channel game-center SDK's Java class (com.dorteza.gamecenter.sdk.offline.api.SdkAPI) that AldeniaSDK
 // reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
 // named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update, the game rank and
-// the redeem code (a code the folder doesn't hold fails, and the callback gets an empty answer), and the rank a score beats;
+// the redeem code (a code the folder doesn't hold fails, and the callback gets an empty answer; a code gives its reward
+// once to a user, this save, and fails after), and the rank a score beats;
 // its other calls do nothing.
 using System.Collections;
 using UnityEngine;
@@ -40,7 +41,15 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         public static void getCDKeyT(string cdKey, string callbackName)
         {
             AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
-            sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(CD_KEY_URL + cdKey)));
+            sdk.StartCoroutine(AnswerOnce(sdk, callbackName, new WWW(CD_KEY_URL + cdKey), "SdkAPI.usedCDKey." + cdKey));
+        }
+
+        static IEnumerator AnswerOnce(AldeniaSDK sdk, string callbackName, WWW www, string usedKey)
+        {
+            yield return www;
+            bool first = string.IsNullOrEmpty(www.error) && PlayerPrefs.GetInt(usedKey, 0) == 0;
+            if (first) PlayerPrefs.SetInt(usedKey, 1);
+            sdk.gameObject.SendMessage(callbackName, first ? www.text : "");
         }
 
         public static void getRateT(string score, string callbackName)
