@@ -43,14 +43,22 @@ public static class Program
                 Engine.RunSeconds(words.Length > 1 ? float.Parse(words[1]) : 1f);
                 break;
             case "type":
-                // Typing into an input: its label takes the text.
+                // Typing into an input: its value takes the text (a UIInput), else its label.
                 GameObject field = words.Length > 2 ? GameObject.Find(words[1]) : null;
                 if (field == null)
                 {
                     output.WriteLine("no object " + (words.Length > 1 ? words[1] : ""));
                     break;
                 }
-                field.GetComponent<UILabel>().text = words.Length > 3 ? words[2] + " " + words[3] : words[2];
+                string typed = words.Length > 3 ? words[2] + " " + words[3] : words[2];
+                if (field.GetComponent<UIInput>() != null)
+                {
+                    field.GetComponent<UIInput>().value = typed;
+                }
+                else
+                {
+                    field.GetComponent<UILabel>().text = typed;
+                }
                 break;
             case "click":
             case "send":

@@ -39,6 +39,12 @@ public class StoreRewardTests : GameTest
         UIManager.instance.GetPanel("PayConfirmDialog").SendMessage("OnConfirm");
         Assert.Single(billed);
         Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+
+        ServerData.Dynamicparams["SpecialControl"] = "1";   // the package list's special user: the game's own dialog, unpaid too
+        store.parentTransform.Find("good2").GetComponent<StoreUIItem>().OnClickBuyGood();
+        UIManager.instance.GetPanel("PayConfirmDialogSpecial").SendMessage("OnClickBuyBtn");
+        Assert.Equal(2, billed.Count);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Diamond).Count);
     }
 
     [Fact]

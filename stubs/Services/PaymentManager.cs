@@ -228,6 +228,11 @@ public class PaymentManager
         {
             return;
         }
+        // A charge starts: the game may show its own dialog to a special user (DialogUISpecial); either answer is unpaid.
+        if (startPayListener != null && startPayListener.OnShowGift(charge.chargeId, charge.desc, charge.desc, buy => Unpaid(reqCode, charge, callback)))
+        {
+            return;
+        }
         if (payCallBack != null)
         {
             payCallBack.ShowConfirm(reqCode, charge.chargeId, new UnpaidConfirm(() => Unpaid(reqCode, charge, callback)), charge.desc);

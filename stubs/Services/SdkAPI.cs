@@ -2,9 +2,10 @@
 // reaches through the Android bridge: it answers the package list from the server stand-in's folder and sends it to the
 // named callback on the Aldenia object, as the native SDK sends a message, and so the nickname update, the game rank and
 // the redeem code (a code the folder doesn't hold fails, and the callback gets an empty answer; a code gives its reward
-// once to a user, this save, and fails after), and the rank a score beats;
-// its other calls do nothing.
+// once to a user, this save, and fails after), and the rank a score beats; the user's id is read from the folder's
+// users.example/user/getUid (none without it, as offline); the mail page writes a log line; its other calls do nothing.
 using System.Collections;
+using System.IO;
 using UnityEngine;
 
 namespace com.dorteza.gamecenter.sdk.offline.api
@@ -58,6 +59,17 @@ namespace com.dorteza.gamecenter.sdk.offline.api
             form.AddField("score", score);
             AldeniaSDK sdk = Object.FindObjectOfType<AldeniaSDK>();
             sdk.StartCoroutine(Answer(sdk, callbackName, new WWW(BEAT_RATE_URL, form)));
+        }
+
+        public static string getUid()
+        {
+            string file = Path.Combine(Engine.ServerFolder, "users.example", "user", "getUid");
+            return File.Exists(file) ? File.ReadAllText(file).Trim() : null;
+        }
+
+        public static void getMailPage()
+        {
+            Debug.Log("SdkAPI: mail page not opened (no request leaves the machine)");
         }
 
         static IEnumerator Answer(AldeniaSDK sdk, string callbackName, WWW www)
