@@ -5,11 +5,15 @@ using UnityEngine;
 
 public class FileUtil
 {
-    // Callbacks of the configs loaded so far, called again when ConfigUpdateManager replaces a file.
+    /// <summary>
+    /// 已加载的各个配置的回调，ConfigUpdateManager替换某个文件时再次调用
+    /// </summary>
     static Dictionary<string, CallBack_Void_S> onUpdated = new Dictionary<string, CallBack_Void_S>();
 
-    // A config is read from the downloaded copy (external) when there is one, else from Resources/config;
-    // isDefault reads the one the game ships (Resources/config) alone, as ConfigUpdateManager does to compare versions.
+    /// <summary>
+    /// 有下载的副本（外部）时从它读取配置，否则从Resources/config读取；
+    /// isDefault只读取游戏自带的那份（Resources/config），ConfigUpdateManager比较版本时就这样读
+    /// </summary>
     public static bool loadConfig<T>(string cfgName, ref T cfg, CallBack_Void_S onUpdate, bool isDefault = false)
     {
         if (onUpdate != null)

@@ -4,7 +4,9 @@ using System.Xml.Serialization;
 
 public class LTool
 {
-    // The configs are XmlSerializer XML of the model type.
+    /// <summary>
+    /// 配置是模型类型经XmlSerializer序列化的XML
+    /// </summary>
     public static bool OpenSerializedInfoByContent<T>(string content, ref T info)
     {
         if (string.IsNullOrEmpty(content))

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Added by AldeniaSDK.initSDK to its object once; callers only ask whether it is there.
+/// <summary>
+/// 由AldeniaSDK.initSDK在它的对象上添加一次；调用方只查询它是否存在
+/// </summary>
 public class CheckLUG : MonoBehaviour
 {
     public static CheckLUG instance;

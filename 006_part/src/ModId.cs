@@ -1,4 +1,6 @@
-// The module a purchase is logged for.
+/// <summary>
+/// 购买记录所属的模块
+/// </summary>
 public enum ModId
 {
     RolePro = 1,

@@ -1,6 +1,8 @@
 using System;
 
-// The name shown for a field in the inspector.
+/// <summary>
+/// 字段在Inspector中显示的名称
+/// </summary>
 [AttributeUsage(AttributeTargets.Field)]
 public class UniName : Attribute
 {

@@ -1,7 +1,9 @@
 using System;
 
-// A price of the price list (Resources/config/PayConfig): what buying or upgrading with this price id costs.
-// Read through PayTools.GetPrice: fragments first, then coins, then diamonds, then real money.
+/// <summary>
+/// 价格表（Resources/config/PayConfig）中的一项价格：用这个价格id购买或升级的花费。
+/// 通过PayTools.GetPrice读取：先看碎片，然后金币，然后钻石，最后真实货币
+/// </summary>
 [Serializable]
 public class PayConfigItem
 {

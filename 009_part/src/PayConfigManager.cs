@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 
-// The price list by price id, loaded from the config named Pay_Config_File_Name (the server may name another one).
+/// <summary>
+/// 按价格id索引的价格表，从名为Pay_Config_File_Name的配置加载（服务器可以指定另一个）
+/// </summary>
 public class PayConfigManager
 {
     public static string Pay_Config_File_Name = "PayConfig";
