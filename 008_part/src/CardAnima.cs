@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 卡片翻转动画 (CardItemUI): the flip itself runs on the card's TweenRotation.
+/// 卡片翻转动画 (CardItemUI): 翻转本身由卡片的TweenRotation执行
 /// </summary>
 public class CardAnima : MonoBehaviour {
 }

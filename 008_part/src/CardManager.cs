@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 翻牌奖励 (CardChooseUI): the card pool of Resources/config/CardConfig, drawn by each card's rate.
+/// 翻牌奖励 (CardChooseUI): 卡池来自Resources/config/CardConfig，按每张卡的概率抽取
 /// </summary>
 public static class CardManager {
 
@@ -22,7 +22,7 @@ public static class CardManager {
     }
 
     /// <summary>
-    /// count different cards, none of the ids in except
+    /// 抽取count张不同的卡，不含except中的id
     /// </summary>
     public static List<CardItem> GetRandomCard(int count, List<int> except) {
         List<CardItem> pool = cards.FindAll(c => !except.Contains(c.id));

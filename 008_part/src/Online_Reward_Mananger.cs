@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 在线奖励管理器: the online rewards of Resources/config/Online_Reward_Config.
+/// 在线奖励管理器: Resources/config/Online_Reward_Config中的在线奖励
 /// </summary>
 public class Online_Reward_Mananger
 {

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// 圣诞摇礼物: the gifts of Resources/config/ShakeGiftConfig (GiftType 0 are shaken out, 1 are exchanged
-/// for score), the player's score, the shakes left and the time of the last shake.
+/// 圣诞摇礼物: Resources/config/ShakeGiftConfig中的礼物（GiftType 0为摇出的，1为用积分兑换的），
+/// 玩家的积分、剩余的摇动次数和上次摇动的时间
 /// </summary>
 public class ShakeGiftManage
 {

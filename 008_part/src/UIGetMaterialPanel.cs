@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 获得重建材料: shows the material just bought (UILackOfMaterialPanel); the purchase has added it already.
+/// 获得重建材料: 显示刚买到的材料 (UILackOfMaterialPanel)；购买时已经加上了
 /// </summary>
 public class UIGetMaterialPanel : MonoBehaviour
 {
