@@ -1,4 +1,6 @@
-// The ad positions the game reports to the ad SDK.
+/// <summary>
+/// 游戏向广告SDK上报的广告位
+/// </summary>
 public enum AdIdElement
 {
     进入选人界面 = 1,

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The "Control" object of the opening CG: skipping (UIInterface.overCg sends OverCG) ends the CG.
+/// <summary>
+/// 开场CG的"Control"对象：跳过（UIInterface.overCg发送OverCG）时结束CG
+/// </summary>
 public class CGControl : MonoBehaviour
 {
     void OverCG()

@@ -1,4 +1,6 @@
-// The entry points of free videos reported to the ad SDK.
+/// <summary>
+/// 向广告SDK上报的免费视频入口
+/// </summary>
 public enum EnterPointId
 {
     鲨鱼叔叔 = 1,

@@ -1,4 +1,6 @@
-// What a free video rewards.
+/// <summary>
+/// 免费视频给的奖励
+/// </summary>
 public enum FreeVideoRewardType
 {
     进入主城界面 = 1,

@@ -1,6 +1,8 @@
 using System;
 
-// A promoted game as the promotion list gives it (PromotionManager.LoadDataCallback).
+/// <summary>
+/// 推广列表给出的一个推广游戏（PromotionManager.LoadDataCallback）
+/// </summary>
 public class GameShowData
 {
     public int id;

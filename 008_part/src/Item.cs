@@ -1,6 +1,8 @@
 using System;
 
-// An entry of the item table (Resources/config/ItemConfig) with the player's count and level of it.
+/// <summary>
+/// 物品表（Resources/config/ItemConfig）中的一项，带玩家持有它的数量和等级
+/// </summary>
 [Serializable]
 public class Item
 {

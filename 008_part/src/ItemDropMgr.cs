@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The treasure boxes picked up in a run; opened at game over, each gives an item of the server's box table.
+/// <summary>
+/// 一局中拾取的宝箱；游戏结束时打开，每个给出服务器宝箱表中的一件物品
+/// </summary>
 public class ItemDropMgr
 {
     static ItemDropMgr _instance;

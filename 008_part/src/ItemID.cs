@@ -1,4 +1,6 @@
-// The item ids; names that callers spell differently share one value.
+/// <summary>
+/// 物品id；调用方拼写不同的名称共用同一个值
+/// </summary>
 public enum ItemID
 {
     None = 0,

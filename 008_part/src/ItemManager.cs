@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Text;
 
-// The player's inventory: the item table with counts and levels kept through PlayerUtils.
+/// <summary>
+/// 玩家的背包：物品表，数量和等级通过PlayerUtils保存
+/// </summary>
 public class ItemManager
 {
     static ItemManager _instance;
@@ -108,7 +110,9 @@ public class ItemManager
         UpgradeItemTo((int)itemId, level);
     }
 
-    // A detached copy of the table entry, for rewards and prices.
+    /// <summary>
+    /// 表中该项的独立副本，用于奖励和价格
+    /// </summary>
     public Item CloneItem(int itemId)
     {
         Item item = GetItem(itemId);
@@ -136,7 +140,9 @@ public class ItemManager
         return clone;
     }
 
-    // The counts held, as "itemId_count,itemId_count".
+    /// <summary>
+    /// 持有的数量，格式为"itemId_count,itemId_count"
+    /// </summary>
     public string GetItemDataString()
     {
         StringBuilder sb = new StringBuilder();

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Fades the widget of this object at startSpeed alpha a second (negative fades out).
+/// <summary>
+/// 按每秒startSpeed的alpha渐变本对象的控件（负值为淡出）
+/// </summary>
 public class LTAlphaAnima : MonoBehaviour
 {
     public float startSpeed = 1f;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Plays the intro animation of this object.
+/// <summary>
+/// 播放本对象的入场动画
+/// </summary>
 public class LTAnimation : MonoBehaviour
 {
     public void startIntro()

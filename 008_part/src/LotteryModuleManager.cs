@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 
-// The lucky wheel: its rewards come from the server's LotteryServerConfig; without one it can't start.
+/// <summary>
+/// 幸运转盘：奖励来自服务器的LotteryServerConfig；没有它就不能开始
+/// </summary>
 public class LotteryModuleManager
 {
     static LotteryModuleManager _instance;
@@ -42,7 +44,7 @@ public class LotteryModuleManager
         }
         else
         {
-            // No wheel from the server: the game's own lottery wheel, with the rewards of its lottery config.
+            // 服务器没有转盘：用游戏自己的抽奖转盘，奖励来自它的抽奖配置
             UIManager.instance.ShowPanel(PanelNames.LotteryPanel, UIManager.instance.GetTopPanelZ() + 100);
         }
     }

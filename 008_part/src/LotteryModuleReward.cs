@@ -1,6 +1,8 @@
 using System;
 
-// One reward of the lucky wheel the server configures (LotteryServerConfig).
+/// <summary>
+/// 服务器配置（LotteryServerConfig）的幸运转盘上的一项奖励
+/// </summary>
 [Serializable]
 public class LotteryModuleReward
 {

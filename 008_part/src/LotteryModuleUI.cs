@@ -2,8 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The lucky wheel's panel: the rewards of the server's LotteryServerConfig on its rows, a spin for the config's price
-// (itemId_count), and the reward the spin stops on granted.
+/// <summary>
+/// 幸运转盘的面板：各行显示服务器LotteryServerConfig的奖励，按配置的价格（itemId_count）转一次，
+/// 并发放转盘停在的那项奖励
+/// </summary>
 public class LotteryModuleUI : MonoBehaviour
 {
     public const string Name = "LotteryModulePanel";

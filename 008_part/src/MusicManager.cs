@@ -1,10 +1,12 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-// The game's sounds. The music on/off setting is kept through PlayerUtils ("MusicOn").
-// Each PlayXxx() plays the clip Resources "Audios/Xxx" (with the number or flag it takes appended, "Audios/RoleSkill2")
-// once on this object's AudioSource, only when music is on; the BGM members loop a clip on it.
-// The menu music and the role voices belong to UIMusicManager (uiMusic), which plays them on the UI root's AudioSource.
+/// <summary>
+/// 游戏的声音。音乐开关的设置通过PlayerUtils保存（"MusicOn"）。
+/// 每个PlayXxx()播放Resources中的音频"Audios/Xxx"（后面加上它所带的数字或标记，如"Audios/RoleSkill2"），
+/// 在本对象的AudioSource上播放一次，只在音乐开启时播放；BGM相关的成员在它上面循环播放一个音频。
+/// 菜单音乐和角色语音归UIMusicManager（uiMusic），它在UI根节点的AudioSource上播放它们。
+/// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class MusicManager : MonoBehaviour
 {
@@ -41,7 +43,7 @@ public class MusicManager : MonoBehaviour
         }
     }
 
-    // ---- background music ----
+    // ---- 背景音乐 ----
     public void PlayBGM1() { PlayLoop(); }
     public void PlayChristmasSound() { PlayLoop(); }
     public void StopChrismasSound() { audioSource.Stop(); }
@@ -82,7 +84,7 @@ public class MusicManager : MonoBehaviour
     public void TurnVolumeOn() { ChangeValume(1f); }
     public void TurnVolumeOff() { ChangeValume(0f); }
 
-    // ---- UI voices (UIMusicManager's channel) ----
+    // ---- UI语音（UIMusicManager的声道） ----
     public void StopUIMusic()
     {
         UIManager.instance.GetComponent<AudioSource>().Stop();
@@ -96,7 +98,7 @@ public class MusicManager : MonoBehaviour
         }
     }
 
-    // ---- sounds ----
+    // ---- 音效 ----
     public void Play(AudioClip clip)
     {
         if (IsMusicOn)
@@ -169,7 +171,9 @@ public class MusicManager : MonoBehaviour
     public void PlayDropCoin(bool many) { PlaySound(many ? "1" : "0"); }
     public void PlayHurtSound(bool dead) { PlaySound(dead ? "1" : "0"); }
 
-    // "PlayXxx" / "PlayerXxx" -> "Audios/Xxx" + suffix
+    /// <summary>
+    /// 方法名"PlayXxx" / "PlayerXxx" -> 音频"Audios/Xxx" + suffix
+    /// </summary>
     static string ClipName(string method, string suffix)
     {
         return AudioFolder + method.Substring(method.StartsWith("Player") ? 6 : 4) + suffix;

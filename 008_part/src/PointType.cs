@@ -1,4 +1,6 @@
-// Price ids of win-point (胜点) purchases.
+/// <summary>
+/// 胜点购买的价格id
+/// </summary>
 public enum PointType
 {
     Buy_Malb = 54,

@@ -1,4 +1,6 @@
-// What a push offers; the numbers are the push types of the PushItemConfig (PushItem.GetPushId).
+/// <summary>
+/// 推送提供的内容；数值是PushItemConfig中的推送类型（PushItem.GetPushId）
+/// </summary>
 public enum PushBuyType
 {
     none = 0,

@@ -1,4 +1,6 @@
-// One push offer, made by PushItem.GetPushMessage.
+/// <summary>
+/// 一条推送，由PushItem.GetPushMessage生成
+/// </summary>
 public class PushMessage
 {
     public PushBuyType pushType;

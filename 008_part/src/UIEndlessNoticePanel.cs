@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The tip that endless mode is open; its buttons answer the caller.
+/// <summary>
+/// 无尽模式已开启的提示；它的按钮回调调用方
+/// </summary>
 public class UIEndlessNoticePanel : MonoBehaviour
 {
     public const string Name = "UIEndlessNoticePanel";

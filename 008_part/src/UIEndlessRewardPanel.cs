@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The chest of an endless-mode boss: its background shows when the chest moves in, the rewards when it opens.
+/// <summary>
+/// 无尽模式Boss的宝箱：宝箱移入时显示背景，打开时显示奖励
+/// </summary>
 public class UIEndlessRewardPanel : MonoBehaviour
 {
     public const string Name = "UIEndlessRewardPanel";
@@ -27,7 +29,9 @@ public class UIEndlessRewardPanel : MonoBehaviour
         bg.SetActive(true);
     }
 
-    // The chest has opened: the boss's reward for this kill (by the kill count) shows and is granted.
+    /// <summary>
+    /// 宝箱已打开：显示并发放Boss这次击杀的奖励（按击杀次数）
+    /// </summary>
     public static void InitReward()
     {
         Item reward = EndlessManager.instance.GetBossReward(instance.bossId);

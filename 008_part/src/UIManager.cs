@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The UI root: opens the panels by name and keeps them.
-// A panel "X" is the prefab Resources/UI/X.prefab; it is made once, under UIRoot, as "X(Clone)" (the name
-// CheckPetUI and UIActivityEnter look for), and kept:
-// showing it again re-activates the same object. ShowPanel is synchronous: the panel's Awake and OnEnable
-// have run when it returns. The depth passed to ShowPanel orders the panels (GetTopPanel, GetTopPanelZ).
+/// <summary>
+/// UI根节点：按名称打开面板并保留它们。
+/// 面板"X"是预设Resources/UI/X.prefab；只创建一次，放在UIRoot下，名为"X(Clone)"（CheckPetUI和
+/// UIActivityEnter查找的就是这个名称），并保留：
+/// 再次显示时重新激活同一个对象。ShowPanel是同步的：返回时面板的Awake和OnEnable
+/// 已经执行。传给ShowPanel的depth决定面板的顺序（GetTopPanel、GetTopPanelZ）。
+/// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class UIManager : MonoBehaviour
 {
@@ -83,7 +85,9 @@ public class UIManager : MonoBehaviour
         return null;
     }
 
-    // The shown panel with the highest depth; of equal depths, the last shown.
+    /// <summary>
+    /// 显示中的depth最高的面板；depth相同时取最后显示的
+    /// </summary>
     public GameObject GetTopPanel()
     {
         string top = TopPanelName();
@@ -110,7 +114,9 @@ public class UIManager : MonoBehaviour
         return top;
     }
 
-    // Puts the widgets of t (and of its children when withChildren) at depth, as the tutorials raise a button over their mask.
+    /// <summary>
+    /// 把t（withChildren时连同子节点）的控件设为depth，新手引导就这样把按钮提到遮罩之上
+    /// </summary>
     public static void SetDepth(int depth, Transform t, bool raise, bool withChildren)
     {
         UIWidget[] widgets = withChildren ? t.GetComponentsInChildren<UIWidget>(true) : t.GetComponents<UIWidget>();
@@ -125,7 +131,9 @@ public class UIManager : MonoBehaviour
         GetPanel(panel).SendMessage(method, arg);
     }
 
-    // A toast: the label "AlertTip" under the root shows the message for AlertTipTime seconds.
+    /// <summary>
+    /// 浮动提示：根节点下的标签"AlertTip"显示消息AlertTipTime秒
+    /// </summary>
     public void showAlertTip(string message)
     {
         if (alertTip == null)

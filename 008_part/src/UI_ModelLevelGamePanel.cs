@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The HUD of a level-mode run (panel ModelLevelGamePanel): the level's target and progress.
+/// <summary>
+/// 关卡模式一局的HUD（面板ModelLevelGamePanel）：关卡的目标和进度
+/// </summary>
 public class UI_ModelLevelGamePanel : MonoBehaviour
 {
     public static UI_ModelLevelGamePanel instance;

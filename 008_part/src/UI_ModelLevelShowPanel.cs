@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// A level before it starts (panel ModelLevelShowPanel): its target and rewards.
+/// <summary>
+/// 开始之前的关卡（面板ModelLevelShowPanel）：关卡的目标和奖励
+/// </summary>
 public class UI_ModelLevelShowPanel : MonoBehaviour
 {
     public static UI_ModelLevelShowPanel instance;
