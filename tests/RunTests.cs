@@ -16,12 +16,22 @@ public class RunTests : GameTest
     }
 
     // A first run past the CG, the tutorial already done: the hub's start, the difficulty, the loading.
-    void StartRun(int petId = -1)
+    // A later role is owned and browsed to with the hub's next button.
+    void StartRun(int petId = -1, int role = 100)
     {
         StartAndSkipTheCG();
         PlayerPrefs.SetInt("IsTutorial", 0);
         PetManager.SharedPetManager().SetSelectedPetId(petId);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
+        if (role > 100)
+        {
+            ItemManager.instance.AddItem(role, 1);
+        }
+        for (int id = 100; id < role; id++)
+        {
+            hub.SendMessage("NextBtnClick");
+            Engine.RunSeconds(1);
+        }
         hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
         Send("DifficultyChoicePanel", "Close");
         Engine.RunSeconds(3);
@@ -104,6 +114,21 @@ public class RunTests : GameTest
         Send("BackMainPanel", "OnOk");
         Engine.RunSeconds(3);
         Assert.True(Showing("MainPanel"));
+    }
+
+    [Fact]
+    public void ARunWithRole102PausesAndDiesOnTheRock()
+    {
+        bool thrown = false;
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        StartRun(role: 102);
+        Assert.Equal(102, GameDataManager.getCurrentRoleId());
+        Send("GameRunPanel", "OnPause");
+        Assert.True(Showing("GamePausePanel"));
+        Send("GamePausePanel", "ContinueGame");
+        Engine.RunSeconds(6);
+        Assert.Equal(GameState.Die, Master.GameState);
+        Assert.False(thrown);
     }
 
     [Fact]
