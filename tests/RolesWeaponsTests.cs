@@ -87,6 +87,21 @@ public class RolesWeaponsTests : GameTest
     }
 
     [Fact]
+    public void ALockedRoleBoughtWithDiamondsInItsViewStartsTheRunAsItself()
+    {
+        GameObject hub = Hub(0, 60);
+        LTUIInterface.instance.HasChooseDifficult = true;
+        Send("RolesPanel", "NextBtnClick");
+        Send("RolesPanel", "NextBtnClick");
+        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
+        Send("LockRoleAlertView", "OnButtonClick");
+        Engine.RunSeconds(3);
+        Assert.Equal(1, Count(102));
+        Assert.Equal(102, GameDataManager.getCurrentRoleId());
+        Assert.NotNull(GameObject.Find("GameRunPanel(Clone)"));
+    }
+
+    [Fact]
     public void ARoleLevelUpTakesItsCoinsAndOneKeyMaxIsUnpaid()
     {
         Hub(3000, 0);
@@ -149,6 +164,18 @@ public class RolesWeaponsTests : GameTest
         Assert.Equal("解锁第2关", hub.transform.Find("task").GetComponent<UI_TaskItem>().desMessage.text);
         UITaskManager.instance.BuyTask(2);
         Assert.Equal(0, Count(XPStone));
+    }
+
+    [Fact]
+    public void TheTaskPanelsFirstShowTellsTheHubOfTheCurrentTaskWithoutAnException()
+    {
+        GameObject hub = Hub(0, 0);
+        bool thrown = false;
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        hub.transform.Find("task").SendMessage("OnBuyClick");
+        Engine.RunSeconds(1);
+        Assert.False(thrown);
+        Assert.Equal("恭喜解锁第1关，领取金币礼包", TaskGiftUI.instance.desLabel.text);
     }
 
     [Fact]

@@ -124,6 +124,30 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void ARoleUpgradeFromThePauseGivesThePlayerTheNewHeartAndTheHubComesBackAfterIt()
+    {
+        StartRun();
+        bool thrown = false;
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnUpgrade");
+        Engine.RunSeconds(1);
+        Send("UpgradePanel", "OnUpgrade");
+        Send("GamePausePanel", "ContinueGame");
+        Engine.RunSeconds(6);
+        Assert.Equal(GameState.Running, Master.GameState);     // the first rock took one of two hearts
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnMenu");
+        Send("BackMainPanel", "OnOk");
+        Engine.RunSeconds(3);
+        GameObject main = UIManager.instance.GetPanel("MainPanel");
+        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
+        Engine.RunSeconds(1);
+        Assert.False(thrown);
+        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
+    }
+
+    [Fact]
     public void TheHudMagnetUsesOneMagnetOnThePlayer()
     {
         StartRun();

@@ -76,7 +76,10 @@ public class DifficultyChoice : MonoBehaviour {
             RolesUI.instance.EnterTowerEndless();
         }
         else if (from == OpenEggFrom.none)
+        {
+            UIManager.instance.HidePanel("MainPanel", false);
             LTUIInterface.instance.GotoGameScene();
+        }
         else
         {
             RolesUI.instance.StartGame();

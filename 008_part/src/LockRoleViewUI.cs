@@ -183,7 +183,7 @@ public class LockRoleViewUI : MonoBehaviour {
 			if(from == EnterLockRoleRrom.gamerun && callBack!=null) {
 				callBack(true);
 				ClosePanel();
-			} else OnClose();
+			} else { GameDataManager.setVal(G_DataType.CURRENT_ROLE_ID, roleId); OnClose(); }
 		}
 	}
 	

@@ -192,6 +192,7 @@ public class RolesUI : MonoBehaviour {
         if (sceneCtrl == null)
         {
             sceneCtrl = GameObject.Find("Start").GetComponent<StartSceneCtrl>();
+            lastRoleId = -1;
         }
 	    sceneCtrl.SetMoveNext ();
 		SetChoiceRole (curRoleId);

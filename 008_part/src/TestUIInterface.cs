@@ -92,6 +92,7 @@ public class TestUIInterface : UIInterface
 
     public void createRoadAndRole(bool bl)
     {
+        PlayerControl.Instance.playerContainer.UpgradeRoleInGame();
     }
 
     public void Resurrection()

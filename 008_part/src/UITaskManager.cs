@@ -69,6 +69,8 @@ public class UITaskManager
 
     public UITaskMessage GetTaskMessageById(int taskId)
     {
+        //-1：任务列表第一次显示时发出，指当前要领取的任务
+        if (taskId == -1) taskId = CurLevelId;
         foreach (UITaskMessage task in tasks)
         {
             if (task.taskId == taskId)
