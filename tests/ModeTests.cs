@@ -145,6 +145,22 @@ public class ModeTests : GameTest
         Assert.True(player.character.isRide);
         Assert.False(GameRunUI.instance.DriverButton.activeSelf);
     }
+
+    [Fact]
+    public void AnEndlessRunPastTheDaysThirtyKillsOpensThatChestOnTheDaysRewardsAndGivesItsCoins()
+    {
+        EnterFromTheHub("EnterEndless");
+        EndlessManager.instance.KillEnemyCount = 29;                // the day's kills before this run
+        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        Send("GameRunPanel", "UseSuperBomp");                      // the monsters on screen
+        Engine.RunSeconds(1);
+        Assert.True(GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false) > 0);
+        DieUnrevived();
+        Send("GameOverPanel", "OnRestart");
+        int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
+        Engine.RunSeconds(6);                                       // the panel's tweens count to 30 and open the chest
+        Assert.Equal(coins + 500, ItemManager.instance.GetItem(ItemID.Coin).Count);
+    }
     // The run's end as the game gives it: the middle lane's rock, the free revive, then the paid one, refused.
     static void DieUnrevived()
     {

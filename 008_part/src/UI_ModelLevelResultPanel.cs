@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The result of a level-mode run (panel ModelLevelResultPanel): won or lost, and the rewards given.
+/// <summary>
+/// 关卡模式的结算界面（ModelLevelResultPanel）：胜负及所得奖励
+/// </summary>
 public class UI_ModelLevelResultPanel : MonoBehaviour
 {
     public static UI_ModelLevelResultPanel instance;
@@ -25,7 +27,9 @@ public class UI_ModelLevelResultPanel : MonoBehaviour
         pushLabel.text = push == null ? "" : push.positionDes;
     }
 
-    // Its close goes on as the level's result tip's does: the day's kill-count rewards, whose close goes back to the hub.
+    /// <summary>
+    /// 关闭：与关卡结算提示的关闭一样，打开每日杀怪奖励界面，其关闭再回到主城
+    /// </summary>
     public void OnClose()
     {
         UIManager.instance.HidePanel("ModelLevelResultPanel", false);

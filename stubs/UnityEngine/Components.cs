@@ -112,6 +112,7 @@ namespace UnityEngine
     // A state of the controller a prefab's animator had, in its plainest form (`Animator.states` in a prefab file): `length` seconds
     // (0: it holds), then `next`; a set `trigger` enters it (where its `when`, "PARAM VALUE", matches that integer parameter);
     // `startEvent` and `endEvent` ("Method" or "Method ARG") are its animation events, sent to the animator's object.
+    // A state with a `when` and no `trigger` is entered from the first state once that parameter (integer or bool) holds the value.
     [Serializable]
     public class AnimatorControllerState
     {
@@ -142,8 +143,9 @@ namespace UnityEngine
         void Step()
         {
             if (current == null) { EnterState(states[0]); return; }
-            var triggered = pendingTrigger == null ? null : states.FirstOrDefault(s => s.trigger == pendingTrigger && (s.when == "" || GetInteger(s.when.Split(' ')[0]).ToString() == s.when.Split(' ')[1]));
+            var triggered = pendingTrigger == null ? null : states.FirstOrDefault(s => s.trigger == pendingTrigger && (s.when == "" || Holds(s.when)));
             pendingTrigger = null;
+            if (triggered == null && current == states[0]) triggered = states.FirstOrDefault(s => s.trigger == "" && s.when != "" && Holds(s.when));
             if (triggered != null) { EnterState(triggered); return; }
             if (ended || current.length <= 0f || (Time.time - stateStart) * speed < current.length) return;
             ended = true;
@@ -151,6 +153,7 @@ namespace UnityEngine
             var next = states.FirstOrDefault(s => s.name == current.next);
             if (next != null) EnterState(next);
         }
+        bool Holds(string when) { string[] w = when.Split(' '); return (parameters.TryGetValue(w[0], out var v) ? v : 0).ToString() == w[1]; }
         void EnterState(AnimatorControllerState state) { current = state; ended = false; Enter(); Fire(state.startEvent); }
         void Fire(string animationEvent)
         {
