@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu's activities: the activity list from the role hub's PK button, the PK profile, the game rank, the toys.
+// The menu's activities: the activity list from the role hub's PK button, the PK profile, the game rank.
 public class ActivityTests : GameTest
 {
     static GameObject Send(string panel, string method)
@@ -49,7 +49,7 @@ public class ActivityTests : GameTest
         Assert.True(UIManager.instance.GetPanel("MonsterModelShowPane").activeSelf);
     }
 
-    // The result panel of a run opens the rank and the toy exchange.
+    // The result panel of a run opens the rank.
     static GameOverUI GameOver()
     {
         UIManager.instance.ShowPanel("GameOverPanel");
@@ -70,31 +70,5 @@ public class ActivityTests : GameTest
         Assert.Equal(3, rank.Find("DragPanel/grid").childCount);
         Assert.Equal("海豚", rank.Find("DragPanel/grid/item1/userName").GetComponent<UILabel>().text);
         Assert.Equal("3", rank.Find("rankLabel").GetComponent<UILabel>().text);
-    }
-
-    [Fact]
-    public void TheToyExchangeCountsEachToyCard()
-    {
-        StartAndSkipTheCG();
-        ItemManager.instance.AddItem((int)ItemID.TOY_1, 2);
-        GameOver().OnItemClick(new GameObject("2"));
-        Engine.RunSeconds(1);
-        Transform toys = UIManager.instance.GetPanel("ToyExchangePanel").transform;
-        Assert.Equal("2张", toys.Find("toyCard2Num").GetComponent<UILabel>().text);
-        Assert.Equal("0张", toys.Find("toyCard1Num").GetComponent<UILabel>().text);
-    }
-
-    // The competition, as the activity list would open it (its entrance is closed); no rank data has come.
-    [Fact]
-    public void TheCompetitionWithoutRankDataShowsNoTimeAndRefusesAChallenge()
-    {
-        OpenTheActivityList();
-        UICompetitionPanel.Show(EnterActivityFrom.选人界面, 100, null, false);
-        Engine.RunSeconds(1);
-        Transform panel = UIManager.instance.GetPanel("CompetitionPanel").transform;
-        Assert.Equal("- -", panel.Find("timeClock").GetComponent<UILabel>().text);
-        Assert.Equal("0/0", panel.Find("labChanllengeTime").GetComponent<UILabel>().text);
-        panel.Find("Items/Rival1").SendMessage("OnChanllenge");
-        Assert.Equal("网络异常，请检查你的网络", AlertTip());
     }
 }

@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         Engine.PersistentDataPath = saveFolder;
+        // DynamicData's static constructor draws once a process: drawn here, before the seed, whichever test runs first
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DynamicData).TypeHandle);
         UnityEngine.Random.seed = 1;    // the game's draws the same in every test run
         ForgetInventory();
         // A new process: the game's data is made again at its first boot.

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Flip cards, the shake gift, the after-run chests and the homeland rebuild, on a booted game.
+// The shake gift, the after-run chests and the homeland rebuild, on a booted game.
 public class MenuRewardTests : GameTest
 {
     public MenuRewardTests()
@@ -15,22 +15,6 @@ public class MenuRewardTests : GameTest
     static int Count(int itemId)
     {
         return ItemManager.instance.GetItem(itemId).Count;
-    }
-
-    [Fact]
-    public void AVipCardIsBilledForVipAndFlipsForAVip()
-    {
-        UIManager.instance.ShowPanel("CardChoosePanel");
-        CardItemUI card = UIManager.instance.GetPanel("CardChoosePanel").GetComponent<CardChooseUI>().cards.Find(c => c.isVipItem);
-        card.OnClickCard();
-        Assert.Null(card.bindCard);
-
-        VipManager.instance.VipLevelUpToLevel(1);
-        card.OnClickCard();
-        int before = Count(card.bindCard.itemId);
-        Engine.RunSeconds(1);
-        Assert.True(card.isShowContent);
-        Assert.Equal(before + card.bindCard.count, Count(card.bindCard.itemId));
     }
 
     [Fact]

@@ -124,10 +124,14 @@ public class ModeTests : GameTest
     public void TheGameOversToyCardAndExchangeOpenTheToyExchange()
     {
         EnterFromTheHub("EnterEndless");
+        ItemManager.instance.AddItem((int)ItemID.TOY_1, 2);
         DieUnrevived();
         GameObject over = UIManager.instance.GetPanel("GameOverPanel");
         over.SendMessage("OnItemClick", over.transform.Find("Items/2").gameObject);
-        Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);
+        Transform toys = UIManager.instance.GetPanel("ToyExchangePanel").transform;
+        Assert.True(toys.gameObject.activeSelf);
+        Assert.Equal("2张", toys.Find("toyCard2Num").GetComponent<UILabel>().text);     // each toy card counted
+        Assert.Equal("0张", toys.Find("toyCard1Num").GetComponent<UILabel>().text);
         Send("ToyExchangePanel", "OnClose");
         Send("GameOverPanel", "showExchange");
         Assert.True(UIManager.instance.GetPanel("ToyExchangePanel").activeSelf);

@@ -29,24 +29,23 @@ public class MonsterBossTests : GameTest
     }
 
     [Fact]
-    public void PlayerMissilesKillAMonsterWhichFiresTheKillEventAndDropsAnAward()
+    public void ThePlayersShotsKillAMonsterWhichFiresTheKillEventAndDropsTheScenesAward()
     {
-        MonsterManager.Instance.awards = new[] { new GameObject("Coin") };
-        MonsterManager.Instance.awardRate = 1.01f;
-        MonsterControl monster = Monster("Monster_1", 40);
         List<object> kills = new List<object>();
         GameEventDispatcher.addListener("MONSTER_DIE_EVENT", (sender, evt) => kills.Add(sender));
-
-        for (int i = 0; i < 3; i++)
+        Engine.RunSeconds(1.2f);                                                // past the left bank's at 50 m
+        MonsterControl monster = MonsterManager.Instance.GetNearestMonster();  // the right bank's at 85 m
+        for (int i = 0; i < 2; i++)
         {
-            Bullet missile = ((GameObject)Object.Instantiate(Resources.Load("Bullets/Missile_1", typeof(GameObject)), player.trans.position, Quaternion.identity)).GetComponent<Bullet>();
-            missile.SetTarget(monster.monsterTrans);
-            Engine.RunSeconds(0.6f);
+            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
+            Input.Tap(screen.x, screen.y);
+            Engine.RunSeconds(0.2f);
         }
-        Assert.Single(kills);
-        Assert.Same(monster, kills[0]);
+        Assert.Same(monster, Assert.Single(kills));
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
-        Assert.NotNull(GameObject.Find("Coin(Clone)"));
+        // the scene's award, a coin, at its rate 0.5: on the tests' seed (GameTest) the draw falls under it
+        PickupSpawn award = Assert.Single(Object.FindObjectsOfType<PickupSpawn>(), pickup => pickup.transform.parent == null);
+        Assert.Equal(monster.monsterTrans.position, award.transform.position);
     }
 
     [Fact]

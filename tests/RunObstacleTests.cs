@@ -70,79 +70,31 @@ public class RunObstacleTests : GameTest
         Assert.False(TutorialManager.Instance.IsTutorial);
     }
 
-    // The scene's GameControl, asked whether the run is in level mode; its Start (the whole scene's start) does not run.
-    static void GameControlWithoutItsStart()
+    // The obstacle ids an obstacle group shows, in the order of the track.
+    static int[] Shown(ObstacleGroup group)
     {
-        GameControl control = new GameObject("GameControl").AddComponent<GameControl>();
-        control.enabled = false;
-        typeof(GameControl).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, control);
-    }
-
-    // The player as the game scene holds it, standing at the start of the track, the run going.
-    static PlayerControl Player()
-    {
-        new GameObject("Main Camera").AddComponent<CameraFollow>();
-        GameControlWithoutItsStart();
-        new GameObject("Managers", typeof(GroundManager), typeof(SpawnManager));
-        GameObject player = new GameObject("Player");
-        player.tag = "Player";
-        player.AddComponent<Healthy>();
-        player.AddComponent<Character>();
-        player.AddComponent<CharacterController>();
-        PlayerControl control = player.AddComponent<PlayerControl>();
-        player.AddComponent<CharacterEventReceiver>();
-        Master.SetState(GameState.Running);
-        Engine.Frame();
-        return control;
+        return System.Array.ConvertAll(group.GetComponentsInChildren<ObstacleComponent>(), obstacle => obstacle.obstacleID);
     }
 
     [Fact]
-    public void AnObstacleGroupShowsItsObstaclesAndCoinsAheadHidesThemBehindAndAHitHurtsThePlayer()
+    public void AnObstacleGroupShowsItsObstaclesAheadHidesThemBehindTheRelayLaysItsSegmentAgainAndItsRockHurts()
     {
         StartAndSkipTheCG();
-        PlayerControl player = Player();
-        GameObject ground = new GameObject("Ground");
-        Ground segment = ground.AddComponent<Ground>();
-        segment.StartPoint = new GameObject("StartPoint").transform;
-        segment.EndPoint = new GameObject("EndPoint").transform;
-        segment.StartPoint.parent = segment.EndPoint.parent = ground.transform;
-        segment.EndPoint.localPosition = new Vector3(0, 0, 300);
-        ObstacleGroup group = new GameObject("Obstacles").AddComponent<ObstacleGroup>();
-        group.transform.parent = ground.transform;
-        group.obstacleInfoList = new[] { Info(1, 200), Info(2, 20) };
-        group.monsterInfoList = new MonsterFieldInfo[0];
-        PickupSpawnGroupInfo coins = new PickupSpawnGroupInfo();
-        coins.pickUpsPos = new[] { new Vector3(0, 0.5f, 10), new Vector3(0, 0.5f, 15) };
-        coins.rotation = Quaternion.identity;
-        group.pickupSpawnGroupInfos = new[] { coins };
-        Engine.RunSeconds(0.5f);
-        Assert.Equal(2, group.GetComponentsInChildren<PickupSpawn>().Length);
-
-        ObstacleComponent[] shown = group.GetComponentsInChildren<ObstacleComponent>();
-        ObstacleComponent bar = Assert.Single(shown);
-        Assert.Equal(2, bar.obstacleID);
-        Assert.Equal(20f, bar.transform.position.z);
-        int hearts = player.character.healthy.HealthyValue;
-        player.SendMessage("OnTriggerEnter", bar.GetComponent<Collider>());
-        Assert.Equal(hearts - 1, player.character.healthy.HealthyValue);
-        player.trans.position = new Vector3(0, 0, 90);      // the bar 70 m behind, the rock 110 m ahead
-        Engine.RunSeconds(0.2f);
-        Assert.False(bar.gameObject.activeSelf);
-        Assert.Equal(1, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
-        player.trans.position = Vector3.zero;
-        segment.ResetSpawns();                              // recycled: put back, then shown again
-        Engine.RunSeconds(0.5f);
-        Assert.Equal(2, Assert.Single(group.GetComponentsInChildren<ObstacleComponent>()).obstacleID);
-    }
-
-    static ObstacleComponentFieldInfo Info(int id, float z)
-    {
-        ObstacleComponentFieldInfo info = new ObstacleComponentFieldInfo();
-        info.obstacleID = id;
-        info.localPosition = new Vector3(0, 0, z);
-        info.localRotation = Quaternion.identity;
-        info.localScale = Vector3.one;
-        return info;
+        StartRunFromTheHub();
+        Input.Swipe(-150, 0);                               // the left lane is clear
+        Ground segment = GroundManager.Instance.curGround;
+        ObstacleGroup group = segment.transform.Find("Obstacles").GetComponent<ObstacleGroup>();
+        Assert.Equal(new[] { 3, 2, 1 }, Shown(group));      // the right lane's pad, bar and rock, within 120 m
+        Engine.RunSeconds(3.5f);                            // 50 m past them
+        Assert.Empty(Shown(group));
+        Engine.RunSeconds(4.5f);                            // the relay laid it again at the front, and the player is on it again
+        Assert.Equal(240f, segment.StartPoint.position.z);
+        Assert.Equal(new[] { 3, 2, 1 }, Shown(group));
+        Assert.Equal(297f, group.GetComponentsInChildren<ObstacleComponent>()[2].transform.position.z);
+        Input.Swipe(150, 0);                                // the middle lane: the segment's rock at 285 m
+        Engine.RunSeconds(3.5f);
+        Assert.Equal(0, PlayerControl.Instance.character.healthy.HealthyValue);
+        Assert.True(UIManager.instance.GetPanel("ResurrectPanel").activeSelf);
     }
 
     // A run from the hub (a first run plays the tutorial), on the track the host's game scene lays; the run starts 2 s after loading.

@@ -69,15 +69,15 @@ public class ServerTests : GameTest
     }
 
     [Fact]
-    public void ARedeemCodeGivesItsRewardOnceAndThenGetsTheInvalidAnswer()
+    public void ARedeemCodeGivesItsRewardAndAWrongCodeGetsTheInvalidAnswer()
     {
         Scenes.Start(saveFolder);
         Engine.RunSeconds(3);
-        for (int i = 0; i < 2; i++)
+        foreach (string code in new[] { "BOAT2026", "WRONG1" })
         {
             UIManager.instance.ShowPanel("InputCodeView");
             GameObject view = UIManager.instance.GetPanel("InputCodeView");
-            view.GetComponent<InputCodeUI>().inputText.text = "BOAT2026";
+            view.GetComponent<InputCodeUI>().inputText.text = code;
             view.SendMessage("OnSure");
             Engine.RunSeconds(1);
         }

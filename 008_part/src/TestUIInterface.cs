@@ -240,12 +240,12 @@ public class TestUIInterface : UIInterface
 
     public string GetSkillName(int petId)
     {
-        return PetManager.SharedPetManager().GetPetAttribute(petId).m_PetSkill.m_Name;
+        return null;
     }
 
     public float GetSkillCDTime(int petid, int evoLevel)
     {
-        return PetManager.SharedPetManager().GetPetAttribute(petid).GetSkillCD(evoLevel);
+        return 0;
     }
 
 
@@ -341,7 +341,8 @@ public class TestUIInterface : UIInterface
     }
     public bool UseWeaponSkill()
     {
-        return SkillManager.Instance.UseSkill(true, 1f);
+        // 配置里没有武器技能的时长（LevelCD是冷却），沿用UseSkill的时长20秒
+        return SkillManager.Instance.UseSkill(true, 20);
     }
 
     public int GetNextBossId()
