@@ -70,15 +70,21 @@ public class RolesWeaponsTests : GameTest
         Assert.Equal(40, Count(Diamond));
     }
 
-    [Fact]
-    public void ALockedRoleViewClosedUnpaidStartsTheRunWithTheOwnedRole()
+    // The hub's start on role 102, which is locked, and its view's buy (60 diamonds, or billing short of them).
+    void StartOnTheLockedRoleAndBuyIt(int diamonds)
     {
-        GameObject hub = Hub(0, 10);
+        GameObject hub = Hub(0, diamonds);
         LTUIInterface.instance.HasChooseDifficult = true;
         Send("RolesPanel", "NextBtnClick");
         Send("RolesPanel", "NextBtnClick");
         hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
         Send("LockRoleAlertView", "OnButtonClick");
+    }
+
+    [Fact]
+    public void ALockedRoleViewClosedUnpaidStartsTheRunWithTheOwnedRole()
+    {
+        StartOnTheLockedRoleAndBuyIt(10);
         ConfirmUnpaid();
         Send("LockRoleAlertView", "OnClose");
         Engine.RunSeconds(3);
@@ -89,12 +95,7 @@ public class RolesWeaponsTests : GameTest
     [Fact]
     public void ALockedRoleBoughtWithDiamondsInItsViewStartsTheRunAsItself()
     {
-        GameObject hub = Hub(0, 60);
-        LTUIInterface.instance.HasChooseDifficult = true;
-        Send("RolesPanel", "NextBtnClick");
-        Send("RolesPanel", "NextBtnClick");
-        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
-        Send("LockRoleAlertView", "OnButtonClick");
+        StartOnTheLockedRoleAndBuyIt(60);
         Engine.RunSeconds(3);
         Assert.Equal(1, Count(102));
         Assert.Equal(102, GameDataManager.getCurrentRoleId());

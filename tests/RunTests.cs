@@ -37,6 +37,27 @@ public class RunTests : GameTest
         Engine.RunSeconds(3);
     }
 
+    bool thrown;
+
+    void WatchForExceptions()
+    {
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+    }
+
+    // The pause's menu, then the menu's start: the hub comes back with the role's model built, and nothing threw.
+    void BackToTheHubWithTheRoleModel()
+    {
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnMenu");
+        Send("BackMainPanel", "OnOk");
+        Engine.RunSeconds(3);
+        GameObject main = UIManager.instance.GetPanel("MainPanel");
+        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
+        Engine.RunSeconds(1);
+        Assert.False(thrown);
+        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
+    }
+
     [Fact]
     public void ARunFromTheHubGoesOnAndPicksUpCoins()
     {
@@ -119,8 +140,7 @@ public class RunTests : GameTest
     [Fact]
     public void ARunWithRole102PausesAndDiesOnTheRock()
     {
-        bool thrown = false;
-        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        WatchForExceptions();
         StartRun(role: 102);
         Assert.Equal(102, GameDataManager.getCurrentRoleId());
         Send("GameRunPanel", "OnPause");
@@ -135,25 +155,15 @@ public class RunTests : GameTest
     public void TheHubReopenedAfterARunBuildsTheRoleModel()
     {
         StartRun();
-        bool thrown = false;
-        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
-        Send("GameRunPanel", "OnPause");
-        Send("GamePausePanel", "OnMenu");
-        Send("BackMainPanel", "OnOk");
-        Engine.RunSeconds(3);
-        GameObject main = UIManager.instance.GetPanel("MainPanel");
-        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
-        Engine.RunSeconds(1);
-        Assert.False(thrown);
-        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
+        WatchForExceptions();
+        BackToTheHubWithTheRoleModel();
     }
 
     [Fact]
     public void ARoleUpgradeFromThePauseGivesThePlayerTheNewHeartAndTheHubComesBackAfterIt()
     {
         StartRun();
-        bool thrown = false;
-        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        WatchForExceptions();
         Send("GameRunPanel", "OnPause");
         Send("GamePausePanel", "OnUpgrade");
         Engine.RunSeconds(1);
@@ -161,15 +171,7 @@ public class RunTests : GameTest
         Send("GamePausePanel", "ContinueGame");
         Engine.RunSeconds(6);
         Assert.Equal(GameState.Running, Master.GameState);     // the first rock took one of two hearts
-        Send("GameRunPanel", "OnPause");
-        Send("GamePausePanel", "OnMenu");
-        Send("BackMainPanel", "OnOk");
-        Engine.RunSeconds(3);
-        GameObject main = UIManager.instance.GetPanel("MainPanel");
-        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
-        Engine.RunSeconds(1);
-        Assert.False(thrown);
-        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
+        BackToTheHubWithTheRoleModel();
     }
 
     [Fact]
