@@ -34,7 +34,7 @@ public class LTUIInterface : MonoBehaviour
         set { PlayerUtils.Save("HasChooseDifficult", value ? 1 : 0); }
     }
     public bool IsMute = false;
-    public EndlessType CurEndlessType;
+    public EndlessType CurEndlessType = EndlessType.BossMode;
     public bool EnterElectriyBuyUIFromGame = false;
     public bool IsTestPet = false;
     public bool IsCallUltraTutorial = false;

@@ -189,6 +189,8 @@ namespace UnityEngine
         static void Set(string prefab, GameObject root, GameObject go, string target, string value, List<Component> made, HashSet<KeyValuePair<object, string>> set)
         {
             if (target == "GameObject.layer") { go.layer = LayerMask.NameToLayer(value); return; }
+            // "PATH: GameObject.active = False": an object the prefab holds inactive, until the code shows it.
+            if (target == "GameObject.active") { go.selfActive = bool.Parse(value); return; }
             int dot = target.IndexOf('.');
             // Class#N: the Nth component of that class on the object (from 0), where it has several
             string[] cls = (dot < 0 ? "" : target.Substring(0, dot)).Split('#');
