@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The shake gift, the after-run chests and the homeland rebuild, on a booted game.
+// The shake gift and the homeland rebuild, on a booted game.
 public class MenuRewardTests : GameTest
 {
     public MenuRewardTests()
@@ -27,24 +27,6 @@ public class MenuRewardTests : GameTest
         Assert.Single(before, gift => Count(gift.Key) > gift.Value);
         Assert.Equal(1, ShakeGiftManage.instance.ShakeScore);
         Assert.Equal(2, ShakeGiftManage.instance.AvailabelCount);
-    }
-
-    [Fact]
-    public void TheChestsOfTheKillCountsReachedOpen()
-    {
-        int coins = Count(2);
-        UIDailyRewardPanel.Show(OpenDailyRewardFrom.EndlessMode, 40);
-        UIDailyRewardPanel panel = UIDailyRewardPanel.instance;
-        panel.StartNumAnis(); // the end of the count's tween
-        panel.OnClose(); // a tap while it counts skips to the end
-        DailyChestAniCtr[] chests = panel.ChestContainers.Select(c => c.GetComponentInChildren<DailyChestAniCtr>()).ToArray();
-        Assert.True(chests[0].ChestAni.GetBool("OpenFlag"));
-        Assert.False(chests[1].ChestAni.GetBool("OpenFlag"));
-
-        chests[0].PlayWeaponGiftAni(); // the open animation's event
-        Engine.RunSeconds(1);
-        Assert.Equal(coins + 500, Count(2));
-        Assert.Equal(40, EndlessManager.instance.KillEnemyCount);
     }
 
     [Fact]

@@ -41,7 +41,7 @@ public class RunObstacleTests : GameTest
         UIManager.instance.GetPanel("ResurrectPanel").SendMessage("OnClose");
         Assert.Equal("挑战失败", UI_ModelLevelResultPanel.instance.resultLabel.text);
         Assert.NotEqual("", UI_ModelLevelResultPanel.instance.pushLabel.text);
-        UI_ModelLevelResultPanel.instance.SendMessage("OnClose");
+        UI_ModelLevelResultPanel.instance.transform.Find("BtnClose").SendMessage("OnClick");
         Assert.True(UIManager.instance.GetPanel("UIDailyRewardPanel").activeSelf);
     }
 
