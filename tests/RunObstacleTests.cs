@@ -26,6 +26,15 @@ public class RunObstacleTests : GameTest
         UIManager.instance.GetPanel("UIOpenChestsPanel").SendMessage("OnClickChest", 3);   // the clearance chests, pushed on a win
         Engine.RunSeconds(2.5f);
         Assert.Equal(coins + 600, ItemManager.instance.GetItem(ItemID.Coin).Count);
+        int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
+        UIManager.instance.GetPanel("UIOpenChestsPanel").SendMessage("OnClickChest", 7);   // the VIP chest offers a non-VIP the chest gift
+        UIChestGiftPanel gift = UIManager.instance.GetPanel("UIChestGiftPanel").GetComponent<UIChestGiftPanel>();
+        Engine.RunSeconds(5.5f);                            // its tweens' chain ends by listing the gifts
+        Assert.True(gift.Grid.gameObject.activeInHierarchy);
+        Assert.Equal(2, gift.Grid.transform.childCount);
+        gift.OnFreeGet();
+        Assert.Equal(diamonds + 10, ItemManager.instance.GetItem(ItemID.Diamond).Count);
+        Assert.Equal(coins + 700, ItemManager.instance.GetItem(ItemID.Coin).Count);
     }
 
     [Fact]
