@@ -29,7 +29,7 @@ public class MonsterBossTests : GameTest
     }
 
     [Fact]
-    public void ThePlayersShotsKillAMonsterWhichFiresTheKillEventAndDropsTheScenesAward()
+    public void ThePlayersShotsKillAMonsterWhichFiresTheKillEventTheHudCountsAndDropsTheScenesAward()
     {
         List<object> kills = new List<object>();
         GameEventDispatcher.addListener("MONSTER_DIE_EVENT", (sender, evt) => kills.Add(sender));
@@ -43,6 +43,8 @@ public class MonsterBossTests : GameTest
         }
         Assert.Same(monster, Assert.Single(kills));
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
+        Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
+        Assert.Equal(GameState.Running, Master.GameState);
         // the scene's award, a coin, at its rate 0.5: on the tests' seed (GameTest) the draw falls under it
         PickupSpawn award = Assert.Single(Object.FindObjectsOfType<PickupSpawn>(), pickup => pickup.transform.parent == null);
         Assert.Equal(monster.monsterTrans.position, award.transform.position);
@@ -79,26 +81,6 @@ public class MonsterBossTests : GameTest
 // The fights in a run from the hub, on the game scene the host builds.
 public class RunFightTests : GameTest
 {
-    [Fact]
-    public void TouchingAMonsterOnTheTrackShootsItAndTheHudCountsTheKill()
-    {
-        StartAndSkipTheCG();
-        PlayerPrefs.SetInt("IsTutorial", 0);
-        GameObject hub = UIManager.instance.GetPanel("RolesPanel");
-        hub.SendMessage("OnStartGameClick", hub.transform.Find("StartGame_1").gameObject);
-        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
-        Engine.RunSeconds(2.3f);
-        MonsterControl monster = Object.FindObjectOfType<MonsterControl>();
-        for (int i = 0; i < 2; i++)
-        {
-            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
-            Input.Tap(screen.x, screen.y);
-            Engine.RunSeconds(0.2f);
-        }
-        Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
-        Assert.Equal(GameState.Running, Master.GameState);
-    }
-
     // No hub button starts this mode: the activity's entrance sets the mode and loads the game scene.
     [Fact]
     public void InTheCatchTheNpcRunTheNpcRunsAheadAndIsCaughtWhenThePlayerPassesIt()
