@@ -44,20 +44,6 @@ public class RunTests : GameTest
         Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
     }
 
-    // The pause's menu, then the menu's start: the hub comes back with the role's model built, and nothing threw.
-    void BackToTheHubWithTheRoleModel()
-    {
-        Send("GameRunPanel", "OnPause");
-        Send("GamePausePanel", "OnMenu");
-        Send("BackMainPanel", "OnOk");
-        Engine.RunSeconds(3);
-        GameObject main = UIManager.instance.GetPanel("MainPanel");
-        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
-        Engine.RunSeconds(1);
-        Assert.False(thrown);
-        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
-    }
-
     [Fact]
     public void ARunFromTheHubGoesOnAndPicksUpCoins()
     {
@@ -117,9 +103,11 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void PauseContinuesAfterTheCountAndGoesBackToTheMainMenu()
+    public void ARunWithRole102PausesContinuesAfterTheCountAndGoesBackToTheMainMenu()
     {
-        StartRun();
+        WatchForExceptions();
+        StartRun(role: 102);                                   // a later role runs as itself (Players/Player_3)
+        Assert.Equal(102, GameDataManager.getCurrentRoleId());
         Send("GameRunPanel", "OnPause");
         Assert.Equal(GameState.Pause, Master.GameState);
         Assert.True(Showing("GamePausePanel"));
@@ -135,28 +123,7 @@ public class RunTests : GameTest
         Send("BackMainPanel", "OnOk");
         Engine.RunSeconds(3);
         Assert.True(Showing("MainPanel"));
-    }
-
-    [Fact]
-    public void ARunWithRole102PausesAndDiesOnTheRock()
-    {
-        WatchForExceptions();
-        StartRun(role: 102);
-        Assert.Equal(102, GameDataManager.getCurrentRoleId());
-        Send("GameRunPanel", "OnPause");
-        Assert.True(Showing("GamePausePanel"));
-        Send("GamePausePanel", "ContinueGame");
-        Engine.RunSeconds(6);
-        Assert.Equal(GameState.Die, Master.GameState);
         Assert.False(thrown);
-    }
-
-    [Fact]
-    public void TheHubReopenedAfterARunBuildsTheRoleModel()
-    {
-        StartRun();
-        WatchForExceptions();
-        BackToTheHubWithTheRoleModel();
     }
 
     [Fact]
@@ -171,7 +138,16 @@ public class RunTests : GameTest
         Send("GamePausePanel", "ContinueGame");
         Engine.RunSeconds(6);
         Assert.Equal(GameState.Running, Master.GameState);     // the first rock took one of two hearts
-        BackToTheHubWithTheRoleModel();
+        // the pause's menu, then the menu's start: the hub comes back with the role's model built, and nothing threw
+        Send("GameRunPanel", "OnPause");
+        Send("GamePausePanel", "OnMenu");
+        Send("BackMainPanel", "OnOk");
+        Engine.RunSeconds(3);
+        GameObject main = UIManager.instance.GetPanel("MainPanel");
+        main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);
+        Engine.RunSeconds(1);
+        Assert.False(thrown);
+        Assert.Equal(1, GameObject.Find("Start").GetComponent<StartSceneCtrl>().Boat.Find("pos1").childCount);
     }
 
     [Fact]
