@@ -74,6 +74,25 @@ public class MonsterBossTests : GameTest
         Assert.False(helpers.RightCamera.enabled);
         Assert.True(MonsterManager.Instance.monsterKilledNum > 0);
     }
+
+    [Fact]
+    public void APetChosenOnTheHudAppearsBesideThePlayerAndShootsTheMonstersWithoutAnException()
+    {
+        bool thrown = false;
+        Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
+        NPCAutomManager helpers = Object.FindObjectOfType<NPCAutomManager>();
+        ItemManager.instance.AddItem(31, 1);
+        Monster("Monster_2", 40);
+        GameRunUI.instance.SendMessage("ShowLeftChoseUltraUI");
+        Program.Run("send UIRoot/UltramanChoosePanel(Clone) ChooseRoleId 31", TextWriter.Null);
+        Assert.Equal("Pet_Game_1(Clone)", helpers.LeftAutomObj.name);
+        Assert.False(UIManager.instance.GetPanel("UltramanChoosePanel").activeSelf);
+
+        Engine.RunSeconds(3);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.True(MonsterManager.Instance.monsterKilledNum > 0);
+        Assert.False(thrown);
+    }
 }
 
 // The fights in a run from the hub, on the game scene the host builds.

@@ -29,4 +29,10 @@ public class PetModelController : MonoBehaviour
     }
 
     public PetFireInfo fireInfo;
+
+    // 模型放入预设后按 scale_fix 适配大小（PetModelManager.GetPetModel 以 SendMessage 调用）
+    public void AutoFit()
+    {
+        transform.localScale = Vector3.one * scale_fix;
+    }
 }
