@@ -1027,6 +1027,7 @@ public class RolesUI : MonoBehaviour {
 				GameDataManager.setVal(G_DataType.ENEMY_STAR_LEVEL, mRole.Level);
                 GameDataManager.setVal(G_DataType.GAME_DIFFICULTY, LTUIInterface.instance.UIGameDifficulty);
                 LTUIInterface.instance.SelectRole(mRole.itemId);
+                lastRoleId = -1;
 
 				LTUIInterface.instance.IsTestPet = false;
 				GameModel model = LTUIInterface.instance.gameModel;
@@ -1390,7 +1391,7 @@ public class RolesUI : MonoBehaviour {
     {
     }
 
-    int lastRoleId = 0;
+    internal int lastRoleId = 0;
 	public float ChangeTime = 3f;
 
     bool selectDifficulty = false;
