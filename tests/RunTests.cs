@@ -16,11 +16,18 @@ public class RunTests : GameTest
     }
 
     // A first run past the CG, the tutorial already done: the hub's start, the difficulty, the loading.
-    // A later role is owned and browsed to with the hub's next button.
-    void StartRun(int petId = -1, int role = 100)
+    // A later role is owned and browsed to with the hub's next button. A returning player reaches the hub from the menu.
+    void StartRun(int petId = -1, int role = 100, bool returning = false)
     {
         StartAndSkipTheCG();
         PlayerPrefs.SetInt("IsTutorial", 0);
+        if (returning)
+        {
+            Scenes.Start(saveFolder);
+            Engine.RunSeconds(3);
+            GameObject main = UIManager.instance.GetPanel("MainPanel");
+            main.SendMessage("StartGame", main.transform.Find("StartGame_1").gameObject);   // the hub's start follows at once
+        }
         PetManager.SharedPetManager().SetSelectedPetId(petId);
         GameObject hub = UIManager.instance.GetPanel("RolesPanel");
         if (role > 100)
@@ -129,7 +136,7 @@ public class RunTests : GameTest
     [Fact]
     public void ARoleUpgradeFromThePauseGivesThePlayerTheNewHeartAndTheHubComesBackAfterIt()
     {
-        StartRun();
+        StartRun(returning: true);
         WatchForExceptions();
         Send("GameRunPanel", "OnPause");
         Send("GamePausePanel", "OnUpgrade");
