@@ -1391,7 +1391,7 @@ public class RolesUI : MonoBehaviour {
     {
     }
 
-    internal int lastRoleId = 0;
+    int lastRoleId = 0;
 	public float ChangeTime = 3f;
 
     bool selectDifficulty = false;

@@ -219,7 +219,6 @@ public class UIHomelandPanel : MonoBehaviour
         }
         GameDataManager.setVal(G_DataType.进入游戏场景类型, (int)GameSceneType.小游戏收集);
         LTUIInterface.instance.gameModel = GameModel.无尽模式;
-        RolesUI.instance.lastRoleId = -1;
         UIManager.instance.HidePanel(RolesUI.Name);
         LTUIInterface.instance.GotoEndlessScene(EndlessType.CollectMode);
     }
