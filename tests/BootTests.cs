@@ -51,4 +51,20 @@ public class BootTests : GameTest
         Assert.True(Showing("RolesPanel"));
         Assert.Equal(GameModel.NormalType, LTUIInterface.instance.gameModel);
     }
+
+    [Fact]
+    public void TheMenusDifficultyStartRunsTheNormalModeWithTheSavedRole()
+    {
+        BootAndSkipTheCG();
+        ForgetInventory();
+        Scenes.Start(saveFolder);
+        Engine.RunSeconds(3);
+        UIManager.instance.GetPanel("MainPanel").SendMessage("ShowDifficultChoice");
+        UIManager.instance.GetPanel("DifficultyChoicePanel").SendMessage("Close");
+        Engine.RunSeconds(3);
+        Assert.Equal(GameState.Running, Master.GameState);
+        Assert.Equal(GameModel.NormalType, LTUIInterface.instance.gameModel);
+        Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.False(Showing("RolesPanel"));
+    }
 }

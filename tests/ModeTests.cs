@@ -64,8 +64,19 @@ public class ModeTests : GameTest
     public void ATowerRunsWaveBitesTheTowerAndTheSuperBombClearsItForTheLastWave()
     {
         EnterFromTheHub("EnterTowerEndless");
-        Engine.RunSeconds(4);
-        Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
+        GameRunUI hud = GameRunUI.instance;
+        for (int i = 0; i < 300 && !hud.towerAlertObj.activeSelf; i++)
+            Engine.Frame();
+        Assert.Equal("第1波敌人即将来临", hud.towerAlertLabel.text);
+        // the call hint, 2 s after the wave's alert: a click on it asks for the helper, which this player doesn't own
+        Assert.False(hud.useCallBtnObj.activeSelf || hud.useLeftCallBtnObj.activeSelf);
+        Engine.RunSeconds(2.1f);
+        GameObject hint = hud.useCallBtnObj.activeSelf ? hud.useCallBtnObj : hud.useLeftCallBtnObj;
+        Assert.True(hint.activeSelf);
+        hint.SendMessage("OnClick");
+        Assert.True(UIManager.instance.GetPanel(LockRoleViewUI.Name).activeSelf);
+        Send(LockRoleViewUI.Name, "OnClose");
+        Engine.RunSeconds(1);
         Assert.True(GameRunUI.instance.towerSkill.activeSelf);
         Assert.Equal(2, Monsters());
         ItemManager.instance.AddItem((int)ItemID.Bomb, 1);

@@ -35,12 +35,7 @@ public class MonsterBossTests : GameTest
         GameEventDispatcher.addListener("MONSTER_DIE_EVENT", (sender, evt) => kills.Add(sender));
         Engine.RunSeconds(1.2f);                                                // past the left bank's at 50 m
         MonsterControl monster = MonsterManager.Instance.GetNearestMonster();  // the right bank's at 85 m
-        for (int i = 0; i < 2; i++)
-        {
-            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
-            Input.Tap(screen.x, screen.y);
-            Engine.RunSeconds(0.2f);
-        }
+        Shoot(monster);
         Assert.Same(monster, Assert.Single(kills));
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
         Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
@@ -48,6 +43,22 @@ public class MonsterBossTests : GameTest
         // the scene's award, a coin, at its rate 0.5: on the tests' seed (GameTest) the draw falls under it
         PickupSpawn award = Assert.Single(Object.FindObjectsOfType<PickupSpawn>(), pickup => pickup.transform.parent == null);
         Assert.Equal(monster.monsterTrans.position, award.transform.position);
+
+        // a segment laid again takes the dead monster back from the pool: shown again, it dies again
+        for (int i = 0; i < 600 && MonsterManager.Instance.GetNearestMonster() != monster; i++)
+            Engine.Frame();
+        Shoot(monster);
+        Assert.Equal(2, kills.Count);
+    }
+
+    static void Shoot(MonsterControl monster)
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            Vector3 screen = Camera.main.WorldToScreenPoint(monster.monsterTrans.position + Vector3.up);
+            Input.Tap(screen.x, screen.y);
+            Engine.RunSeconds(0.2f);
+        }
     }
 
     [Fact]

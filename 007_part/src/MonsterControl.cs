@@ -86,6 +86,7 @@ public class MonsterControl : MonoBehaviour {
 		
 		stats = MonsterStats.无;
 		preStats = stats;
+		curHealth = health;
 		
 		if (monsterGenerator != null)
 		{

@@ -78,7 +78,8 @@ public class DifficultyChoice : MonoBehaviour {
         else if (from == OpenEggFrom.none)
         {
             UIManager.instance.HidePanel("MainPanel", false);
-            LTUIInterface.instance.GotoGameScene();
+            RolesUI.Show();
+            RolesUI.instance.OnStartGameClick(RolesUI.instance.transform.Find("StartGame_1"));
         }
         else
         {
