@@ -49,6 +49,7 @@ public class MonsterBossTests : GameTest
             Engine.Frame();
         Shoot(monster);
         Assert.Equal(2, kills.Count);
+        Assert.Same(monster, kills[1]);
     }
 
     static void Shoot(MonsterControl monster)
