@@ -56,6 +56,8 @@ public class BootTests : GameTest
     public void TheMenusDifficultyStartRunsTheNormalModeWithTheSavedRole()
     {
         BootAndSkipTheCG();
+        ItemManager.instance.AddItem(102, 1);                           // the save's role: an owned one other than the first
+        LTUIInterface.instance.SelectRole(102);
         ForgetInventory();
         Scenes.Start(saveFolder);
         Engine.RunSeconds(3);
@@ -64,7 +66,7 @@ public class BootTests : GameTest
         Engine.RunSeconds(3);
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.Equal(GameModel.NormalType, LTUIInterface.instance.gameModel);
-        Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.Equal(102, GameDataManager.getCurrentRoleId());
         Assert.False(Showing("RolesPanel"));
     }
 }

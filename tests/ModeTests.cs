@@ -86,8 +86,30 @@ public class ModeTests : GameTest
         Assert.Equal(0, Monsters());
         Assert.Equal("最后一波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Assert.Equal("1/2", GameRunUI.instance.waveLabel.text);
+        DefenseTowerCtrl tower = GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>();
         Engine.RunSeconds(10);
-        Assert.True(GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>().health < 10);
+        Assert.True(tower.health < 10);
+        Assert.True(PlayerControl.Instance.trans.position.z < tower.transform.position.z + 10);    // the player holds the line
+        // left alone, the last wave brings the tower down, then its bite costs the player
+        for (int i = 0; i < 900 && !(UIManager.instance.GetPanel("ResurrectPanel")?.activeSelf ?? false); i++)
+            Engine.Frame();
+        Assert.False(tower.IsActive);
+        Assert.True(UIManager.instance.GetPanel("ResurrectPanel").activeSelf);
+    }
+
+    [Fact]
+    public void AHelperCalledAtATowerWaveShootsItsMonsters()
+    {
+        EnterFromTheHub("EnterTowerEndless");
+        for (int i = 0; i < 300 && !GameRunUI.instance.towerAlertObj.activeSelf; i++)
+            Engine.Frame();
+        Engine.RunSeconds(3);
+        Assert.Equal(2, Monsters());
+        ItemManager.instance.AddItem(31, 1);
+        GameRunUI.instance.SendMessage("ShowLeftChoseUltraUI");
+        Program.Run("send UIRoot/UltramanChoosePanel(Clone) ChooseRoleId 31", System.IO.TextWriter.Null);
+        Engine.RunSeconds(3);
+        Assert.True(Monsters() < 2);
     }
 
     void EnterTheMelee()

@@ -37,6 +37,7 @@ public class MonsterBossTests : GameTest
         MonsterControl monster = MonsterManager.Instance.GetNearestMonster();  // the right bank's at 85 m
         Shoot(monster);
         Assert.Same(monster, Assert.Single(kills));
+        Assert.Contains(GameRunUI.instance.GetComponentsInChildren<UILabel>(), label => label.name == "BulletDamage(Clone)" && label.text == "1");
         Assert.Equal(1, MonsterManager.Instance.monsterKilledNum);
         Assert.Equal("1", GameRunUI.instance.killMonsterLabel.text);
         Assert.Equal(GameState.Running, Master.GameState);
@@ -44,9 +45,16 @@ public class MonsterBossTests : GameTest
         PickupSpawn award = Assert.Single(Object.FindObjectsOfType<PickupSpawn>(), pickup => pickup.transform.parent == null);
         Assert.Equal(monster.monsterTrans.position, award.transform.position);
 
-        // a segment laid again takes the dead monster back from the pool: shown again, it dies again
+        // a later segment takes the dead monster back from the pool: its first segment, put back meanwhile, leaves it shown,
+        // and it dies again
+        Transform firstSegment = monster.transform.parent;
         for (int i = 0; i < 600 && MonsterManager.Instance.GetNearestMonster() != monster; i++)
             Engine.Frame();
+        Assert.NotSame(firstSegment, monster.transform.parent);
+        Assert.DoesNotContain(GameRunUI.instance.GetComponentsInChildren<UILabel>(true), label => label.name == "BulletDamage(Clone)");  // the damage numbers went
+        for (int i = 0; i < 600 && monster.monsterTrans.position.z - player.trans.position.z > 15; i++)
+            Engine.Frame();
+        Assert.True(monster.gameObject.activeSelf);
         Shoot(monster);
         Assert.Equal(2, kills.Count);
         Assert.Same(monster, kills[1]);

@@ -147,6 +147,7 @@ public class MonsterGenerator
                 mc.Init(this, monsterTarget,looptimes);
             else
                 newObj.GetComponent<BossMonsterControl>().Init(this, monsterTarget,looptimes);
+            MonsterManager.Instance.AddMonsterInGround(newObj.transform);
         }
         createNum++;
     }

@@ -374,7 +374,7 @@ public class ObstacleGroup : MonoBehaviour
         {
             for (int i = monsterObjs.Length - 1; i >= 0; --i)
             {
-                if (monsterObjs[i] != null)
+                if (monsterObjs[i] != null && monsterObjs[i].transform.parent == Self)
                 {
                     SpawnManager.Instance.AddObjectToPool(monsterObjs[i]);
                     MonsterManager.Instance.RemoveMonsterOutGround(monsterObjs[i].transform);

@@ -82,6 +82,7 @@ public class PlayerAttackCtrl : MonoBehaviour
         if (monsterGenManager != null && monsterGenManager != startedGenManager)
         {
             startedGenManager = monsterGenManager;
+            playerControl.currentSpeed = 0;
             monsterGenManager.Init();
         }
     }
