@@ -112,6 +112,29 @@ public class ModeTests : GameTest
         Assert.True(Monsters() < 2);
     }
 
+    [Fact]
+    public void AMissileOnTheWaveAtTheLineKillsItsMonstersSparingThePlayerAndTheSuperShieldSparesTheTower()
+    {
+        EnterFromTheHub("EnterTowerEndless");
+        ItemManager.instance.AddItem((int)ItemID.Missile, 1);
+        ItemManager.instance.AddItem((int)ItemID.Shield, 1);
+        Engine.RunSeconds(9);     // the wave at the line
+        Assert.Equal(2, Monsters());
+        Send("GameRunPanel", "UseMissileClick");
+        Input.Tap(640, 460);
+        Engine.RunSeconds(0.1f);
+        Send("GameRunPanel", "UseMissileRelease");
+        Engine.RunSeconds(1);
+        Assert.Equal(0, Monsters());
+        Assert.Equal(1, PlayerControl.Instance.character.healthy.HealthyValue);    // one heart at role level 1
+        DefenseTowerCtrl tower = GameObject.Find("TowerEndless/Tower").GetComponent<DefenseTowerCtrl>();
+        float health = tower.health;
+        Send("GameRunPanel", "UseSuperShield");
+        Engine.RunSeconds(9);
+        Assert.True(Monsters() > 0);
+        Assert.Equal(health, tower.health);
+    }
+
     void EnterTheMelee()
     {
         StartAndSkipTheCG();

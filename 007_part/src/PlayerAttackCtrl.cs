@@ -10,8 +10,7 @@ public class PlayerAttackCtrl : MonoBehaviour
     public GameObject hpBarPrefab;
     [HideInInspector]
     public PlayerControl playerControl;
-    [HideInInspector]
-    public bool isShield;
+    public bool isShield { get { return playerControl.character.isShield; } }
     [HideInInspector]
     public DefenseTowerCtrl defenseTowerCtrl;
     [HideInInspector]

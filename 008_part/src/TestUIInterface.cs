@@ -277,8 +277,9 @@ public class TestUIInterface : UIInterface
     public void UseMissile(Vector3 screenPosition)
     {
         RaycastHit hit;
-        if (Physics.Raycast(Camera.main.ScreenPointToRay(screenPosition), out hit))
-            foreach (Collider col in Physics.OverlapSphere(hit.point, 5f))
+        int monsterLayer = 1 << LayerMask.NameToLayer("Obstacle");
+        if (Physics.Raycast(Camera.main.ScreenPointToRay(screenPosition), out hit, float.PositiveInfinity, monsterLayer))
+            foreach (Collider col in Physics.OverlapSphere(hit.point, 5f, monsterLayer))
                 col.transform.SendMessageUpwards("OnHurt", 10f, SendMessageOptions.DontRequireReceiver);
     }
 
