@@ -37,6 +37,7 @@ public class ResourceViewGroupData : IComparable
     public void Clear()
     {
         paths.Clear();
+        defaultPath = "";
     }
 
     public string GetPath(int index)
