@@ -272,6 +272,7 @@ public class ConfigUpdateManager : MonoBehaviour {
                 break;
             case ConfigType.IMG:
             case ConfigType.CONFIG:
+            case ConfigType.ASSETBUNDLE:
                 filePath = getUpdateFileRootPath(item.type, item.fileName, true);
                 break;
 
