@@ -86,6 +86,9 @@ public class RankManager : MonoBehaviour
 						PlayerUtils.Save ("highestScoreDay", System.DateTime.Now.Day);
 						PlayerUtils.Save ("highestScore", MD5Code.Encode(score.ToString()));
 						this.highestScore = score;
+						if (score > MaxScore) {
+								MaxScore = score;
+						}
 						return true;
 				} else {
 						if (score > MaxScore) {
@@ -129,6 +132,9 @@ public class RankManager : MonoBehaviour
 						Debug.Log ("New Record: " + dis);
 						PlayerUtils.Save ("highestDistance", MD5Code.Encode(dis.ToString()));
 						this.highestDistance = dis;
+						if (dis > MaxDistance) {
+								MaxDistance = dis;
+						}
 						return true;
 				}else {
 						if (dis > MaxDistance) {
