@@ -137,6 +137,10 @@ public class CheckPetUI : MonoBehaviour
 				// 最高级了
 				expSprite.fillAmount = 1;
             }
+			else
+			{
+				expSprite.fillAmount = (float)curExp / int.Parse(petAttribute.m_Config.m_StrExpByLevel.Split(',')[curLevel - 1]);
+			}
 			
 			// 动画脚本
 			petAnims = petModel.GetComponent<PetAnimsCtrl>();
