@@ -104,6 +104,7 @@ public class PetDrawTests : GameTest
         Panel(EvolveUI.name).SendMessage("OnEvolve");
         Assert.Equal(2, pet.m_EvoLevel);
         Assert.Equal(35, ItemManager.instance.GetItem(Pet1Fragment).Count);
+        Assert.Equal("35/10", Panel(EvolveUI.name).GetComponent<EvolveUI>().evolveProcess.text);   // the next evolution's fragments
     }
 
     // Pet 34's page, given some of an item, after a tap on its buy button.

@@ -124,6 +124,7 @@ public class EvolveUI : MonoBehaviour
 
     public void Refresh()
     {
+        InitData();
         InitModel();
         InitUI();
     }
