@@ -381,7 +381,7 @@ public class PetManager
     {
         PetAttribute attr = GetPetAttribute(petId);
         PetEvolutionData evoData = GetNextPetEvoData(petId, attr.m_EvoLevel);
-        if (GetPetItem(petId).Level < evoData.m_RequiredLevel)
+        if (evoData == null || GetPetItem(petId).Level < evoData.m_RequiredLevel)
         {
             return EvoResult.NonQualified;
         }
