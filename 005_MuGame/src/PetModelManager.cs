@@ -480,7 +480,7 @@ public class PetModelManager : MonoBehaviour {
         GameObject petObj = null;
         if (id > 31)
             id -= 31;
-        if (m_PetSpines[id - 1] != null)
+        if (id >= 1 && id - 1 < m_PetSpines.Length && m_PetSpines[id - 1] != null)
         {
             petObj = GameObject.Instantiate(m_PetSpines[id-1]) ;
         }
