@@ -112,7 +112,7 @@ public class RolePropertyConfig
 
         float nowp = GetRoleProperty(propertyId, level).value;
 
-        float lastp = GetRoleProperty(propertyId, level - 1).value;
+        float lastp = level > 1 ? GetRoleProperty(propertyId, level - 1).value : 0f;
 
         return nowp - lastp;
     }
