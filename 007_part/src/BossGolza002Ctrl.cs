@@ -125,6 +125,7 @@ public class BossGolza002Ctrl : MonoBehaviour
                     break;
                 case BossGolza002Stats.移动:
                     UpdateMove(NormalDistance);
+                    CheckAttackPrepare();
                     break;
                 case BossGolza002Stats.攻击准备:
                     UpdateMove(MoveDistance);
