@@ -306,7 +306,7 @@ public class BossGolzaCtrl : MonoBehaviour
     //可能是放技能被中断了
     public void HideAttackPointCross()
     {
-        for (int i = 0; i < attackCrossObjs.Length; i++)
+        for (int i = 0; attackCrossObjs != null && i < attackCrossObjs.Length; i++)
         {
             Destroy(attackCrossObjs[i], 0.1f);
         }
