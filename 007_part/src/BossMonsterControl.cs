@@ -523,6 +523,9 @@ public class BossMonsterControl : MonoBehaviour {
 
 	public void RecycleAsset() {
 		if (bombRange > 0) {
+			if(mDropItemCfg != null && mDropItemCfg.ItemId == 1502) {
+				MonsterDropManager.instance.rmbNumInScene -= mDropItemCfg.Nums;
+			}
 			StartCoroutine(BombAround());
 		}
 		else {
