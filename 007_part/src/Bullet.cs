@@ -67,6 +67,10 @@ public class Bullet : MonoBehaviour
 
     Vector3 startPos;
 
+    float baseSpeed;
+    float baseTurnSpeed;
+    Transform lastHitTarget;
+
 
 
 
@@ -93,6 +97,8 @@ public class Bullet : MonoBehaviour
     {
 
         self = transform;
+        baseSpeed = speed;
+        baseTurnSpeed = turnSpeed;
 
         switch (owner)
         {
@@ -130,8 +136,11 @@ public class Bullet : MonoBehaviour
 
         moveDis = 0;
 
-        speed += Random.Range(0, speedRandom);
-        turnSpeed += Random.Range(0, turnSpeedRandom);
+        lifeTime = 0;
+        lastHitTarget = null;
+
+        speed = baseSpeed + Random.Range(0, speedRandom);
+        turnSpeed = baseTurnSpeed + Random.Range(0, turnSpeedRandom);
     }
 
     public void Update()
@@ -166,8 +175,9 @@ public class Bullet : MonoBehaviour
         else
         {
             self.Translate(moveDirect * speed * Time.deltaTime, Space.World);
-            if (Physics.Raycast(self.position - self.forward * 2, self.forward, out hitInfo, rayDis + 2f, enemyLayer))
+            if (Physics.Raycast(self.position - self.forward * 2, self.forward, out hitInfo, rayDis + 2f, enemyLayer) && hitInfo.transform != lastHitTarget)
             {
+                lastHitTarget = hitInfo.transform;
                 if (PlayerControl.Instance.isUseAttribute)
                 {
                     if (bFrom != BulletFrom.NPC)
@@ -187,7 +197,10 @@ public class Bullet : MonoBehaviour
                 Destroy(g, 0.6f);
                 if (demageType == BulletDemageType.爆炸)
                 {
-                    SpawnManager.Instance.AddObjectToPool(gameObject);
+                    if (SpawnManager.Instance == null)
+                        Destroy(gameObject);
+                    else
+                        SpawnManager.Instance.AddObjectToPool(gameObject);
                 }
             }
         }
