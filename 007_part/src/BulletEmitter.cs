@@ -76,8 +76,8 @@ public class BulletEmitter : MonoBehaviour
 
     Dictionary<GameObject, Bullet> bulletComponentDic = new Dictionary<GameObject, Bullet>();
 
-    float ignoreY = Screen.height * 0.15f;//鼠标点击该区域以下时，攻击无效；
-    float ignoreY2 = Screen.height * 0.92f;//鼠标点击该区域以上时，钻石不足则无效；
+    float ignoreY;//鼠标点击该区域以下时，攻击无效；
+    float ignoreY2;//鼠标点击该区域以上时，钻石不足则无效；
 
     private int fireCost = 10;
 
@@ -495,6 +495,8 @@ public class BulletEmitter : MonoBehaviour
     Vector3 delayPressPos;
     private void UpdateHorizonDirect()
     {
+        ignoreY = Screen.height * 0.15f;
+        ignoreY2 = Screen.height * 0.92f;
         if (Input.GetMouseButton(0) || delaytime > 0)
         {
             if (delaytime == 0)
