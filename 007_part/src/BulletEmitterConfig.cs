@@ -77,9 +77,11 @@ public class BulletEmitterConfig
             curLevel++;
             for (int i = 0; i < firePoints.Length; i++)
             {
-                firePoints[i].gameObject.SetActive(false);
+                if (firePoints[i] != null)
+                    firePoints[i].gameObject.SetActive(false);
             }
-            firePoint.gameObject.SetActive(true);
+            if (firePoint != null)
+                firePoint.gameObject.SetActive(true);
         }
     }
 
