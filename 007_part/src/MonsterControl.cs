@@ -548,6 +548,9 @@ public class MonsterControl : MonoBehaviour {
 	{
 		if(bombRange > 0)
 		{
+			if(mDropItemCfg!=null&&mDropItemCfg.ItemId==(int)ItemEnum.RMB){
+				MonsterDropManager.instance.rmbNumInScene -= mDropItemCfg.Nums;
+			}
             StartCoroutine(BombAround());
 		}else{
 			if(mDropItemCfg!=null&&mDropItemCfg.ItemId==(int)ItemEnum.RMB){
