@@ -98,7 +98,7 @@ public class MonsterGenerator
             if (creationPoint.GetComponent<MonsterMovePathConfig>() != null)
             {
                 MonsterMovePathConfig movePathConfig = creationPoint.GetComponent<MonsterMovePathConfig>();
-                MonsterIdleMoveComponent idleMoveComonent = newObj.GetComponent<MonsterControl>().idleMoveComponent;
+                MonsterIdleMoveComponent idleMoveComonent = newObj.GetComponent<MonsterControl>() != null ? newObj.GetComponent<MonsterControl>().idleMoveComponent : newObj.GetComponent<BossMonsterControl>().idleMoveComponent;
                 idleMoveComonent.type = movePathConfig.type;
                 idleMoveComonent.waveObstacleAttribute = null;
                 idleMoveComonent.move2TargetAttribute = null;
