@@ -60,7 +60,7 @@ public class MoveToTarget : MonoBehaviour {
         }
         else
         {
-            Self.Translate(moveDir * Time.deltaTime);
+            Self.Translate(moveDir * Time.deltaTime, Space.World);
         }
     }
     Vector3 bounceDiretion;
