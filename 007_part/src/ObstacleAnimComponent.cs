@@ -215,6 +215,13 @@ public class ObstacleAnimComponent : MonoBehaviour {
         {
             CheckShow();
         }
+        else if (animState == AnimState.Show && activeType == ActiveType.无)
+        {
+            if (anim[showAnimName].normalizedTime > 0.95f)
+            {
+                AfterShow();
+            }
+        }
 
         if (activeType != ActiveType.无)
         {
