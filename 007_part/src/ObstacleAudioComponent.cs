@@ -84,7 +84,7 @@ public class ObstacleAudioComponent : MonoBehaviour {
                     {
                         isPlayAudio = true;
 
-                        audioSource.Play();
+                        audioSource.PlayOneShot(audioClip);
                     }
 
                     if (isPlayAudio && anim[audioAnimClip.name].normalizedTime > 1.0f)
