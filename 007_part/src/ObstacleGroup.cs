@@ -91,7 +91,11 @@ public class ObstacleGroup : MonoBehaviour
     {
         if (curObsHideID < obstacleInfoList.Length)
         {
-            if (!obstacleInfoList[curObsHideID].isHide)
+            if (obstacleInfoList[curObsHideID].isSpawned && (obstacleInfoList[curObsHideID].isHide || obstacleComps[curObsHideID] == null))
+            {
+                curObsHideID++;
+            }
+            else if (!obstacleInfoList[curObsHideID].isHide)
             {
                 if (obstacleComps[curObsHideID] != null)
                 {
@@ -321,7 +325,7 @@ public class ObstacleGroup : MonoBehaviour
 
     private IEnumerator PutbackObstaclesCoroutine()
     { 
-        if (obstacleObjs != null && obstacleObjs.Length > 1)
+        if (obstacleObjs != null && obstacleObjs.Length > 0)
         {
             for (int i = obstacleObjs.Length - 1; i >= 0; --i)
             {
