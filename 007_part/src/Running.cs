@@ -106,7 +106,7 @@ public class Running : CharacterState {
 		else if (character.isShot)
 		{
             moveDir = ((bounceTarget - Self.position).normalized * bounceSpeed);
-            if (moveDir.sqrMagnitude>(bounceTarget - Self.position).sqrMagnitude)
+            if ((moveDir * Time.deltaTime).sqrMagnitude>(bounceTarget - Self.position).sqrMagnitude)
             {
                 character.isShot = false;
                 Self.position = bounceTarget;
