@@ -19,6 +19,11 @@ public class SplineObstacleAttribute
     {
         points = (Vector3[])other.points.Clone();
         needActive = other.needActive;
+        drawGizmos = other.drawGizmos;
+        isLoop = other.isLoop;
+        AutoClose = other.AutoClose;
+        speed = other.speed;
+        ActiveDistance = other.ActiveDistance;
     }
 
     public void DrawGizmos(Transform t)
