@@ -41,7 +41,7 @@ public class ChooseUltraIItem : MonoBehaviour {
             }
             
 
-            int splacelength = (bacWidth)/(totalCount-1) - (6-totalCount)*disSnap;
+            int splacelength = (bacWidth)/Mathf.Max(totalCount-1, 1) - (6-totalCount)*disSnap;
 
             float posx = (bacWidth) / 2 - (totalCount + 1) / 2.0f * (splacelength);
 
