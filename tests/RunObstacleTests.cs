@@ -178,6 +178,8 @@ public class RunObstacleTests : GameTest
         GameRunUI.instance.UseWeaponSkill();
         Assert.False(GameRunUI.instance.mGuidUI.rlContent.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        Engine.RunSeconds(2);                               // the run goes on at full speed
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

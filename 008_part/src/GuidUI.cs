@@ -151,6 +151,7 @@ public class GuidUI : MonoBehaviour
         }
         if (show == false)
         {
+            StopCoroutine("SlowTimeScale");
             countOfShowTime++;
             spFinger1.SetActive(false);
             spFinger2.SetActive(false);
