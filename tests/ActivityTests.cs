@@ -47,6 +47,15 @@ public class ActivityTests : GameTest
         Assert.Equal(3, UIActivityManager.Instance.Avatarid);
         Assert.Equal("小明", LTUIInterface.instance.SetNickName);
         Assert.True(UIManager.instance.GetPanel("MonsterModelShowPane").activeSelf);
+
+        // the melee's fee rank lists twenty players each time it opens
+        for (int i = 0; i < 2; i++)
+        {
+            Send("MonsterModelShowPane", "ShowFeeRankPanel");
+            Send("MonsterModelFeeRankPanel", "OnClose");
+        }
+        Send("MonsterModelShowPane", "ShowFeeRankPanel");
+        Assert.Equal(20, UIManager.instance.GetPanel("MonsterModelFeeRankPanel").GetComponent<MonsterFeeRankPanel>().grid.transform.childCount);
     }
 
     // The result panel of a run opens the rank.

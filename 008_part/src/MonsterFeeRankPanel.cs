@@ -42,6 +42,9 @@ public class MonsterFeeRankPanel : MonoBehaviour
 
     private void RefreshPage()
     {
+        if (rankItemList != null)
+            foreach (GameObject old in rankItemList)
+                if (old != null) GameObject.Destroy(old);
         rankItemList = new GameObject[rankCount];
         var rankItems = new List<ActivityRankItem>();
         DateTime now = System.DateTime.Now;
