@@ -31,6 +31,8 @@ public class BootTests : GameTest
         Assert.False(Showing("SkipCGPanel"));
         Assert.Null(GameObject.Find("CGStart(Clone)"));
         Assert.True(LTUIInterface.instance.IsCgStartPlay);
+        Engine.RunSeconds(1);                               // the fight value counts up to the role's
+        Assert.Contains(UIManager.instance.GetPanel("RolesPanel").GetComponentsInChildren<UI_SpriteLabel>(), label => label.name == "fightValue" && label.mText == "1200");
     }
 
     [Fact]

@@ -89,6 +89,7 @@ public class RolesWeaponsTests : GameTest
         Send("LockRoleAlertView", "OnClose");
         Engine.RunSeconds(3);
         Assert.Equal(100, GameDataManager.getCurrentRoleId());
+        Assert.Equal(100, LTUIInterface.instance.GetSelectedRoleId());
         Assert.NotNull(GameObject.Find("GameRunPanel(Clone)"));
     }
 

@@ -212,7 +212,7 @@ public class RolesUI : MonoBehaviour {
             
         }
         initBeastTime();
-        StopAllCoroutines();
+        StopCoroutine("slidePetIcon");
         StartCoroutine("slidePetIcon");
     }
     public void initBeastTime()
@@ -1023,10 +1023,11 @@ public class RolesUI : MonoBehaviour {
 				GameDataManager.setVal(G_DataType.CURRENT_PET_ID, PetManager.SharedPetManager().GetSelectedPetId());
 				GameDataManager.setVal(G_DataType.CURRENT_WEAPON_ID, UIWeaponManager.instance.GetCurWeaponId());
                 GameDataManager.setVal(G_DataType.CURRENT_EQUIP_ID, EquipmentManager.instance.GetCurrentEquipId());
-				GameDataManager.setVal(G_DataType.CURRENT_STAR_LEVEL, mRole.Level);
-				GameDataManager.setVal(G_DataType.ENEMY_STAR_LEVEL, mRole.Level);
+				Item startRole = isSetRole ? mRole : ItemManager.instance.GetItem(GameDataManager.getCurrentRoleId());
+				GameDataManager.setVal(G_DataType.CURRENT_STAR_LEVEL, startRole.Level);
+				GameDataManager.setVal(G_DataType.ENEMY_STAR_LEVEL, startRole.Level);
                 GameDataManager.setVal(G_DataType.GAME_DIFFICULTY, LTUIInterface.instance.UIGameDifficulty);
-                LTUIInterface.instance.SelectRole(mRole.itemId);
+                LTUIInterface.instance.SelectRole(startRole.itemId);
                 lastRoleId = -1;
 
 				LTUIInterface.instance.IsTestPet = false;
