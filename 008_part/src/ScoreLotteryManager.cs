@@ -191,7 +191,7 @@ public class ScoreLotteryManager:MonoBehaviour
                 }
                 else if (i == 8)
                 {
-                    if (rewardsList[7].Tag == "E")
+                    if (rewardsList[7] != null && rewardsList[7].Tag == "E")
                     {
                         int num = UnityEngine.Random.Range(0, 100);
                         List<ScoreLotteryConfig> rList = (num < 50) ? rewardsD : rewardsF;
@@ -204,6 +204,7 @@ public class ScoreLotteryManager:MonoBehaviour
                 }
             }
         }
+        rewardsList.RemoveAll(r => r == null);
         string orderNumStr = "";
         for (int i = 0; i < rewardsList.Count; i++)
         {
@@ -220,6 +221,7 @@ public class ScoreLotteryManager:MonoBehaviour
     {
 
         float totalProbability = 0;
+        bool hasCandidate = false;
         for (int i = rlist.Count - 1; i >= 0; i--)
         {
             if (rlist[i].IsAppear)
@@ -229,7 +231,15 @@ public class ScoreLotteryManager:MonoBehaviour
             else
             {
                 totalProbability += rlist[i].Probability;
+                if (rlist[i].Tag == "E" || itemIdsAvailable(rlist[i].RewardItemID))
+                {
+                    hasCandidate = true;
+                }
             }
+        }
+        if (!hasCandidate)
+        {
+            return null;
         }
         bool isRepeat = false;
         do
