@@ -213,12 +213,14 @@ public class StartSceneCtrl : MonoBehaviour
 
     IEnumerator DestroyPlayer()
     {
+        GameObject newModel = player2;
+
         yield return new WaitForSeconds(durTime);
 
-        if (player1 != null && player2 != null)
+        if (player1 != null && newModel != null && player1 != newModel)
             Destroy(player1);
-        if (player2 != null)
-            player1 = player2;
+        if (newModel != null)
+            player1 = newModel;
     }
     IEnumerator PlayerAnimation(GameObject player)
     {
@@ -417,7 +419,7 @@ public class StartSceneCtrl : MonoBehaviour
 
         SkeletonAnimation skeletonAni = Pet.GetComponent<SkeletonAnimation>();
 
-        if (Pet.GetComponent<PetModelCtrl>() != null)
+        if (Pet.GetComponent<PetModelCtrl>() != null && Pet.GetComponent<PetAnimsCtrl>() != null)
         {
             Pet.GetComponent<PetAnimsCtrl>().PlayUISelect(id);
         }
