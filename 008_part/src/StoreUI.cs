@@ -291,6 +291,7 @@ public class StoreUI : MonoBehaviour
         Vector3 targetPos = coinObj.parent.transform.InverseTransformPoint(goldIcon.transform.position);
         TweenPosition.Begin(coinObj.gameObject, 0.1f, targetPos).style = UITweener.Style.Loop;
         upTime = 0f;
+        pre = 0;
         while (upTime < 1.0f)
         {
             upTime += 0.005f;
