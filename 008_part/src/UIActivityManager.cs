@@ -257,8 +257,12 @@ public class UIActivityManager {
                     rank.nickName = AldeniaManager.instance.aldeniaSDK.getNickName();
                 }
 
+                ActivityRankItem listedSelf;
+                if (mRankData.rankMaps.TryGetValue(rank.userId, out listedSelf)) {
+                    mRankData.rankItems.Remove(listedSelf);
+                }
                 mRankData.rankItems.Add(rank);
-                mRankData.rankMaps.Add(rank.userId, rank);
+                mRankData.rankMaps[rank.userId] = rank;
                 mRankData.selfRank = rank;
 
                 long endTime = long.Parse(obj["endTime"].ToString());
