@@ -115,6 +115,9 @@ public class UIActivityRankPanel : MonoBehaviour
 	}
 
 	public void ScrollUp(){
+		if (rankItemList == null) {
+			return;
+		}
 		Vector3 target = sPane.target + new Vector3 (0, grid.cellHeight * 2, 0);
 		int delta = (int)(grid.cellHeight * rankItemList.Length - panel.finalClipRegion.w);
 		if (target.y > delta) {
