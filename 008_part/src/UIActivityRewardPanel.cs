@@ -82,7 +82,8 @@ public class UIActivityRewardPanel : MonoBehaviour
 		DragPanel.gameObject.SetActive (false);
 		DragPanel.gameObject.SetActive (true);
 		//生成玩家自己的奖励栏
-		int rank  = UIActivityManager.Instance.GetSelfRankData().rank;
+		var selfRankData = UIActivityManager.Instance.GetSelfRankData();
+		int rank  = selfRankData != null ? selfRankData.rank : 99999999;
 		var choseRewardItem = UIActivityRewardManager.Instance.GetPrefectReward(rank);
 		var itemlist = choseRewardItem.getRewardItems();
 
