@@ -22,7 +22,7 @@ public class UIAssistInf : UIAssistToolsInterface
     {
         if (DataController.instance != null)
         {
-            DataController.instance.SaveEvolutionItemId(_itemId, _toLevel);
+            DataController.instance.SaveEnchantItemId(_itemId, _toLevel);
         }
     }
 }
