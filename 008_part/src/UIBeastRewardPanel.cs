@@ -114,6 +114,8 @@ public class UIBeastRewardPanel : MonoBehaviour
                 else
                 {
                     fragment = ItemManager.instance.CloneItem(rewards[i].itemId, rewards[i].Count);
+                    exchangeCoin();
+                    fragment = null;
                 }
             }
             else
