@@ -127,7 +127,7 @@ public class UIDailyRewardPanel : MonoBehaviour
         BottomText2.SetActive(curSum >= TotalCount);
   
         
-        previewFlag = (curSum + curKillCount) < TargetCount[openChestIndex + 1];
+        previewFlag = openChestIndex + 1 >= TargetCount.Length || (curSum + curKillCount) < TargetCount[openChestIndex + 1];
     }
 
     void initData()
