@@ -22,6 +22,7 @@ public class UIGetCoinPanel : MonoBehaviour
     {
         UIManager.instance.ShowPanel(Name, depth);
         instance.showCallback = callback;
+        instance.flag = false;
         instance.initePage(message);
     }
 
