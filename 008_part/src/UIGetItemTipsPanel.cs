@@ -40,6 +40,7 @@ public class UIGetItemTipsPanel : MonoBehaviour
         Icon.SetMaxScale(70);
         Count.text = item.name + " ×" + item.Count;
 
+        StopCoroutine("closePanel");
         StartCoroutine("closePanel");
     }
 
