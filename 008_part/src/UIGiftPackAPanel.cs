@@ -108,6 +108,10 @@ public class UIGiftPackAPanel : MonoBehaviour
             }
             EndlessManager.instance.IsGet2RMBGift = true;
             Hide();
+            if (closeCallback != null)
+            {
+                closeCallback(true);
+            }
         }
     }
 
@@ -120,6 +124,10 @@ public class UIGiftPackAPanel : MonoBehaviour
                 ItemManager.instance.AddItem(item.itemId, item.Count);
             }
             Hide();
+            if (closeCallback != null)
+            {
+                closeCallback(true);
+            }
         }
     }
 }
