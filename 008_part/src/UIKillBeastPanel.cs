@@ -777,7 +777,7 @@ public class UIKillBeastPanel : MonoBehaviour
         }
     }
 
-    public bool isTest =true;
+    public bool isTest =false;
 
     void timeCount()
     {
