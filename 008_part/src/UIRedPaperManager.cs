@@ -123,7 +123,7 @@ public class UIRedPaperManager : MonoBehaviour
         TimeSpan t = nextTime - DateTime.Now;
         if(nextTime.Day != DateTime.Now.Day)
         {
-            currentLevel = -1;
+            currentLevel = 0;
             AddTodayLevel();
             t = nextTime - DateTime.Now;
         }
