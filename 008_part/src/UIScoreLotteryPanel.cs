@@ -261,7 +261,7 @@ public class UIScoreLotteryPanel : MonoBehaviour
     {
         DateTime lastRefreshTime = lotteryManager.LastRefreshTime;
         TimeSpan tempi = DateTime.Now - lastRefreshTime;
-        int pastimeint = (int)tempi.TotalMilliseconds;
+        long pastimeint = (long)tempi.TotalMilliseconds;
         if (pastimeint > CYCLE_TIME)
         {
             //存储的时间和现在已经差了12小时
