@@ -19,6 +19,7 @@ public class UIShowGiftPanel : MonoBehaviour {
 	{
 		UIManager.instance.ShowPanel(Name,depth);
 		instance.showCallback = callback;
+		instance.flag = false;
 		instance.rewardConfig = config;
 		ItemManager.instance.AddItem (config.GiftItemId, config.GiftCount);
 		instance.initePage ();
