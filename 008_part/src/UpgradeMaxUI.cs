@@ -31,6 +31,7 @@ public class UpgradeMaxUI : MonoBehaviour
         }
         mRole = ItemManager.instance.GetItem(roleId);
         Flush();
+        ShowUserMaxAttr();
     }
     void Awake()
     {
