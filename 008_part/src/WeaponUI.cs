@@ -518,7 +518,10 @@ public class WeaponUI : MonoBehaviour
         {
             weaponId++;
         }
+        isFirstIn = true;
         RefreshPage();
+        CreateWeapons();
+        CreateDriver();
     }
 
     /// <summary>
@@ -534,7 +537,10 @@ public class WeaponUI : MonoBehaviour
         {
             weaponId--;
         }
+        isFirstIn = true;
         RefreshPage();
+        CreateWeapons();
+        CreateDriver();
     }
 
     /// <summary>
