@@ -43,9 +43,11 @@ public class ConfigAnalyse
         return list;
     }
 
+    private static readonly System.Random probabilityRandom = new System.Random();
+
     public static bool Probability(int i)
     {
-        return  i >= new System.Random().Next(0, 100);
+        return  i >= probabilityRandom.Next(0, 100);
 
     }
 
