@@ -96,6 +96,14 @@ public class TextureLabel : MonoBehaviour
         mText = content;
         fontColor = _color;
         CreateLabel();
+        foreach (Transform child in transform)
+        {
+            SpriteRenderer r = child.GetComponent<SpriteRenderer>();
+            if (r != null)
+            {
+                r.color = fontColor;
+            }
+        }
     }
 
 }
