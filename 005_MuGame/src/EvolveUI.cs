@@ -98,7 +98,8 @@ public class EvolveUI : MonoBehaviour
         }
         else if (evoResult == EvoResult.NonQualified)
         {
-            EvolveTipUI.Show(EvoleType.Evolue_Level, petEvolutionData.m_RequiredLevel, petId);
+            if (petEvolutionData != null)
+                EvolveTipUI.Show(EvoleType.Evolue_Level, petEvolutionData.m_RequiredLevel, petId);
         }
         else
         {
