@@ -24,6 +24,7 @@ public class UIBuyPointPanel : MonoBehaviour
 	
 	private void showPage(string msg, callback_V_BI callback)
 	{
+		flag = false;
 		Message.text = msg;
 		closeCallback = callback;
 		price.Refresh((int)PointType.Buy_Malb);
