@@ -40,8 +40,8 @@ public class GameRunUI : MonoBehaviour
     private LTUIInterface ltuiInterface;
     public GameObject targetEnemy;
     public UILabel enenyDistance;
-    private float screenXScale = 1280f / Screen.height;
-    private float screenYScale = 1280f / Screen.height;
+    private float screenXScale;
+    private float screenYScale;
     public GameObject cross;
     public GameObject crossSprite;
     public UISprite loadSprite;
@@ -224,6 +224,8 @@ public class GameRunUI : MonoBehaviour
     void Awake()
     {
         instance = this;
+        screenXScale = 1280f / Screen.height;
+        screenYScale = 1280f / Screen.height;
         if (GameDataManager.getVali(G_DataType.GAME_MODEL, false) == 3)
         {
             UIActivityGamePanel.Show();
