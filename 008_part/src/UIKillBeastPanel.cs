@@ -113,8 +113,8 @@ public class UIKillBeastPanel : MonoBehaviour
     #endregion
 
     #region memers
-    float screenXScale = 1280.0f / Screen.height;
-    float screenYScale = 1280.0f / Screen.height;
+    float screenXScale;
+    float screenYScale;
 
     bool movingFlag = false;
     Vector3 lastPos;
@@ -171,6 +171,8 @@ public class UIKillBeastPanel : MonoBehaviour
     void Awake()
     {
         instance = this;
+        screenXScale = 1280.0f / Screen.height;
+        screenYScale = 1280.0f / Screen.height;
     }
 
     // Use this for initialization
