@@ -108,7 +108,7 @@ public class UIEndlessGamePanel : MonoBehaviour
 
     bool chestAniEnd = false;
 
-    private float screenXScale = 1280f / Screen.height;
+    private float screenXScale;
 
 
     private int tempNumA = 0, tempNumB = 0, tempNumC = 0;   //收集的材料数量
@@ -124,6 +124,7 @@ public class UIEndlessGamePanel : MonoBehaviour
     void Awake()
     {
         instance = this;
+        screenXScale = 1280f / Screen.height;
     }
 
     #region 刷新Boss距离
