@@ -86,7 +86,7 @@ public class UIShakeGiftPanel : MonoBehaviour {
         ScoreLabel.text = ShakeGiftManage.instance.ShakeScore.ToString();
 		int count = ShakeGiftManage.instance.AvailabelCount;
 		TimeSpan tt = DateTime.Now - ShakeGiftManage.instance.LastShakeTime;
-		int dStamp = (int)tt.TotalMilliseconds;
+		long dStamp = (long)tt.TotalMilliseconds;
 
 		if( count>0){
 			ShakeBtn.isEnabled = true;
