@@ -225,7 +225,7 @@ public class RolesUI : MonoBehaviour {
             Beast_CYCLETIME = kbMgr.GetRefreshCycleTime();
             BeastStartTime = kbMgr.LastRecoverTime;
             System.TimeSpan ts = System.DateTime.Now - BeastStartTime;
-            int lastTime = (int)ts.TotalMilliseconds;
+            long lastTime = (long)ts.TotalMilliseconds;
             if (lastTime >= Beast_CYCLETIME)
             {
                 timeCountFlag = false;
