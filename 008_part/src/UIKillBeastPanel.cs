@@ -341,7 +341,7 @@ public class UIKillBeastPanel : MonoBehaviour
     {
         DateTime lastTime = beastMgr.LastRecoverTime;
         TimeSpan span = DateTime.Now - lastTime;
-        int curTime = (int)span.TotalMilliseconds;
+        long curTime = (long)span.TotalMilliseconds;
         if(curTime > CYCLE_TIME)
         {
             if( beastMgr.HasGotCurReward)
