@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The run's obstacles, pick-ups, level mode and tutorial (issue 13).
+// The run's obstacles, pick-ups, level mode and tutorial.
 public class RunObstacleTests : GameTest
 {
     [Fact]
