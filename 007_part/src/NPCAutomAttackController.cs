@@ -70,12 +70,12 @@ public class NPCAutomAttackController : MonoBehaviour {
 
     void ShakeLeftCamera()
     {
-        iTweenCopy.ShakePosition(NPCAutomManager.instance.LeftCamera.gameObject, new Vector3(0.3f, 0.3f, 0f), 0.5f);
+        iTween.ShakePosition(NPCAutomManager.instance.LeftCamera.gameObject, new Vector3(0.3f, 0.3f, 0f), 0.5f);
     }
 
     void ShakeRightCamera()
     {
-        iTweenCopy.ShakePosition(NPCAutomManager.instance.RightCamera.gameObject, new Vector3(0.3f, 0.3f, 0f), 0.5f);
+        iTween.ShakePosition(NPCAutomManager.instance.RightCamera.gameObject, new Vector3(0.3f, 0.3f, 0f), 0.5f);
     }
 
     void Update()

@@ -1,4 +1,4 @@
-// Stand-in for iTween (and the game's renamed copy iTweenCopy): ShakePosition shakes a transform on the frame clock, then puts it back.
+// Stand-in for iTween: ShakePosition shakes a transform on the frame clock, then puts it back.
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -37,12 +37,4 @@ public class iTween : MonoBehaviour
     }
 
     static float Shake(float a) { return (float)(rng.NextDouble() * 2.0 - 1.0) * a; }
-}
-
-public static class iTweenCopy
-{
-    public static void ShakePosition(GameObject target, Vector3 amount, float time)
-    {
-        iTween.ShakePosition(target, amount, time);
-    }
 }
