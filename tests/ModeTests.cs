@@ -79,9 +79,9 @@ public class ModeTests : GameTest
         Engine.RunSeconds(1);
         Assert.True(GameRunUI.instance.towerSkill.activeSelf);
         Assert.Equal(2, Monsters());
-        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        ItemManager.instance.AddItem(ItemID.Bomb, 1);
         Send("GameRunPanel", "UseSuperBomp");
-        Assert.Equal(0, ItemManager.instance.GetItem((int)ItemID.Bomb).Count);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Bomb).Count);
         Engine.RunSeconds(1);
         Assert.Equal(0, Monsters());
         Assert.Equal("最后一波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
@@ -105,7 +105,7 @@ public class ModeTests : GameTest
             Engine.Frame();
         Engine.RunSeconds(3);
         Assert.Equal(2, Monsters());
-        ItemManager.instance.AddItem(31, 1);
+        ItemManager.instance.AddItem(ItemID.宠物1, 1);
         GameRunUI.instance.SendMessage("ShowLeftChoseUltraUI");
         Program.Run("send UIRoot/UltramanChoosePanel(Clone) ChooseRoleId 31", System.IO.TextWriter.Null);
         Engine.RunSeconds(3);
@@ -116,8 +116,8 @@ public class ModeTests : GameTest
     public void AMissileOnTheWaveAtTheLineKillsItsMonstersSparingThePlayerAndTheSuperShieldSparesTheTower()
     {
         EnterFromTheHub("EnterTowerEndless");
-        ItemManager.instance.AddItem((int)ItemID.Missile, 1);
-        ItemManager.instance.AddItem((int)ItemID.Shield, 1);
+        ItemManager.instance.AddItem(ItemID.Missile, 1);
+        ItemManager.instance.AddItem(ItemID.Shield, 1);
         Engine.RunSeconds(9);     // the wave at the line
         Assert.Equal(2, Monsters());
         Send("GameRunPanel", "UseMissileClick");
@@ -154,7 +154,7 @@ public class ModeTests : GameTest
         EnterTheMelee();
         Assert.Equal("第1波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
         Assert.Equal(2, Monsters());
-        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        ItemManager.instance.AddItem(ItemID.Bomb, 1);
         Send("GameRunPanel", "UseSuperBomp");
         Engine.RunSeconds(3);
         Assert.Equal("第2波敌人即将来临", GameRunUI.instance.towerAlertLabel.text);
@@ -167,7 +167,7 @@ public class ModeTests : GameTest
     {
         EnterTheMelee();
         int diamonds = ItemManager.instance.GetItem(ItemID.Diamond).Count;
-        ItemManager.instance.AddItem((int)ItemID.Bomb, 3);
+        ItemManager.instance.AddItem(ItemID.Bomb, 3);
         for (int wave = 0; wave < 3; wave++)
         {
             Send("GameRunPanel", "UseSuperBomp");
@@ -180,7 +180,7 @@ public class ModeTests : GameTest
     public void TheGameOversToyCardAndExchangeOpenTheToyExchange()
     {
         EnterFromTheHub("EnterEndless");
-        ItemManager.instance.AddItem((int)ItemID.TOY_1, 2);
+        ItemManager.instance.AddItem(ItemID.TOY_1, 2);
         DieUnrevived();
         GameObject over = UIManager.instance.GetPanel("GameOverPanel");
         over.SendMessage("OnItemClick", over.transform.Find("Items/2").gameObject);
@@ -211,7 +211,7 @@ public class ModeTests : GameTest
     {
         EnterFromTheHub("EnterEndless");
         EndlessManager.instance.KillEnemyCount = 29;                // the day's kills before this run
-        ItemManager.instance.AddItem((int)ItemID.Bomb, 1);
+        ItemManager.instance.AddItem(ItemID.Bomb, 1);
         Send("GameRunPanel", "UseSuperBomp");                      // the monsters on screen
         Engine.RunSeconds(1);
         Assert.True(GameDataManager.getVali(G_DataType.NEW_MONSTER_COUNT, false) > 0);

@@ -103,7 +103,7 @@ public class MonsterBossTests : GameTest
         bool thrown = false;
         Application.RegisterLogCallback((text, stack, type) => thrown |= type == LogType.Exception);
         NPCAutomManager helpers = Object.FindObjectOfType<NPCAutomManager>();
-        ItemManager.instance.AddItem(31, 1);
+        ItemManager.instance.AddItem(ItemID.宠物1, 1);
         Monster("Monster_2", 40);
         GameRunUI.instance.SendMessage("ShowLeftChoseUltraUI");
         Program.Run("send UIRoot/UltramanChoosePanel(Clone) ChooseRoleId 31", TextWriter.Null);

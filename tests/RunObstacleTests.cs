@@ -123,7 +123,7 @@ public class RunObstacleTests : GameTest
         StartAndSkipTheCG();
         StartRunFromTheHub();
         int props = 0;
-        GameEventDispatcher.addListener("CHARACTER_GET_PROP_EVT", (sender, evt) => props++);
+        GameEventDispatcher.addListener(CharacterGetPropEvent.Name, (sender, evt) => props++);
         Character character = PlayerControl.Instance.character;
         int hearts = character.healthy.HealthyValue;
         Input.Swipe(150, 0);

@@ -101,11 +101,11 @@ public class RunTests : GameTest
         Assert.Equal(GameState.Die, Master.GameState);
         Assert.True(Showing("GameOverPanel"));
         int collected = GameDataManager.getVali(G_DataType.Coin_Collection);
-        int coins = ItemManager.instance.GetItem((int)ItemID.Coin).Count;
+        int coins = ItemManager.instance.GetItem(ItemID.Coin).Count;
         Send("GameOverPanel", "OnRestart");
         Engine.RunSeconds(3);
         Assert.True(collected > 4);
-        Assert.Equal(coins + collected, ItemManager.instance.GetItem((int)ItemID.Coin).Count);
+        Assert.Equal(coins + collected, ItemManager.instance.GetItem(ItemID.Coin).Count);
         Assert.True(Showing("RolesPanel"));
     }
 
@@ -162,10 +162,10 @@ public class RunTests : GameTest
     {
         StartRun();
         Input.Swipe(-150, 0);
-        ItemManager.instance.AddItem((int)ItemID.Magnet, 1);
+        ItemManager.instance.AddItem(ItemID.Magnet, 1);
         Send("GameRunPanel", "UseMagnet");
         Assert.True(PlayerControl.Instance.character.isMagnet);
-        Assert.Equal(0, ItemManager.instance.GetItem((int)ItemID.Magnet).Count);
+        Assert.Equal(0, ItemManager.instance.GetItem(ItemID.Magnet).Count);
         Engine.RunSeconds(10.5f);
         Assert.False(PlayerControl.Instance.character.isMagnet);
     }
