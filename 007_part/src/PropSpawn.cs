@@ -50,7 +50,7 @@ public class PropSpawn : SpawnBase
         if (propType == PropSpawnType.PetItem)
             GameEventDispatcher.dispatcherEvent(this, new PickUpPetEvent(0));
         else if (propType == PropSpawnType.weaponItem)
-            GameEventDispatcher.dispatcherEvent(this, new PickUpWeaponEvent(GameDataManager.getCurrentRoleId() - 100 + 300));
+            GameEventDispatcher.dispatcherEvent(this, new PickUpWeaponEvent(GameDataManager.getCurrentRoleId() - 100 + (int)ItemID.炮台1));
         GameEventDispatcher.dispatcherEvent(characterCtrl, new CharacterGetPropEvent(characterCtrl, propType, duration));
         SpawnManager.Instance.AddObjectToPool(gameObject);
     }

@@ -437,7 +437,7 @@ public class LTUIInterface : MonoBehaviour
     #endregion
 
     #region 幸运礼包的倒计时
-    public const int LUCK_TOTAL_TIME = 30 * 60;
+    public const int LUCK_TOTAL_TIME = 30 * TimeUtils.SECONDS_PER_MINUTE;
 
     public bool GetLuckIsOpen(UILuckType type)
     {
