@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable
         typeof(GameDataManager).GetField("mData", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         ((System.Collections.IDictionary)typeof(GameDataManager).GetField("events", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         // The config update's server root is static and grows by the app id at each start.
-        typeof(ConfigUpdateManager).GetField("UPDATE_FIEL_URL_ROOT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "http://config.example/u3d/");
+        typeof(ConfigUpdateManager).GetField("UPDATE_FIEL_URL_ROOT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "https://config.example/u3d/");
     }
 
     // What a restart of the game does to the inventory: it is read again from the saved prefs.

@@ -37,7 +37,7 @@ public class ServerTests : GameTest
     {
         string updates = Path.Combine(server, "config.example", "u3d", "0");
         File.WriteAllText(Path.Combine(updates, "updateConfig1.xml"), File.ReadAllText(Path.Combine(updates, "updateConfig1.xml")).Replace("</items>",
-            "<UpdateItem><fileName>ActiveValueSrcConfig</fileName><id>2</id><url>http://config.example/u3d/0/ActiveValueSrcConfig.xml</url><version>2</version><type>CONFIG</type></UpdateItem></items>"));
+            "<UpdateItem><fileName>ActiveValueSrcConfig</fileName><id>2</id><url>https://config.example/u3d/0/ActiveValueSrcConfig.xml</url><version>2</version><type>CONFIG</type></UpdateItem></items>"));
         File.WriteAllText(Path.Combine(updates, "ActiveValueSrcConfig.xml"), File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "config", "ActiveValueSrcConfig.xml"))
             .Replace("<SourceValue>11</SourceValue>", "<SourceValue>99</SourceValue>"));
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class ConfigUpdateManager : MonoBehaviour {
     private const string KEY_CONFIG_VERSION = "_c_v_k_";
     private const string KEY_VERSION = "_key_v_";
-    private static string UPDATE_FIEL_URL_ROOT = "http://config.example/u3d/";
+    private static string UPDATE_FIEL_URL_ROOT = "https://config.example/u3d/";
     public static ConfigUpdateManager instance;
     public string defaultFileName = "updateConfig";
     private Dictionary<string, UpdateItem> mDefaultItemsMap = new Dictionary<string, UpdateItem>();

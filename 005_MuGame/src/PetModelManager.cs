@@ -24,7 +24,7 @@ public class PetModelManager : MonoBehaviour {
     //动态加载	 
     public GameObject[] m_PetSpines;
 
-	string m_ServerURL = "http://assets.example/236/";
+	string m_ServerURL = "https://assets.example/236/";
     int coroutineId = 0;
 
     public void Awake()
