@@ -217,13 +217,13 @@ public class AldeniaSDK : MonoBehaviour {
                 List<object> rate2 = SDKUtils.GetVal<List<object>>(dropList, "rate2", null);
                 if (rate2 != null)
                 {
-                    InitDropTable(ref ServerData.TresureBoxDropTable1, rate2);
+                    InitDropTable(ref ServerData.TresureBoxDropTable2, rate2);
                 }
 
                 List<object> rate3 = SDKUtils.GetVal<List<object>>(dropList, "rate3", null);
                 if (rate3 != null)
                 {
-                    InitDropTable(ref ServerData.TresureBoxDropTable1, rate3);
+                    InitDropTable(ref ServerData.TresureBoxDropTable3, rate3);
                 }
 
                 List<object> level = SDKUtils.GetVal<List<object>>(dropList, "level", null);
