@@ -135,6 +135,10 @@ public class DynamicAtlas : MonoBehaviour
                     }
                 }
             }
+            else
+            {
+                throw new Exception(requester.error);
+            }
         }
         catch
         {
