@@ -2240,7 +2240,6 @@ public class GameRunUI : MonoBehaviour
 
     public void PlayBingGanAni(string type_data_num)
     {
-        GameDataManager.addVal((G_DataType)g_data_type, g_data_num);
         StopCoroutine("MoveToBingGanSprite");
         int type = 0;
         string[] strAry = type_data_num.Split('_');
@@ -2250,6 +2249,7 @@ public class GameRunUI : MonoBehaviour
             g_data_type = int.Parse(strAry[1]);
             g_data_num = int.Parse(strAry[2]);
         }
+        GameDataManager.addVal((G_DataType)g_data_type, g_data_num);
         StartCoroutine("MoveToBingGanSprite", type);
     }
 
