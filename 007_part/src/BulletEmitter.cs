@@ -217,6 +217,7 @@ public class BulletEmitter : MonoBehaviour
                 if (magazine > 0)
                 {
                     CheckMagazine();
+                    Fire(0, true);
                 }
                 else
                 {
