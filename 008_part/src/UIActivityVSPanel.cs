@@ -73,7 +73,7 @@ public class UIActivityVSPanel : MonoBehaviour
 	void FillProperty(ActivityRankItem item,UIActivityVSPropertyInfo ui)
 	{
 		ui.labName.text = item.nickName;//名字
-		ui.labAttack.text = RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue + "";//战力
+		ui.labAttack.text = (item.isMine ? RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue : item.attack) + "";//战力
 		ui.labRank.text = item.rank==99999999? "暂无":item.rank+"";//排名
 	}
 

@@ -27,7 +27,7 @@ public class UIRankItemUI : MonoBehaviour
         else
         {
             labNickName.text = item.nickName;
-            labAttack.text = "" + RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue;
+            labAttack.text = "" + (item.isMine ? RolePropertyManager.instance.GetRoleProperty(GameDataManager.getCurrentRoleId()).FightValue : item.attack);
             labScore.text = "" + item.score;
             labRank.text = item.rank == 99999999 ? "暂无" : "" + item.rank;
 			if(spAvatar != null)
