@@ -1112,6 +1112,7 @@ public class UIKillBeastPanel : MonoBehaviour
                   {
                       CYCLE_TIME = CYCLE_TIME / 2;
                   }
+                  beastMgr.LastRecoverTime = beginTime.AddMilliseconds(CYCLE_TIME - beastMgr.GetRefreshCycleTime());
               }
           });
     }
@@ -1156,6 +1157,7 @@ public class UIKillBeastPanel : MonoBehaviour
             {
                 CYCLE_TIME = CYCLE_TIME / 2;
             }
+            beastMgr.LastRecoverTime = beginTime.AddMilliseconds(CYCLE_TIME - beastMgr.GetRefreshCycleTime());
         });
     }
 
